@@ -1,0 +1,4 @@
+public class ScriptingTest{
+public ScriptingTest(){}
+public static void init (){}
+}
