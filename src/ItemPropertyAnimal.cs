@@ -262,7 +262,7 @@ public class ItemPropertyAnimal:ItemProperty{
 	/// in x and y is chosen.
 	/// </summary>
 	public void hoverAround(Vector3 target,float speed){
-		item.gameObject.moveTowardsPoint(target + hoverOffset,speed);
+		GameObjectTools.moveTowardsPoint(item.gameObject,target + hoverOffset,speed);
 		if(Vector3.Distance(item.gameObject.transform.position,target + hoverOffset)<speed*10)
 		{
 			hoverOffset = new Vector3(UnityEngine.Random.Range(-1f,1f),UnityEngine.Random.Range(-1f,1f),0);

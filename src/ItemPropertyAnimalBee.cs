@@ -69,7 +69,7 @@ public class ItemPropertyAnimalBee:ItemPropertyAnimal{
 		// none is held.
 		state = stateHunting;
 		if(target!=null){
-			item.gameObject.moveTowardsPoint(target.transform.position,0.1f);
+			GameObjectTools.moveTowardsPoint(item.gameObject,target.transform.position,0.1f);
 			
 			if(Vector3.Distance(item.gameObject.transform.position, target.transform.position)<1){
 				Item other = target.GetComponent("Item") as Item;

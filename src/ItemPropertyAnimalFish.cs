@@ -81,7 +81,7 @@ public class ItemPropertyAnimalFish:ItemPropertyAnimal{
 		base.update ();
 		
 		// Alpha fades with depth: z 10 is fully opaque, z 20 fully transparent.
-		item.gameObject.setAlpha(1-(item.gameObject.transform.position.z - 10)/10);
+		GameObjectTools.setAlpha(item.gameObject,1-(item.gameObject.transform.position.z - 10)/10);
 		
 		if(!dead && item!=null && target!=null && !scared){
 			nextPoint = target.transform.position;	

@@ -14,7 +14,7 @@ public class ItemPropertyTalkbox : ItemProperty {
 	/// is null.
 	/// </summary>
 	public override string[] exceptFields() {
-		return ArrayTools.concat(base.exceptFields(), "display");
+		return ArrayTools.concat(base.exceptFields(), new string[]{"display"});
 	}
 	
 	/// <summary>

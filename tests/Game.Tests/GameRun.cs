@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+// Runs the built start as a child process on typed commands, with HOME in a fresh folder.
+public class GameRun
+{
+	public string Home;
+	public string Output;
+	public string Errors;
+
+	public static string Root
+	{
+		get
+		{
+			string dir = AppContext.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(dir, "Assets"))) dir = Path.GetDirectoryName(dir);
+			return dir;
+		}
+	}
+
+	public static string NewHome()
+	{
+		string home = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(home, "Documents"));
+		return home;
+	}
+
+	public static GameRun Play(string commands, string home = null, string args = "", Dictionary<string, string> env = null)
+	{
+		GameRun run = new GameRun { Home = home ?? NewHome() };
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\" " + args)
+		{
+			WorkingDirectory = Root,
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false
+		};
+		info.Environment["HOME"] = run.Home;
+		info.Environment.Remove("http_proxy");
+		info.Environment.Remove("HTTP_PROXY");
+		if (env != null) foreach (KeyValuePair<string, string> e in env) info.Environment[e.Key] = e.Value;
+		using (Process p = Process.Start(info))
+		{
+			var output = p.StandardOutput.ReadToEndAsync();
+			var errors = p.StandardError.ReadToEndAsync();
+			p.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
+			p.StandardInput.Close();
+			if (!p.WaitForExit(240000)) { p.Kill(); throw new TimeoutException(commands); }
+			run.Output = output.Result;
+			run.Errors = errors.Result;
+		}
+		return run;
+	}
+
+	// The folder the game saves in, under the home's documents.
+	public string SaveFolder { get { return Directory.GetDirectories(Path.Combine(Home, "Documents")).Single(); } }
+
+	// The lines printed by the last "screen" command.
+	public string[] LastScreen
+	{
+		get
+		{
+			string[] lines = Output.Split('\n');
+			int start = Array.FindLastIndex(lines, l => l.StartsWith("screen at frame"));
+			return lines.Skip(start).TakeWhile(l => !l.StartsWith("fade")).ToArray();
+		}
+	}
+}
