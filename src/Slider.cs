@@ -19,13 +19,14 @@ public class Slider : UI {
 		slider.text = UI.create();
 		slider.text.link = slider;
 		slider.handle = UI.create();
+		slider.handle.name = "Slider Handle";
 		slider.handle.setTexture("gui/bar-full");
 		slider.handle.link = slider;
 		return slider;
 	}
 
 	public override void update(){
-		if(UITools.mouseOver(displayObject) && Input.GetMouseButtonDown(0)){
+		if((UITools.mouseOver(displayObject) || UITools.mouseOver(handle.displayObject)) && Input.GetMouseButtonDown(0)){
 			dragging = true;
 		}
 		if(!Input.GetMouseButton(0)){

@@ -196,7 +196,7 @@ public class UI {
 		displayObject.transform.position = camera.ViewportToWorldPoint(new Vector3(px / screenWidth, py / screenHeight, depth));
 		displayObject.transform.rotation = camera.transform.rotation;
 		displayObject.transform.localScale = new Vector3(width * unit, height * unit, 0.01f);
-		GameObjectTools.setAlpha(displayObject, alpha * baseAlpha);
+		GameObjectTools.setAlpha(displayObject, Mathf.Clamp(alpha, 0, 1) * baseAlpha);
 		displayObject.renderer.enabled = visible && !hidden;
 		displayObject.collider.enabled = visible && !hidden;
 	}

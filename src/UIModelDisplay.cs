@@ -34,7 +34,7 @@ public class UIModelDisplay : UI {
 				GameObjectTools.fitMesh(model, size);
 				fittedSize = size;
 			}
-			GameObjectTools.setAlpha(model, alpha * baseAlpha);
+			GameObjectTools.setAlpha(model, Mathf.Clamp(alpha, 0, 1) * baseAlpha);
 			foreach(GameObject go in GameObjectTools.getAllGameObjects(model)){
 				if(go.renderer != null){
 					go.renderer.enabled = visible && !hidden;
