@@ -28,7 +28,7 @@ public class GameRun
 		return home;
 	}
 
-	public static GameRun Play(string commands, string home = null, string args = "", Dictionary<string, string> env = null)
+	public static GameRun Run(string commands, string home = null, string args = "", Dictionary<string, string> env = null)
 	{
 		GameRun run = new GameRun { Home = home ?? NewHome() };
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\" " + args)
@@ -54,6 +54,17 @@ public class GameRun
 			run.Errors = errors.Result;
 		}
 		return run;
+	}
+
+	// Typed commands: the developer key that quick-saves, and the menu's way into a mode.
+	public const string QuickSave = "key F1; frames 1; release F1; frames 1";
+
+	public static string Play(string mode) { return "frames 200; click start; frames 100; click " + mode + "; frames 101"; }
+
+	// A file of the save folder, parsed.
+	public System.Text.Json.JsonElement Json(string path)
+	{
+		return System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(SaveFolder, path))).RootElement;
 	}
 
 	// The folder the game saves in, under the home's documents.

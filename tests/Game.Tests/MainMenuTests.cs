@@ -32,7 +32,7 @@ public class MainMenuTests
 			try
 			{
 				Assert.StartsWith("listening", server.StandardOutput.ReadLine());
-				return GameRun.Play("frames 100; screen", env: new Dictionary<string, string> { { "http_proxy", "http://127.0.0.1:" + port } });
+				return GameRun.Run("frames 100; screen", env: new Dictionary<string, string> { { "http_proxy", "http://127.0.0.1:" + port } });
 			}
 			finally
 			{
@@ -56,7 +56,7 @@ public class MainMenuTests
 	[Fact]
 	public void UpdateCheckWithNoServerKeepsChecking()
 	{
-		GameRun run = GameRun.Play("frames 100; screen", env: new Dictionary<string, string> { { "http_proxy", "http://127.0.0.1:" + freePort() } });
+		GameRun run = GameRun.Run("frames 100; screen", env: new Dictionary<string, string> { { "http_proxy", "http://127.0.0.1:" + freePort() } });
 		Assert.Contains(run.LastScreen, l => l.StartsWith("text \"Checking for Updates"));
 		Assert.DoesNotContain("Exception", run.Errors);
 	}
@@ -70,12 +70,12 @@ public class MainMenuTests
 	[Fact]
 	public void DraggingTheSoundSliderSetsAndKeepsTheVolume()
 	{
-		GameRun run = GameRun.Play("frames 200; mouse 1520 30; down 0; frames 3; mouse 1445 30; frames 5; up 0; frames 5; screen");
+		GameRun run = GameRun.Run("frames 200; mouse 1520 30; down 0; frames 3; mouse 1445 30; frames 5; up 0; frames 5; screen");
 		string config = File.ReadAllText(Path.Combine(run.SaveFolder, "config.txt"));
 		Assert.Matches("\"soundVolume\":0[,}]", config);
 		Assert.Matches("\"musicVolume\":1[,}]", config);
 
-		GameRun again = GameRun.Play("frames 200; screen", run.Home);
+		GameRun again = GameRun.Run("frames 200; screen", run.Home);
 		Assert.InRange(handleX(again, 0), 1440, 1450);
 		Assert.InRange(handleX(again, 1), 1420, 1430);
 	}
@@ -83,7 +83,7 @@ public class MainMenuTests
 	[Fact]
 	public void StartShowsTheModesAndBackReturns()
 	{
-		GameRun run = GameRun.Play("frames 200; click start; frames 120; screen; click back; frames 120; screen");
+		GameRun run = GameRun.Run("frames 200; click start; frames 120; screen; click back; frames 120; screen");
 		string picker = run.Output.Substring(0, run.Output.LastIndexOf("screen at frame"));
 		foreach (string shown in new[] { "text \"Base\\nGame\"", "text \"Free\\nBuild\"", "element \"normal\"", "element \"normal_reset\"", "element \"housing\"", "element \"housing_reset\"", "element \"back\"" })
 			Assert.Contains(shown, picker);
@@ -95,18 +95,18 @@ public class MainMenuTests
 	[Fact]
 	public void TheEditorAlsoOffersRandom()
 	{
-		GameRun run = GameRun.Play("frames 200; click start; frames 120; screen", args: "--editor");
+		GameRun run = GameRun.Run("frames 200; click start; frames 120; screen", args: "--editor");
 		Assert.Contains(run.LastScreen, l => l.StartsWith("element \"random\""));
 	}
 
 	[Fact]
 	public void ResetEmptiesTheModesSavesAndIsLogged()
 	{
-		GameRun first = GameRun.Play("frames 2");
+		GameRun first = GameRun.Run("frames 2");
 		string mode = Path.Combine(first.SaveFolder, "islanda");
 		Directory.CreateDirectory(mode);
 		File.WriteAllText(Path.Combine(mode, "player.txt"), "{}");
-		GameRun.Play("frames 200; click start; frames 100; click normal_reset; frames 5", first.Home);
+		GameRun.Run("frames 200; click start; frames 100; click normal_reset; frames 5", first.Home);
 		Assert.Empty(Directory.GetFiles(mode));
 		Assert.True(File.Exists(Path.Combine(first.SaveFolder, "config.txt")));
 		string log = File.ReadAllText(Path.Combine(first.SaveFolder, "log.txt"));

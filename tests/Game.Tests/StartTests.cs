@@ -6,7 +6,7 @@ public class StartTests
 	[Fact]
 	public void BootsToTheMainMenu()
 	{
-		GameRun run = GameRun.Play("frames 200; screen");
+		GameRun run = GameRun.Run("frames 200; screen");
 		string[] screen = run.LastScreen;
 		Assert.Contains(screen, l => l.StartsWith("text \"Checking for Updates"));
 		Assert.Contains(screen, l => l.StartsWith("text \"Start\""));
