@@ -52,7 +52,7 @@ public class Program {
 		CapsuleCollider capsule = player.collider as CapsuleCollider;
 		capsule.height = 1;
 		capsule.radius = 0.25f;
-		GameObject man = child(player, "man", "Animation");
+		GameObject man = child(player, "man", "Animation", "Renderer");
 		foreach(string clip in new string[]{ "idle", "walk", "run", "limp", "jump_start", "jump_cycle", "point_in", "point_cycle", "climbing", "climb_rope_vertical",
 			"swim", "throw", "dead", "tread_water", "dive_in", "dive_cycle", "dive_out", "crawl", "crawl_idle", "hang", "hang_out", "hang_onehand", "hang_onehand_out",
 			"impact", "impact_small", "impact_medium", "impact_large", "strike_axe", "strike_pickaxe", "swing", "shoot", "aim" }){

@@ -358,21 +358,31 @@ namespace UnityEngine
 
 		static string at(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0:F0} {1:F0}", p.x, p.y); }
 
-		// What a player would see: each visible text and interface element, and the fade.
+		// What a player would see: where the view is, each visible text, interface element and
+		// moving object, and the fade.
 		static void screen()
 		{
 			Console.WriteLine("screen at frame " + Time.frameCount);
+			Vector3 view = Camera.allCameras[0].transform.position;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "view {0:F2} {1:F2}", view.x, view.y));
 			float fade = 0;
 			foreach (GameObject go in GameObject.all.ToArray())
 			{
 				Vector3 p;
 				if (coversScreen(go)) fade = Math.Max(fade, go.renderer.material.color.a);
+				if (go.rigidbody != null && go.renderer == null && go.transform.children.Any(c => visible(c.gameObject, out p)))
+				{
+					p = cameraFor(go).WorldToScreenPoint(go.transform.position);
+					Console.WriteLine("object \"" + go.name + "\" at " + at(p));
+				}
 				if (!visible(go, out p)) continue;
 				TextMesh t = go.GetComponent<TextMesh>();
 				if (t != null && t.text.Trim().Length > 0)
 					Console.WriteLine("text \"" + t.text.Replace("\n", "\\n") + "\" at " + at(p));
 				else if ((go.layer == 20 || go.layer == 26) && go.collider != null && go.collider.enabled)
 					Console.WriteLine("element \"" + go.name + "\" at " + at(p));
+				else if (go.rigidbody != null)
+					Console.WriteLine("object \"" + go.name + "\" at " + at(p));
 			}
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "fade {0:F2}", fade));
 		}

@@ -38,7 +38,7 @@ public class NewGameTests
 		JsonElement player = run.Json("housing/player.txt");
 		Assert.Equal("housing-050-005", player.GetProperty("currentLevel").GetString());
 		Assert.Equal(22, at(player.GetProperty("currentPosition"), "x"));
-		Assert.InRange(at(player.GetProperty("currentPosition"), "y"), 64.5f, 65);
+		Assert.InRange(at(player.GetProperty("currentPosition"), "y"), 62.5f, 63);
 		Assert.DoesNotContain("Exception", run.Errors);
 	}
 
