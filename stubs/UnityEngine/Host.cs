@@ -356,6 +356,13 @@ namespace UnityEngine
 			return lo.x <= 0 && lo.y <= 0 && hi.x >= Screen.width && hi.y >= Screen.height;
 		}
 
+		// The name of an element's material or texture, where it has one.
+		static string look(Material m)
+		{
+			string name = m.mainTexture != null ? m.mainTexture.name : m.name;
+			return name == string.Empty ? string.Empty : " " + name;
+		}
+
 		static string at(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0:F0} {1:F0}", p.x, p.y); }
 
 		// What a player would see: where the view is, each visible text, interface element and
@@ -380,7 +387,7 @@ namespace UnityEngine
 				if (t != null && t.text.Trim().Length > 0)
 					Console.WriteLine("text \"" + t.text.Replace("\n", "\\n") + "\" at " + at(p));
 				else if ((go.layer == 20 || go.layer == 26) && go.collider != null && go.collider.enabled)
-					Console.WriteLine("element \"" + go.name + "\" at " + at(p));
+					Console.WriteLine("element \"" + go.name + "\"" + look(go.renderer.material) + " at " + at(p));
 				else if (go.rigidbody != null)
 					Console.WriteLine("object \"" + go.name + "\" at " + at(p));
 			}

@@ -29,6 +29,12 @@ namespace UnityEngine
 
 		protected virtual Bounds localBox() { return new Bounds(Vector3.zero, Vector3.one); }
 
+		protected virtual Bounds worldBox()
+		{
+			Bounds l = localBox();
+			return Physics.worldBox(transform, l.center, l.size);
+		}
+
 		public Bounds bounds
 		{
 			get
@@ -36,8 +42,7 @@ namespace UnityEngine
 				int v = transform.version * 31 + shapeVersion;
 				if (v != boxVersion)
 				{
-					Bounds l = localBox();
-					box = Physics.worldBox(transform, l.center, l.size);
+					box = worldBox();
 					boxVersion = v;
 				}
 				return box;
@@ -105,9 +110,18 @@ namespace UnityEngine
 			if (m != null) { center = m.bounds.center; height = m.bounds.size.y; radius = Math.Max(m.bounds.extents.x, m.bounds.extents.z); }
 		}
 
-		protected override Bounds localBox()
+		// The box round the capsule's axis segment, grown by its radius: turning it about its axis
+		// leaves the box as it is.
+		protected override Bounds worldBox()
 		{
-			return new Bounds(_center, new Vector3(_radius * 2, Math.Max(_height, _radius * 2), _radius * 2));
+			Vector3 s = transform.lossyScale;
+			float r = _radius * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+			float half = Math.Max(_height * Math.Abs(s.y) / 2 - r, 0);
+			Vector3 c = transform.TransformPoint(_center), axis = transform.rotation * Vector3.up * half;
+			Bounds b = new Bounds(c - axis, Vector3.zero);
+			b.Encapsulate(c + axis);
+			b.extents += Vector3.one * r;
+			return b;
 		}
 	}
 

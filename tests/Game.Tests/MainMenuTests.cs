@@ -64,7 +64,8 @@ public class MainMenuTests
 	static float handleX(GameRun run, int which)
 	{
 		string line = run.LastScreen.Where(l => l.StartsWith("element \"Slider Handle\"")).ElementAt(which);
-		return float.Parse(line.Split(' ')[4]);
+		string[] words = line.Split(' ');
+		return float.Parse(words[words.Length - 2]);
 	}
 
 	[Fact]

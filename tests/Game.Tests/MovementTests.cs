@@ -20,7 +20,7 @@ public class MovementTests
 	[Fact]
 	public void WalkingStopsAtAWallAndAJumpLands()
 	{
-		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; screen; key W; frames 3; release W; frames 20; screen; frames 200; screen; key D; frames 100; screen; frames 30; screen");
+		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; screen; key W; frames 3; release W; frames 20; screen; frames 200; screen; key D; frames 100; screen; frames 30; screen", args: "--editor");
 		List<float[]> at = playerOnScreen(run);
 		Assert.True(at[1][1] > at[0][1] + 40, "the jump rises");
 		Assert.InRange(at[2][1], at[0][1] - 15, at[0][1] + 15);
