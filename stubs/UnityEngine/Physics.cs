@@ -320,10 +320,21 @@ namespace UnityEngine
 		static RaycastHit[] cast(Ray ray, float radius, float maxDistance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in live())
+			// A ray of finite length only reaches boxes that meet the box round it.
+			bool bounded = !float.IsInfinity(maxDistance);
+			Vector3 end = ray.origin + ray.direction * (bounded ? maxDistance : 0);
+			Vector3 reachLo = new Vector3(Math.Min(ray.origin.x, end.x), Math.Min(ray.origin.y, end.y), Math.Min(ray.origin.z, end.z)) - Vector3.one * radius;
+			Vector3 reachHi = new Vector3(Math.Max(ray.origin.x, end.x), Math.Max(ray.origin.y, end.y), Math.Max(ray.origin.z, end.z)) + Vector3.one * radius;
+			foreach (Collider c in colliders)
 			{
-				if (c.gameObject.layer == 2) continue;
-				float t = enter(ray, c.bounds, radius, maxDistance);
+				if (!c.active || c.gameObject.layer == 2) continue;
+				Bounds box = c.bounds;
+				if (bounded)
+				{
+					Vector3 bl = box.min, bh = box.max;
+					if (bh.x < reachLo.x || bl.x > reachHi.x || bh.y < reachLo.y || bl.y > reachHi.y || bh.z < reachLo.z || bl.z > reachHi.z) continue;
+				}
+				float t = enter(ray, box, radius, maxDistance);
 				if (t >= 0) hits.Add(new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t });
 			}
 			return hits.ToArray();
@@ -376,47 +387,51 @@ namespace UnityEngine
 			}
 
 			Collider[] all = live().ToArray();
-			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			Rigidbody[] bodyOf = all.Select(c => c.attachedRigidbody).ToArray();
+			Vector3[] lo = all.Select(c => c.bounds.min).ToArray(), hi = all.Select(c => c.bounds.max).ToArray();
 			HashSet<Rigidbody> movingSet = new HashSet<Rigidbody>(moving);
 			Dictionary<long, Contact> now = new Dictionary<long, Contact>();
 			foreach (Rigidbody r in moving)
 			{
 				if (r.destroyed) continue;
-				Collider[] own = all.Where(c => bodyOf[c] == r).ToArray();
-				foreach (Collider c in own)
-					foreach (Collider o in all)
+				for (int ci = 0; ci < all.Length; ci++)
+				{
+					if (bodyOf[ci] != r) continue;
+					Collider c = all[ci];
+					for (int oi = 0; oi < all.Length; oi++)
 					{
-						if (bodyOf[o] == r || ignored(c, o)) continue;
-						Bounds a = c.bounds, b = o.bounds;
+						if (bodyOf[oi] == r) continue;
+						Bounds a = c.bounds;
+						if (bodyOf[oi] != null && movingSet.Contains(bodyOf[oi])) { lo[oi] = all[oi].bounds.min; hi[oi] = all[oi].bounds.max; }
+						Vector3 amin = a.min, amax = a.max, bmin = lo[oi], bmax = hi[oi];
+						if (amax.x < bmin.x - touching || bmax.x < amin.x - touching || amax.y < bmin.y - touching
+							|| bmax.y < amin.y - touching || amax.z < bmin.z - touching || bmax.z < amin.z - touching) continue;
+						Collider o = all[oi];
+						if (ignored(c, o)) continue;
 						Vector3 depth = Vector3.zero;
-						bool apart = false;
-						for (int i = 0; i < 3; i++)
-						{
-							depth[i] = Math.Min(a.max[i] - b.min[i], b.max[i] - a.min[i]);
-							if (depth[i] < -touching) apart = true;
-						}
-						if (apart) continue;
+						for (int i = 0; i < 3; i++) depth[i] = Math.Min(amax[i] - bmin[i], bmax[i] - amin[i]);
 						int axis = -1;
 						for (int i = 0; i < 3; i++)
 							if (!r.frozen(i) && (axis < 0 || depth[i] < depth[axis])) axis = i;
 						if (axis < 0) continue;
 						Vector3 normal = Vector3.zero;
-						normal[axis] = a.center[axis] < b.center[axis] ? -1 : 1;
+						normal[axis] = (amin[axis] + amax[axis]) < (bmin[axis] + bmax[axis]) ? -1 : 1;
 						if (depth[axis] > 0)
 						{
-							float share = bodyOf[o] != null && movingSet.Contains(bodyOf[o]) ? 0.5f : 1;
+							float share = bodyOf[oi] != null && movingSet.Contains(bodyOf[oi]) ? 0.5f : 1;
 							r.transform.position += normal * depth[axis] * share;
 						}
 						Vector3 v = r.velocity;
 						if (Vector3.Dot(v, normal) < 0) v[axis] = 0;
 						r.velocity = v;
-						Vector3 lo = Vector3.zero, hi = Vector3.zero;
-						for (int i = 0; i < 3; i++) { lo[i] = Math.Max(a.min[i], b.min[i]); hi[i] = Math.Min(a.max[i], b.max[i]); }
-						GameObject oa = r.gameObject, ob = bodyOf[o] != null ? bodyOf[o].gameObject : o.gameObject;
+						Vector3 from = Vector3.zero, to = Vector3.zero;
+						for (int i = 0; i < 3; i++) { from[i] = Math.Max(amin[i], bmin[i]); to[i] = Math.Min(amax[i], bmax[i]); }
+						GameObject oa = r.gameObject, ob = bodyOf[oi] != null ? bodyOf[oi].gameObject : o.gameObject;
 						long k = key(oa, ob);
 						if (!now.ContainsKey(k))
-							now[k] = new Contact { a = oa, b = ob, ca = c, cb = o, point = (lo + hi) / 2, normal = normal };
+							now[k] = new Contact { a = oa, b = ob, ca = c, cb = o, point = (from + to) / 2, normal = normal };
 					}
+				}
 			}
 
 			foreach (KeyValuePair<long, Contact> p in now)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// On the Free Build shelf: flint, three plank_4, premade_hammer, banana, bandages, cape. Run as
+// On the Free Build shelf: flint, three plank_4, premade_hammer, musilibar, bandages, cape. Run as
 // the editor runs, with no rocks or storm debris strewn about.
 public class InventoryTests
 {
@@ -59,13 +59,13 @@ public class InventoryTests
 	[Fact]
 	public void TheInventoryStoresSelectsCarriesAndDeselects()
 	{
-		GameRun run = play("click premade_hammer; click premade_hammer; frames 10; click banana; click banana; frames 10; screen; " + press("Alpha1") + "screen; "
+		GameRun run = play("click premade_hammer; click premade_hammer; frames 10; click musilibar; click musilibar; frames 10; screen; " + press("Alpha1") + "screen; "
 			+ "mouse 783 252; frames 2; down 0; frames 15; mouse 560 828; frames 10; up 0; frames 10; screen; "
 			+ "mouse 240 828; frames 2; down 0; frames 2; up 0; frames 5; screen; wheel -1; frames 3; screen; " + press("Alpha1") + "screen");
 		List<string[]> s = screens(run);
 		Assert.Contains("element \"frame(Clone)\" ui-frame-occupied at 80 828", s[0]);
 		Assert.Contains("object \"premade_hammer\" at 80 828", s[0]);
-		Assert.Contains("object \"banana\" at 240 828", s[0]);
+		Assert.Contains("object \"musilibar\" at 240 828", s[0]);
 		Assert.Contains("element \"frame(Clone)\" ui-frame-selected at 80 828", s[1]);
 		Assert.Contains("object \"premade_hammer(Clone)\" at 80 828", s[1]);
 		float[] player = at(s[1], "object \"player\""), hammer = at(s[1], "object \"premade_hammer\"");
@@ -82,7 +82,7 @@ public class InventoryTests
 	[Fact]
 	public void ADoubleClickWithEverySlotFullLeavesTheItemInTheWorld()
 	{
-		string store = doubleClick(783, 252) + doubleClick(808, 252) + doubleClick(833, 252) + string.Concat(new[] { "flint", "premade_hammer", "banana", "bandages" }.Select(n => "click " + n + "; click " + n + "; frames 25; "));
+		string store = doubleClick(783, 252) + doubleClick(808, 252) + doubleClick(833, 252) + string.Concat(new[] { "flint", "premade_hammer", "musilibar", "bandages" }.Select(n => "click " + n + "; click " + n + "; frames 25; "));
 		GameRun run = play(store + "screen; click cape; click cape; frames 10; screen");
 		List<string[]> s = screens(run);
 		Assert.Equal(10, s[0].Count(l => l.Contains("ui-frame-occupied")));
