@@ -16,6 +16,7 @@ public class ItemPropertyWetness : ItemProperty {
 		if (!canMakeWet()) {
 			return;
 		}
+		wetness += 0.1f;
 	}
 	
 	public void reset() {
@@ -61,6 +62,7 @@ public class ItemPropertyWetness : ItemProperty {
 		}
 		
 		if (canMakeWet() && randTicks % 10 == 0 && item.transform.position.y < WaterController.current.levelFor(item.gameObject.transform.position.x)) {
+			wetness += 0.1f;
 		}
 		
 		// The player keeps its own colours.

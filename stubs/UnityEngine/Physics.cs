@@ -1,7 +1,7 @@
 // Stand-in for the engine's physics, kept plain: colliders are world boxes; a rigidbody moves by
 // its velocity each fixed step (with gravity), is pushed out of other boxes along the shallowest
-// axis, and both sides get collision messages. Rays and sphere casts test the boxes. Joints keep
-// the values set on them and are not simulated.
+// axis (slowing by friction on what it rests on), and both sides get collision messages. Rays and
+// sphere casts test the boxes. Joints keep the values set on them and are not simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -252,7 +252,7 @@ namespace UnityEngine
 		static HashSet<long> ignoredPairs = new HashSet<long>();
 		static bool[,] ignoredLayers = new bool[32, 32];
 		static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
-		const float touching = 0.005f;
+		const float touching = 0.005f, friction = 0.6f;
 
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
@@ -423,6 +423,14 @@ namespace UnityEngine
 						}
 						Vector3 v = r.velocity;
 						if (Vector3.Dot(v, normal) < 0) v[axis] = 0;
+						// Resting on something, the body slows sideways by friction (0.6, the
+						// engine's default material).
+						if (axis == 1 && normal.y > 0)
+						{
+							Vector3 side = new Vector3(v.x, 0, v.z);
+							float slow = Math.Min(side.magnitude, friction * -gravity.y * dt);
+							if (slow > 0) v -= side.normalized * slow;
+						}
 						r.velocity = v;
 						Vector3 from = Vector3.zero, to = Vector3.zero;
 						for (int i = 0; i < 3; i++) { from[i] = Math.Max(amin[i], bmin[i]); to[i] = Math.Min(amax[i], bmax[i]); }

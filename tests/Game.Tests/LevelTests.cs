@@ -40,7 +40,7 @@ public class LevelTests
 		string[] screen = intoTheNextLevel.Value.LastScreen;
 		Func<string, int> count = name => screen.Count(l => l.StartsWith("object \"" + name));
 		Assert.Equal(1, count("stick_4"));
-		Assert.Equal(2, count("flint"));
+		Assert.Equal(3, count("flint")); // the spawner's two and the one on the shelf
 		Assert.Equal(8, count("fish-"));
 		Assert.Equal(1, count("tree"));
 		Assert.Equal(1, count("secret"));

@@ -31,7 +31,7 @@ public class MovementTests
 	[Fact]
 	public void CrawlingPassesTheLowCeilingTheCameraFollowsAndAFilledCellSendsBackToTheStart()
 	{
-		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; key D; frames 130; screen; key S; frames 150; release S; screen; frames 400; screen; frames 100; release D; frames 60; screen; " + GameRun.QuickSave, args: "--editor");
+		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; key D; frames 130; screen; key S; frames 150; release S; screen; frames 400; screen; frames 130; release D; frames 60; screen; " + GameRun.QuickSave, args: "--editor");
 		List<float[]> at = playerOnScreen(run);
 		List<float> view = viewX(run);
 		Assert.True(at[1][0] > at[0][0] + 50, "crawling goes under the ceiling");

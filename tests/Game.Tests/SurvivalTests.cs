@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using Xunit;
+
+public class SurvivalTests
+{
+	// From the intro into islanda-050-005, whose shelf holds dried leaves against a wall, a flint,
+	// a fireplace and a plank. Run as the editor runs.
+	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 260; ";
+
+	const string die = "key LeftControl; frames 1; release LeftControl; ";
+
+	static GameRun play(string commands) { return GameRun.Run(GameRun.Play("normal") + "; " + commands, args: "--editor"); }
+
+	static List<string[]> screens(GameRun run) { return run.Output.Split("screen at frame").Skip(1).Select(s => s.Split('\n')).ToList(); }
+
+	static string lastFade(string[] screen) { return screen.Last(l => l.StartsWith("fade")); }
+
+	static float[] at(JsonElement player) { JsonElement p = player.GetProperty("currentPosition"); return new[] { p.GetProperty("x").GetSingle(), p.GetProperty("y").GetSingle() }; }
+
+	[Fact]
+	public void ThirstWetnessColdAndHungerShowTheirIcons()
+	{
+		List<string[]> s = screens(play("frames 300; screen; frames 4800; screen"));
+		foreach (string icon in new[] { "Thirsty", "Wet", "Chilly" })
+			Assert.Contains(s[0], l => l.StartsWith("text \"" + icon + "\""));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Hungry\""));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Hungry\""));
+	}
+
+	[Fact]
+	public void DyingWithoutACampfireStartsTheIntroAgain()
+	{
+		GameRun run = play("frames 30; key D; frames 60; release D; " + die + "frames 50; screen; frames 100; screen; " + GameRun.QuickSave);
+		List<string[]> s = screens(run);
+		Assert.True(float.Parse(lastFade(s[0]).Split(' ')[1]) >= 0.5f, "the death fade darkens the screen");
+		JsonElement player = run.Json("islanda/player.txt");
+		Assert.Equal("islanda-049-005", player.GetProperty("currentLevel").GetString());
+		Assert.InRange(at(player)[0], 75, 76);
+	}
+
+	[Fact]
+	public void FlintSetsLeavesAlightTheFireSpreadsToACampfireAndTheDeadComeBackThere()
+	{
+		GameRun run = play(intoTheNextLevel + "mouse 783 203; frames 30; mouse 783 223; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "mouse 727 212; frames 2; down 1; frames 2; up 1; frames 20; mouse 80 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; "
+			+ "mouse 851 377; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 600; screen; " + die + "frames 150; " + GameRun.QuickSave);
+		List<string[]> s = screens(run);
+		Assert.Contains("text \"Set Fire\" at 851 377", s[0]);
+		Assert.Contains(s[1], l => l.StartsWith("text \"Campfire\""));
+		JsonElement player = run.Json("islanda/player.txt");
+		Assert.Equal("islanda-050-005", player.GetProperty("currentLevel").GetString());
+		JsonElement campfire = player.GetProperty("campfireInformation");
+		Assert.True(campfire.GetProperty("exists").GetBoolean());
+		Assert.InRange(at(player)[0], campfire.GetProperty("x").GetSingle() - 2, campfire.GetProperty("x").GetSingle() + 2);
+	}
+
+	[Fact]
+	public void APlankLightsTheFireplace()
+	{
+		List<string[]> s = screens(play(intoTheNextLevel + "mouse 840 204; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "mouse 822 210; frames 2; down 1; frames 2; up 1; frames 20; mouse 160 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; "
+			+ "mouse 852 377; frames 5; up 0; frames 10; key LeftAlt; frames 2; screen"));
+		Assert.Contains("text \"Light\" at 852 377", s[0]);
+		Assert.Contains(s[1], l => l.StartsWith("text \"Plank on fire\""));
+	}
+}
