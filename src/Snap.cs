@@ -13,9 +13,21 @@ public class SnapHelper {
   }
 
   /// <summary>
-  /// Empty; snapping is never applied.
+  /// With snapping on, puts the dragged object on the nearest location offered this frame. The
+  /// locations are then forgotten; they are offered again while they stay within reach.
   /// </summary>
   public void updateSnap() {
+    SnapLocation nearest = null;
+    foreach (var location in locations) {
+      if (nearest == null || Vector3.Distance(location.position, obj.transform.position) < Vector3.Distance(nearest.position, obj.transform.position)) {
+        nearest = location;
+      }
+    }
+    if (nearest != null && ConstructionScreen.snapEnabled) {
+      obj.transform.position = nearest.position;
+      obj.transform.rotation = nearest.rotation;
+    }
+    locations.Clear();
   }
 }
 

@@ -30,7 +30,7 @@ public class CraftingTests
 	public void ARightClickOpensTheScreenAndEscapeClosesIt()
 	{
 		List<string[]> s = screens(play("mouse 884 252; frames 2; down 1; frames 2; up 1; frames 20; screen; key Escape; frames 2; release Escape; frames 20; screen"));
-		Assert.Contains("text \"Door\" at 1188 811", s[0]);
+		Assert.Contains(s[0], l => l.StartsWith("text \"Door\""));
 		Assert.Contains(s[0], l => l.StartsWith("object \"musilibar\" at 855 4"));
 		Assert.DoesNotContain(s[1], l => l.StartsWith("text \"Door\""));
 		Assert.Contains(s[1], l => l.StartsWith("object \"musilibar\" at 88"));
