@@ -49,7 +49,7 @@ public class LevelWeather {
 			backdrop.transform.position = Vector3.zero;
 		}
 		if(UnityEngine.Random.Range(0f, 50f) < rainFrequency * getAmount()){
-			RainDrop drop = spawn("weather/raindrop").AddComponent("RainDrop") as RainDrop;
+			RainDrop drop = spawn(hail ? "weather/hailstone" : "weather/raindrop").AddComponent("RainDrop") as RainDrop;
 			drop.hail = hail;
 		}
 		if(UnityEngine.Random.Range(0f, 50f) < debrisFrequency * getAmount()){

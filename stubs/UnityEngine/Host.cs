@@ -365,13 +365,15 @@ namespace UnityEngine
 
 		static string at(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0:F0} {1:F0}", p.x, p.y); }
 
-		// What a player would see: where the view is, each visible text, interface element and
-		// moving object, and the fade.
+		// What a player would see: where the view is, the ambient light, each visible text,
+		// interface element and moving object, and the fade.
 		static void screen()
 		{
 			Console.WriteLine("screen at frame " + Time.frameCount);
 			Vector3 view = Camera.allCameras[0].transform.position;
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "view {0:F2} {1:F2}", view.x, view.y));
+			Color sky = RenderSettings.ambientLight;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ambient {0:F2} {1:F2} {2:F2}", sky.r, sky.g, sky.b));
 			float fade = 0;
 			foreach (GameObject go in GameObject.all.ToArray())
 			{
