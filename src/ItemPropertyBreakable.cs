@@ -23,7 +23,7 @@ public class ItemPropertyBreakable : ItemProperty {
 		if(i.hasProperty("Breakable")) {
 			return false;
 		}
-		if(i.hasProperty("Growable")) {
+		if(i.hasProperty("Grow")) {
 			return false;
 		}
 		if(i.hasProperty("GrowChildren")) {

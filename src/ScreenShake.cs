@@ -6,10 +6,10 @@ public class ScreenShake {
   public int nextShake = 10;
 
   /// <summary>
-  /// Does nothing, so currentMagnitude is never raised here and the shake stays at zero.
+  /// Raises the shake to amount; update lets it die away.
   /// </summary>
   public void shake(float amount) {
-
+    currentMagnitude = Mathf.Max(currentMagnitude, amount);
   }
 
   public void update() {

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using Xunit;
+
+// In islanda-050-005, reached from the intro (run as the editor runs): a pick on the shelf, a
+// crate beside the placed stick, a chicken, and farming dirt with a seed over it.
+public class ToolsAndAnimalsTests
+{
+	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
+
+	static GameRun play(string commands) { return GameRun.Run(GameRun.Play("normal") + "; " + intoTheNextLevel + commands, args: "--editor"); }
+
+	static List<string[]> screens(GameRun run) { return run.Output.Split("screen at frame").Skip(1).Select(s => s.Split('\n')).ToList(); }
+
+	static float[] at(string[] screen, string name)
+	{
+		return screen.First(l => l.StartsWith("object \"" + name + "\"")).Split(' ').Reverse().Take(2).Reverse().Select(float.Parse).ToArray();
+	}
+
+	[Fact]
+	public void APickBreaksTheCrateAndHoldingTheRightButtonThrowsIt()
+	{
+		string swing = "mouse 873 95; frames 2; down 0; frames 2; up 0; frames 35; ";
+		List<string[]> s = screens(play("mouse 755 198; frames 30; mouse 755 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; screen; " + swing + swing + swing + swing + swing + "frames 10; screen; "
+			+ "mouse 1100 300; frames 2; down 1; frames 8; up 1; frames 20; screen"));
+		Assert.Contains(s[0], l => l.StartsWith("object \"crate\""));
+		Assert.DoesNotContain(s[1], l => l.StartsWith("object \"crate\""));
+		Assert.Equal(4, s[1].Count(l => l.StartsWith("object \"cratepiece")));
+		float[] player = at(s[2], "player"), pick = at(s[2], "premade_pick");
+		Assert.True(pick[0] > player[0] + 50 && pick[1] > player[1] + 50, "the pick flies towards the pointer");
+	}
+
+	[Fact]
+	public void ASeedOnFarmingDirtGrowsAPlantAndTheChickenRunsFromThePlayer()
+	{
+		GameRun run = play("screen; frames 100; screen; " + GameRun.QuickSave);
+		List<string[]> s = screens(run);
+		Assert.Contains(s[0], l => l.StartsWith("object \"yarrow\""));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"seed_yarrow\""));
+		float chicken = at(s[0], "chicken")[0], player = at(s[0], "player")[0];
+		Assert.True(chicken > player + 200, "the chicken keeps away");
+		JsonElement plant = run.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray()
+			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "yarrow");
+		JsonElement grow = plant.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyGrow");
+		Assert.True(grow.GetProperty("growProgress").GetInt32() > 100);
+	}
+}
