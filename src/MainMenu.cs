@@ -111,16 +111,9 @@ public class MainMenu:MonoBehaviour {
 		if(inMainMenu){
 		    // Developer key that skips the mode picker and starts straight away.
 		    if(KeyboardTools.GetDeveloperKeyDown(KeyCode.F1)){
-				inMainMenu = false;
-				PlayerState.loadPlayerState();
-
-				if(PlayerState.playerState != null){
-					Player.current.loadState();
-					Player.current.resetCamera();
-				} else {
-					Player.current.showIntro();
-				}
-
+				// Starts the base game the way its Play button does, by the fade below.
+				gameContext = "islanda";
+				startingGame = Mathf.Max(startingGame, 0.01f);
 			}
 		}
 

@@ -112,10 +112,11 @@ namespace UnityEngine
 	{
 		internal static string typed = string.Empty;
 
-		// The one text field there is has the focus: what was typed is added to it.
+		// The one text field there is has the focus: what was typed is added to it, a backspace
+		// taking away the last character.
 		public static string TextArea(Rect position, string text)
 		{
-			text += typed;
+			foreach (char c in typed) text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;
 			typed = string.Empty;
 			return text;
 		}
@@ -433,18 +434,21 @@ namespace UnityEngine
 				case "up": Input.buttons[int.Parse(rest)] = false; break;
 				case "wheel": Input.wheel = Resources.number(rest); break;
 				case "click": click(rest); break;
-				case "type": GUI.typed += rest.Replace("\\n", "\n"); break;
+				case "type": GUI.typed += rest.Replace("\\n", "\n").Replace("\\b", "\b"); break;
 				case "screen": screen(); break;
 				default: Console.Error.WriteLine("unknown command: " + line); break;
 			}
 		}
 
 		// Hands control to the frame loop: commands come from the file named on the command line,
-		// else from standard input; --editor runs as the editor does.
+		// else from standard input; --editor runs as the editor does, --platform NAME on another
+		// platform (OSXPlayer, WindowsPlayer; LinuxPlayer by default).
 		public static void Run(string[] args)
 		{
 			Application.isEditor = args.Contains("--editor");
-			string file = args.FirstOrDefault(a => !a.StartsWith("--"));
+			int platform = Array.IndexOf(args, "--platform");
+			if (platform >= 0) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[platform + 1]);
+			string file = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || args[i - 1] != "--platform")).FirstOrDefault();
 			TextReader input = file != null ? new StreamReader(file) : Console.In;
 			string line;
 			while (!quitting && (line = input.ReadLine()) != null)
