@@ -389,7 +389,7 @@ namespace UnityEngine
 				TextMesh t = go.GetComponent<TextMesh>();
 				if (t != null && t.text.Trim().Length > 0)
 					Console.WriteLine("text \"" + t.text.Replace("\n", "\\n") + "\" at " + at(p));
-				else if (go.rigidbody != null)
+				else if (go.rigidbody != null || (go.collider == null && go.GetComponent<MonoBehaviour>() != null))
 					Console.WriteLine("object \"" + go.name + "\" at " + at(p));
 				else if ((go.layer == 20 || go.layer == 26) && go.collider != null && go.collider.enabled)
 					Console.WriteLine("element \"" + go.name + "\"" + look(go.renderer.material) + " at " + at(p));

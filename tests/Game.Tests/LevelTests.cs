@@ -39,11 +39,11 @@ public class LevelTests
 	{
 		string[] screen = intoTheNextLevel.Value.LastScreen;
 		Func<string, int> count = name => screen.Count(l => l.StartsWith("object \"" + name));
-		Assert.Equal(1, count("stick_4"));
-		Assert.Equal(3, count("flint")); // the spawner's two and the one on the shelf
+		Assert.Equal(1, count("stick_4\""));
+		Assert.Equal(3, count("flint\"")); // the spawner's two and the one on the shelf
 		Assert.Equal(8, count("fish-"));
-		Assert.Equal(1, count("tree"));
-		Assert.Equal(1, count("secret"));
+		Assert.Equal(1, count("tree\""));
+		Assert.Equal(1, count("secret\""));
 		Assert.True(count("plank_") >= 4, "bridge, pier and support planks");
 		Assert.True(count("anchor_link") >= 4, "their links");
 		Assert.True(names(intoTheNextLevel.Value.Json("islanda/islanda-050-005.txt")).Count(n => n == "rope") >= 6, "rope, vertical rope and vines");

@@ -3,8 +3,8 @@ using System.Linq;
 using System.Text.Json;
 using Xunit;
 
-// In islanda-050-005, reached from the intro (run as the editor runs): a pick on the shelf, a
-// crate beside the placed stick, a chicken, and farming dirt with a seed over it.
+// In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
+// shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -39,11 +39,22 @@ public class ToolsAndAnimalsTests
 		List<string[]> s = screens(run);
 		Assert.Contains(s[0], l => l.StartsWith("object \"yarrow\""));
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"seed_yarrow\""));
-		float chicken = at(s[0], "chicken")[0], player = at(s[0], "player")[0];
-		Assert.True(chicken > player + 200, "the chicken keeps away");
+		float[] chicken = at(s[0], "chicken"), running = at(s[0], "running");
+		Assert.True(chicken[0] > at(s[0], "player")[0] + 200, "the chicken keeps away");
+		Assert.InRange(running[1] - chicken[1], 10, 40);
 		JsonElement plant = run.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray()
 			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "yarrow");
 		JsonElement grow = plant.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyGrow");
 		Assert.True(grow.GetProperty("growProgress").GetInt32() > 100);
+	}
+
+	[Fact]
+	public void ARifleFiresABulletTowardsThePointer()
+	{
+		List<string[]> s = screens(play("mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1300 300; frames 20; screen; down 0; frames 2; up 0; frames 5; screen; frames 10; screen"));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
+		float[] first = at(s[1], "bullet"), later = at(s[2], "bullet");
+		Assert.True(later[0] > first[0] + 50 && later[1] > first[1] + 20, "the bullet flies up and right, towards the pointer");
 	}
 }
