@@ -30,6 +30,19 @@ public class SurvivalTests
 	}
 
 	[Fact]
+	public void HailFreezesThePlayerAndTheColdHurts()
+	{
+		// Not as the editor runs, so that the hail falls; F9 turns on the developer keys, U brings
+		// hail and T speeds up its coming.
+		GameRun run = GameRun.Run(GameRun.Play("normal") + "; " + press("F9") + press("U") + "key T; frames 400; release T; frames 2600; screen");
+		string[] s = screens(run)[0];
+		Assert.Contains(s, l => l.StartsWith("text \"Freezing\""));
+		Assert.Contains(s, l => l.StartsWith("text \"Sniffling\\nNose\""));
+	}
+
+	static string press(string key) { return "key " + key + "; frames 1; release " + key + "; "; }
+
+	[Fact]
 	public void DyingWithoutACampfireStartsTheIntroAgain()
 	{
 		GameRun run = play("frames 30; key D; frames 60; release D; " + die + "frames 50; screen; frames 100; screen; " + GameRun.QuickSave);
