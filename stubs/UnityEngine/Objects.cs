@@ -128,11 +128,11 @@ namespace UnityEngine
 			return AddComponent(t);
 		}
 
-		public Component AddComponent(Type t) { return attach((Component)Activator.CreateInstance(t)); }
+		internal Component AddComponent(Type t) { return attach((Component)Activator.CreateInstance(t)); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type t)
+		internal Component GetComponent(Type t)
 		{
 			foreach (Component c in components)
 				if (!c.destroyed && t.IsInstanceOfType(c)) return c;
@@ -364,12 +364,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			return _position + _rotation * new Vector3(p.x * _lossyScale.x, p.y * _lossyScale.y, p.z * _lossyScale.z);
-		}
-
-		internal Vector3 InverseTransformPoint(Vector3 p)
-		{
-			Vector3 l = Quaternion.Inverse(_rotation) * (p - _position);
-			return new Vector3(div(l.x, _lossyScale.x), div(l.y, _lossyScale.y), div(l.z, _lossyScale.z));
 		}
 
 		public void Translate(Vector3 v) { position = _position + _rotation * v; }
