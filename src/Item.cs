@@ -2011,7 +2011,9 @@ public class Item : MonoBehaviour {
 	
 	public void damage(ItemPropertyDamage dam){
 		if (this == Player.current.item) {
-			if (ModificationScreen.current != null){
+			// A modification screen pauses harm to the player, but not the sickness of what the
+			// player drinks there (ItemPropertyContainer).
+			if (ModificationScreen.current != null && !(dam is ItemPropertyDamageSick)){
 				return;
 			}
 			if (MainMenu.gameContext == "housing"){

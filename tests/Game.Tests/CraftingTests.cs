@@ -75,6 +75,17 @@ public class CraftingTests
 	}
 
 	[Fact]
+	public void SeaWaterMakesThePlayerSick()
+	{
+		// The intro's bucket lies in the sea, full of sea water.
+		GameRun run = GameRun.Run(GameRun.Play("normal") + "; frames 100; click bucket; click bucket; frames 20; " + open
+			+ drag(80, 828, 650, 400, 692, 418) + "key Escape; frames 2; release Escape; frames 20; screen", args: "--editor");
+		List<string[]> s = screens(run);
+		Assert.Contains(s[0], l => l.StartsWith("text \"Drink\""));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Food/Water\\nPoisoning\""));
+	}
+
+	[Fact]
 	public void ABandageTakesAwayTheDamage()
 	{
 		// In the intro's sea the player runs out of breath and is drowning; the bandages come from
