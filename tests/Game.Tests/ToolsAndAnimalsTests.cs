@@ -4,7 +4,8 @@ using System.Text.Json;
 using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
-// shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it.
+// shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
+// random island has a crab; Free Build a firecracker.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -49,12 +50,43 @@ public class ToolsAndAnimalsTests
 	}
 
 	[Fact]
-	public void ARifleFiresABulletTowardsThePointer()
+	public void ARifleShotKillsTheChickenWhoseCarcassComesApartInTheCraftingScreen()
 	{
-		List<string[]> s = screens(play("mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1300 300; frames 20; screen; down 0; frames 2; up 0; frames 5; screen; frames 10; screen"));
+		// The rifle aims 7 degrees above the pointer, so the pointer is held under the chicken by the far wall.
+		GameRun run = play("mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 20; screen; down 0; frames 2; up 0; frames 10; screen; frames 55; "
+			+ "mouse 1550 108; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
+			+ "mouse 692 347; frames 5; up 0; frames 20; " + GameRun.QuickSave);
+		List<string[]> s = screens(run);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
-		float[] first = at(s[1], "bullet"), later = at(s[2], "bullet");
-		Assert.True(later[0] > first[0] + 50 && later[1] > first[1] + 20, "the bullet flies up and right, towards the pointer");
+		Assert.True(at(s[1], "bullet")[0] > at(s[1], "player")[0] + 50, "the bullet flies towards the pointer");
+		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"chicken\""));
+		Assert.Contains("object \"chicken_carcass\" at 852 427", s[2]);
+		Assert.Contains("element \"animal_meat\" at 782 427", s[2]);
+		Assert.Contains("object \"animal_meat\" at 650 400", s[3]);
+		Assert.Contains(s[3], l => l.StartsWith("text \"Eat\""));
+		JsonElement hunger = run.Json("islanda/player.txt").GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == "ItemPropertyHunger");
+		Assert.True(hunger.GetProperty("hunger").GetSingle() < -15000);
+	}
+
+	[Fact]
+	public void TheCrabOnTheRandomIslandBitesThePlayerWhoComesClose()
+	{
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; screen; key D; frames 200; release D; screen", args: "--editor"));
+		Assert.Contains(s[0], l => l.StartsWith("object \"crab\""));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Open\\nWound\""));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Open\\nWound\""));
+	}
+
+	[Fact]
+	public void AFirecrackerLitWithFlintExplodesWhenItsFuseHasBurnt()
+	{
+		// Free Build: the firecracker lies on the low ceiling beside the start.
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("housing") + "; frames 60; click flint; click flint; frames 20; mouse 337 127; frames 2; down 1; frames 2; up 1; frames 20; "
+			+ "mouse 80 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; mouse 855 377; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 400; screen; frames 150; screen", args: "--editor"));
+		Assert.Contains("text \"Light Fuse\" at 855 377", s[0]);
+		Assert.Contains(s[1], l => l.StartsWith("object \"firecracker\""));
+		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"firecracker\""));
+		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 40, "the blast throws the flint away");
 	}
 }
