@@ -5,7 +5,7 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
-// random island has a crab; Free Build a firecracker.
+// random island has a crab; Free Build a firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -88,5 +88,28 @@ public class ToolsAndAnimalsTests
 		Assert.Contains(s[1], l => l.StartsWith("object \"firecracker\""));
 		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"firecracker\""));
 		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 40, "the blast throws the flint away");
+	}
+
+	// Free Build: a door on the floor and a bed on a shelf far to the right are fixed in the construction screen.
+	const string buildTheDoorAndTheBed = "; frames 60; key Space; frames 2; release Space; frames 30; mouse 1237 125; frames 2; down 0; frames 15; up 0; frames 10; "
+		+ "mouse 1319 260; frames 2; down 0; frames 15; up 0; frames 10; down 1; frames 2; up 1; frames 30; ";
+
+	[Fact]
+	public void AClickOpensABuiltDoorThatThePlayerIsFarFrom()
+	{
+		GameRun run = GameRun.Run(GameRun.Play("housing") + buildTheDoorAndTheBed + "mouse 1232 125; frames 2; down 0; frames 2; up 0; frames 30; " + GameRun.QuickSave, args: "--editor");
+		JsonElement door = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray()
+			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "woodendoor");
+		Assert.True(door.GetProperty("kinematic").GetBoolean());
+		Assert.True(door.GetProperty("position").GetProperty("x").GetSingle() - run.Json("housing/player.txt").GetProperty("currentPosition").GetProperty("x").GetSingle() > 5);
+		Assert.Equal(1, door.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyDoor").GetProperty("openProgress").GetSingle());
+	}
+
+	[Fact]
+	public void HoldingTheButtonOnABuiltBedSleepsTheDayAway()
+	{
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("housing") + buildTheDoorAndTheBed + "screen; mouse 1322 257; frames 2; down 0; frames 600; up 0; frames 5; screen", args: "--editor"));
+		Assert.StartsWith("ambient 0.6", s[0][2]);
+		Assert.StartsWith("ambient 0.1", s[1][2]);
 	}
 }
