@@ -5,7 +5,7 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
-// random island has a crab; Free Build a firecracker, a door and a bed.
+// random island has a bird and a crab; Free Build an axe, a plank, a firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -34,7 +34,7 @@ public class ToolsAndAnimalsTests
 	}
 
 	[Fact]
-	public void ASeedOnFarmingDirtGrowsAPlantAndTheChickenRunsFromThePlayer()
+	public void ASeedOnFarmingDirtGrowsAPlantTheChickenRunsFromThePlayerAndTheFishSwim()
 	{
 		GameRun run = play("screen; frames 100; screen; " + GameRun.QuickSave);
 		List<string[]> s = screens(run);
@@ -43,6 +43,7 @@ public class ToolsAndAnimalsTests
 		float[] chicken = at(s[0], "chicken"), running = at(s[0], "running");
 		Assert.True(chicken[0] > at(s[0], "player")[0] + 200, "the chicken keeps away");
 		Assert.InRange(running[1] - chicken[1], 10, 40);
+		Assert.NotEqual(at(s[0], "fish-6"), at(s[1], "fish-6"));
 		JsonElement plant = run.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray()
 			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "yarrow");
 		JsonElement grow = plant.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyGrow");
@@ -70,12 +71,26 @@ public class ToolsAndAnimalsTests
 	}
 
 	[Fact]
-	public void TheCrabOnTheRandomIslandBitesThePlayerWhoComesClose()
+	public void OnTheRandomIslandABirdFliesAndACrabBitesThePlayerWhoComesClose()
 	{
 		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; screen; key D; frames 200; release D; screen", args: "--editor"));
+		Assert.True(at(s[1], "bird1")[1] > at(s[0], "bird1")[1] + 30, "the bird flies up");
 		Assert.Contains(s[0], l => l.StartsWith("object \"crab\""));
 		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Open\\nWound\""));
 		Assert.Contains(s[1], l => l.StartsWith("text \"Open\\nWound\""));
+	}
+
+	[Fact]
+	public void AnAxeCutsAPlankApart()
+	{
+		// Free Build: the axe lies on the third shelf, a plank of three sticks on a block left of the start.
+		string swing = "mouse 157 116; frames 2; down 0; frames 2; up 0; frames 35; ";
+		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 30; release A; frames 20; "
+			+ swing + swing + swing + swing + "frames 10; screen; " + GameRun.QuickSave, args: "--editor");
+		Assert.Equal(2, screens(run)[0].Count(l => l.StartsWith("object \"plank_3\"")));
+		IEnumerable<int> sticks = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
+			.Where(i => i.GetProperty("name").GetString() == "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
+		Assert.Equal(new[] { 1, 2 }, sticks.OrderBy(n => n));
 	}
 
 	[Fact]
