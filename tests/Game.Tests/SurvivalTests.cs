@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class SurvivalTests
@@ -77,5 +79,26 @@ public class SurvivalTests
 			+ "mouse 852 377; frames 5; up 0; frames 10; key LeftAlt; frames 2; screen"));
 		Assert.Contains("text \"Light\" at 852 377", s[0]);
 		Assert.Contains(s[1], l => l.StartsWith("text \"Plank on fire\""));
+	}
+
+	[Fact]
+	public void ALeafBurntNearlyThroughBurnsAway()
+	{
+		// The saved level is given one burning leaf whose charring is just short of 100.
+		GameRun first = play(intoTheNextLevel + GameRun.QuickSave);
+		string path = Path.Combine(first.SaveFolder, "islanda", "islanda-050-005.txt");
+		JsonNode level = JsonNode.Parse(File.ReadAllText(path));
+		JsonArray items = level["items"].AsArray();
+		int leaf = items.Select(i => JsonNode.Parse((string)i)).ToList().FindIndex(i => (string)i["name"] == "driedleaves");
+		JsonNode burning = JsonNode.Parse((string)items[leaf]);
+		burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyOnFire\", \"amount\": 1}"));
+		burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyDamageCharred\", \"severity\": 99.95}"));
+		items[leaf] = burning.ToJsonString();
+		File.WriteAllText(path, level.ToJsonString());
+
+		GameRun again = GameRun.Run(GameRun.Play("normal") + "; frames 60; " + GameRun.QuickSave, first.Home, "--editor");
+		IEnumerable<string> leaves = again.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray().Select(i => i.GetString()).Where(i => i.Contains("\"driedleaves\""));
+		Assert.Equal(3, leaves.Count());
+		Assert.Contains(leaves, l => l.Contains("ItemPropertyOnFire"));
 	}
 }
