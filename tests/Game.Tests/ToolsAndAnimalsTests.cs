@@ -5,7 +5,7 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
-// random island has a bird and a crab; Free Build an axe, a plank, a firecracker, a door and a bed.
+// random island has a bird, a crab, a tree and an axe; Free Build an axe, a plank, a firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -91,6 +91,20 @@ public class ToolsAndAnimalsTests
 		IEnumerable<int> sticks = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
 			.Where(i => i.GetProperty("name").GetString() == "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
 		Assert.Equal(new[] { 1, 2 }, sticks.OrderBy(n => n));
+	}
+
+	[Fact]
+	public void AnAxeFellsATree()
+	{
+		// The random island: a tree and an axe left of the start. The cut trunk keeps its lowest section and its joint.
+		string swing = "mouse 1213 530; frames 2; down 0; frames 2; up 0; frames 35; ";
+		GameRun run = GameRun.Run(GameRun.Play("random") + "; frames 100; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 15; release A; frames 20; "
+			+ swing + swing + swing + swing + GameRun.QuickSave, args: "--editor");
+		List<JsonElement> trees = run.Json("random/random-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
+			.Where(i => i.GetProperty("name").GetString() == "tree").ToList();
+		Assert.Equal(2, trees.Count);
+		JsonElement stump = trees.Single(t => t.GetProperty("properties").EnumerateArray().Any(p => p.GetProperty("__type").GetString() == "ItemPropertyJoint"));
+		Assert.Equal("trunk1", stump.GetProperty("heirachy").GetProperty("children").EnumerateArray().Single().GetProperty("name").GetString());
 	}
 
 	[Fact]
