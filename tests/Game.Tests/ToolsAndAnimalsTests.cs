@@ -5,7 +5,7 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
-// random island has a bird, a crab, a tree and an axe; Free Build an axe, a plank, a firecracker, a door and a bed.
+// random island has a bird, a crab, a beehive, a tree and an axe; Free Build an axe, a plank, a firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
@@ -91,6 +91,17 @@ public class ToolsAndAnimalsTests
 		IEnumerable<int> sticks = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
 			.Where(i => i.GetProperty("name").GetString() == "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
 		Assert.Equal(new[] { 1, 2 }, sticks.OrderBy(n => n));
+	}
+
+	[Fact]
+	public void ABeehiveThrownBesideThePlayerLetsOutBeesThatSting()
+	{
+		// The random island's beehive is dragged into the first slot (a dragged hive is no longer held still), selected and thrown.
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; mouse 1144 532; frames 2; down 0; frames 15; mouse 80 828; frames 10; up 0; frames 10; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 10; mouse 1215 522; frames 2; down 1; frames 8; up 1; frames 15; screen; frames 100; screen", args: "--editor"));
+		Assert.Contains("object \"beehive\" at 1215 542", s[0]);
+		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Stung\""));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Stung\""));
 	}
 
 	[Fact]
