@@ -134,14 +134,29 @@ public class ToolsAndAnimalsTests
 	const string buildTheDoorAndTheBed = "; frames 60; key Space; frames 2; release Space; frames 30; mouse 1237 125; frames 2; down 0; frames 15; up 0; frames 10; "
 		+ "mouse 1319 260; frames 2; down 0; frames 15; up 0; frames 10; down 1; frames 2; up 1; frames 30; ";
 
+	static JsonElement savedDoor(GameRun run)
+	{
+		return run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray()
+			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "woodendoor");
+	}
+
 	[Fact]
 	public void AClickOpensABuiltDoorThatThePlayerIsFarFrom()
 	{
 		GameRun run = GameRun.Run(GameRun.Play("housing") + buildTheDoorAndTheBed + "mouse 1232 125; frames 2; down 0; frames 2; up 0; frames 30; " + GameRun.QuickSave, args: "--editor");
-		JsonElement door = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray()
-			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "woodendoor");
+		JsonElement door = savedDoor(run);
 		Assert.True(door.GetProperty("kinematic").GetBoolean());
 		Assert.True(door.GetProperty("position").GetProperty("x").GetSingle() - run.Json("housing/player.txt").GetProperty("currentPosition").GetProperty("x").GetSingle() > 5);
+		Assert.Equal(1, door.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyDoor").GetProperty("openProgress").GetSingle());
+	}
+
+	[Fact]
+	public void ADoorBuiltNearThePlayerOpensByItself()
+	{
+		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; key Space; frames 2; release Space; frames 30; mouse 1237 125; frames 2; down 0; frames 15; mouse 290 116; frames 20; up 0; frames 10; "
+			+ "down 1; frames 2; up 1; frames 40; " + GameRun.QuickSave, args: "--editor");
+		JsonElement door = savedDoor(run);
+		Assert.True(door.GetProperty("kinematic").GetBoolean());
 		Assert.Equal(1, door.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyDoor").GetProperty("openProgress").GetSingle());
 	}
 
