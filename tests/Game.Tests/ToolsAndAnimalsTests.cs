@@ -5,7 +5,8 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
-// random island has a bird, a crab, a beehive, a tree and an axe; Free Build an axe, a plank, a firecracker, a door and a bed.
+// random island has a bird, a crab, a beehive, a tree and an axe; Free Build an axe, a plank, a
+// firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
