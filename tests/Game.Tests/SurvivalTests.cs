@@ -56,14 +56,16 @@ public class SurvivalTests
 	}
 
 	[Fact]
-	public void FlintSetsLeavesAlightTheFireSpreadsToACampfireAndTheDeadComeBackThere()
+	public void FlintSetsLeavesAlightTheFireSpreadsToAWarmingCampfireAndTheDeadComeBackThere()
 	{
 		GameRun run = play(intoTheNextLevel + "mouse 783 203; frames 30; mouse 783 223; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
 			+ "mouse 727 212; frames 2; down 1; frames 2; up 1; frames 20; mouse 80 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; "
 			+ "mouse 851 377; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 600; screen; " + die + "frames 150; " + GameRun.QuickSave);
 		List<string[]> s = screens(run);
 		Assert.Contains("text \"Set Fire\" at 851 377", s[0]);
+		Assert.Contains(s[0], l => l.StartsWith("text \"Chilly\""));
 		Assert.Contains(s[1], l => l.StartsWith("text \"Campfire\""));
+		Assert.DoesNotContain(s[1], l => l.StartsWith("text \"Chilly\""));
 		JsonElement player = run.Json("islanda/player.txt");
 		Assert.Equal("islanda-050-005", player.GetProperty("currentLevel").GetString());
 		JsonElement campfire = player.GetProperty("campfireInformation");
