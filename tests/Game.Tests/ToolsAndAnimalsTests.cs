@@ -4,7 +4,8 @@ using System.Text.Json;
 using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
-// shelf, a crate beside the placed stick, a chicken, and farming dirt with a seed over it. The
+// shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, and
+// ammunition on the floor further right. The
 // random island has a bird, a crab, a beehive, a tree and an axe; Free Build an axe, a plank, a
 // firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
@@ -69,6 +70,21 @@ public class ToolsAndAnimalsTests
 		Assert.Contains(s[3], l => l.StartsWith("text \"Eat\""));
 		JsonElement hunger = run.Json("islanda/player.txt").GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == "ItemPropertyHunger");
 		Assert.True(hunger.GetProperty("hunger").GetSingle() < -15000);
+	}
+
+	[Fact]
+	public void AnEmptyRifleOnlyClicksUntilAmmunitionReloadsIt()
+	{
+		// Not as the editor runs, where the rifle fires without ammunition. The ammunition lies on the floor.
+		string fire = "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1300 300; frames 20; down 0; frames 2; up 0; frames 5; screen; ";
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("normal") + "; " + intoTheNextLevel
+			+ "mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; " + fire
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; click ammo; click ammo; frames 20; click Crafting Screen Button; frames 30; "
+			+ "mouse 80 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; up 0; frames 10; mouse 240 828; frames 2; down 0; frames 15; mouse 750 450; frames 10; screen; "
+			+ "mouse 700 400; frames 5; up 0; frames 10; mouse 700 450; frames 2; down 0; frames 15; mouse 80 828; frames 10; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; " + fire));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
+		Assert.Contains("text \"Reload\" at 700 400", s[1]);
+		Assert.Contains(s[2], l => l.StartsWith("object \"bullet\""));
 	}
 
 	[Fact]
