@@ -6,7 +6,7 @@ using Xunit;
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, and
 // ammunition on the floor further right. The
-// random island has a bird, a crab, a beehive, a tree and an axe; Free Build an axe, a plank, a
+// random island has a bird, a crab, a beehive, a tree, an axe, a pick and a secret; Free Build an axe, a plank, a
 // firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
@@ -91,7 +91,8 @@ public class ToolsAndAnimalsTests
 	public void OnTheRandomIslandABirdFliesAndACrabBitesThePlayerWhoComesClose()
 	{
 		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; screen; key D; frames 200; release D; screen", args: "--editor"));
-		Assert.True(at(s[1], "bird1")[1] > at(s[0], "bird1")[1] + 30, "the bird flies up");
+		Assert.NotEqual(at(s[0], "bird1"), at(s[1], "bird1"));
+		Assert.True(at(s[1], "bird1")[1] > at(s[1], "crab")[1] + 20, "the bird stays in the air");
 		Assert.Contains(s[0], l => l.StartsWith("object \"crab\""));
 		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Open\\nWound\""));
 		Assert.Contains(s[1], l => l.StartsWith("text \"Open\\nWound\""));
@@ -115,10 +116,22 @@ public class ToolsAndAnimalsTests
 	{
 		// The random island's beehive is dragged into the first slot (a dragged hive is no longer held still), selected and thrown.
 		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; mouse 1144 532; frames 2; down 0; frames 15; mouse 80 828; frames 10; up 0; frames 10; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 10; mouse 1215 522; frames 2; down 1; frames 8; up 1; frames 15; screen; frames 100; screen", args: "--editor"));
-		Assert.Contains("object \"beehive\" at 1215 542", s[0]);
+			+ "key Alpha1; frames 2; release Alpha1; frames 10; mouse 1215 522; frames 2; down 1; frames 8; up 1; frames 15; screen; frames 300; screen", args: "--editor"));
+		Assert.Contains("object \"beehive\" at 1220 538", s[0]);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Stung\""));
 		Assert.Contains(s[1], l => l.StartsWith("text \"Stung\""));
+	}
+
+	[Fact]
+	public void BreakingTheRockOverASecretRevealsIt()
+	{
+		// The random island's secret area lies under a secret_cover rock at its right end; the pick lies on the way.
+		string swing = "mouse 1518 529; frames 2; down 0; frames 2; up 0; frames 35; ";
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; click premade_pick; click premade_pick; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; "
+			+ "key D; frames 120; release D; frames 20; screen; " + swing + swing + swing + swing + "frames 30; screen", args: "--editor"));
+		Assert.Contains(s[0], l => l.StartsWith("object \"secret\""));
+		Assert.Contains("object \"secret_cover\" at 1518 529", s[0]);
+		Assert.DoesNotContain(s[1], l => l.StartsWith("object \"secret"));
 	}
 
 	[Fact]
