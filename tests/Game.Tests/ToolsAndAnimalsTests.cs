@@ -21,6 +21,13 @@ public class ToolsAndAnimalsTests
 		return screen.First(l => l.StartsWith("object \"" + name + "\"")).Split(' ').Reverse().Take(2).Reverse().Select(float.Parse).ToArray();
 	}
 
+	// The items of that name in a saved level file.
+	static IEnumerable<JsonElement> saved(GameRun run, string level, string name)
+	{
+		return run.Json(level).GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
+			.Where(i => i.GetProperty("name").GetString() == name);
+	}
+
 	[Fact]
 	public void APickBreaksTheCrateAndHoldingTheRightButtonThrowsIt()
 	{
@@ -46,8 +53,7 @@ public class ToolsAndAnimalsTests
 		Assert.True(chicken[0] > at(s[0], "player")[0] + 200, "the chicken keeps away");
 		Assert.InRange(running[1] - chicken[1], 10, 40);
 		Assert.NotEqual(at(s[0], "fish-6"), at(s[1], "fish-6"));
-		JsonElement plant = run.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray()
-			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "yarrow");
+		JsonElement plant = saved(run, "islanda/islanda-050-005.txt", "yarrow").Single();
 		JsonElement grow = plant.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyGrow");
 		Assert.True(grow.GetProperty("growProgress").GetInt32() > 100);
 	}
@@ -106,8 +112,7 @@ public class ToolsAndAnimalsTests
 		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 30; release A; frames 20; "
 			+ swing + swing + swing + swing + "frames 10; screen; " + GameRun.QuickSave, args: "--editor");
 		Assert.Equal(2, screens(run)[0].Count(l => l.StartsWith("object \"plank_3\"")));
-		IEnumerable<int> sticks = run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
-			.Where(i => i.GetProperty("name").GetString() == "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
+		IEnumerable<int> sticks = saved(run, "housing/housing-050-005.txt", "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
 		Assert.Equal(new[] { 1, 2 }, sticks.OrderBy(n => n));
 	}
 
@@ -141,8 +146,7 @@ public class ToolsAndAnimalsTests
 		string swing = "mouse 1213 530; frames 2; down 0; frames 2; up 0; frames 35; ";
 		GameRun run = GameRun.Run(GameRun.Play("random") + "; frames 100; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 15; release A; frames 20; "
 			+ swing + swing + swing + swing + GameRun.QuickSave, args: "--editor");
-		List<JsonElement> trees = run.Json("random/random-050-005.txt").GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement)
-			.Where(i => i.GetProperty("name").GetString() == "tree").ToList();
+		List<JsonElement> trees = saved(run, "random/random-050-005.txt", "tree").ToList();
 		Assert.Equal(2, trees.Count);
 		JsonElement stump = trees.Single(t => t.GetProperty("properties").EnumerateArray().Any(p => p.GetProperty("__type").GetString() == "ItemPropertyJoint"));
 		Assert.Equal("trunk1", stump.GetProperty("heirachy").GetProperty("children").EnumerateArray().Single().GetProperty("name").GetString());
@@ -166,8 +170,7 @@ public class ToolsAndAnimalsTests
 
 	static JsonElement savedDoor(GameRun run)
 	{
-		return run.Json("housing/housing-050-005.txt").GetProperty("items").EnumerateArray()
-			.Select(i => JsonDocument.Parse(i.GetString()).RootElement).Single(i => i.GetProperty("name").GetString() == "woodendoor");
+		return saved(run, "housing/housing-050-005.txt", "woodendoor").Single();
 	}
 
 	[Fact]
