@@ -200,6 +200,24 @@ namespace UnityEngine
 	{
 		List<AnimationState> states = new List<AnimationState>();
 		AnimationState playing;
+		// The bones (the model's children when a clip first played) and their local turn; while
+		// a clip plays they are put back to it once a frame, before LateUpdate.
+		Dictionary<Transform, Quaternion> pose;
+		internal static HashSet<Animation> posing = new HashSet<Animation>();
+
+		internal static void poseBones()
+		{
+			foreach (Animation a in posing.ToArray())
+				foreach (KeyValuePair<Transform, Quaternion> bone in a.pose)
+					if (!bone.Key.destroyed) bone.Key.localRotation = bone.Value;
+		}
+
+		void bones(Transform t)
+		{
+			foreach (Transform child in t.children) { pose[child] = child.localRotation; bones(child); }
+		}
+
+		internal override void removed() { posing.Remove(this); }
 
 		public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName }); }
 
@@ -214,6 +232,8 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null) return false;
 			playing = s;
+			if (pose == null) { pose = new Dictionary<Transform, Quaternion>(); bones(transform); }
+			posing.Add(this);
 			return true;
 		}
 
@@ -221,7 +241,7 @@ namespace UnityEngine
 
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 
-		public void Stop() { playing = null; }
+		public void Stop() { playing = null; posing.Remove(this); }
 
 		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
 
@@ -230,6 +250,7 @@ namespace UnityEngine
 			Animation a = (Animation)base.copyComponent();
 			a.states = states.Select(s => new AnimationState { name = s.name, speed = s.speed, time = s.time }).ToList();
 			a.playing = null;
+			a.pose = null;
 			return a;
 		}
 	}

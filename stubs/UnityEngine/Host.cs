@@ -313,8 +313,11 @@ namespace UnityEngine
 			everyone("FixedUpdate");
 			Physics.step(Time.deltaTime);
 			everyone("Update");
+			Animation.poseBones();
 			everyone("LateUpdate");
 			everyone("OnGUI");
+			// Keys typed for a text field go to the field of this frame only.
+			GUI.typed = string.Empty;
 			while (destroyQueue.Count > 0)
 			{
 				Object[] queue = destroyQueue.ToArray();
@@ -442,13 +445,16 @@ namespace UnityEngine
 
 		// Hands control to the frame loop: commands come from the file named on the command line,
 		// else from standard input; --editor runs as the editor does, --platform NAME on another
-		// platform (OSXPlayer, WindowsPlayer; LinuxPlayer by default).
+		// platform (OSXPlayer, WindowsPlayer; LinuxPlayer by default), --seed N starts the random
+		// sequence from N (else from the clock).
 		public static void Run(string[] args)
 		{
 			Application.isEditor = args.Contains("--editor");
 			int platform = Array.IndexOf(args, "--platform");
 			if (platform >= 0) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[platform + 1]);
-			string file = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || args[i - 1] != "--platform")).FirstOrDefault();
+			int seed = Array.IndexOf(args, "--seed");
+			if (seed >= 0) Random.generator = new System.Random(int.Parse(args[seed + 1]));
+			string file = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || (args[i - 1] != "--platform" && args[i - 1] != "--seed"))).FirstOrDefault();
 			TextReader input = file != null ? new StreamReader(file) : Console.In;
 			string line;
 			while (!quitting && (line = input.ReadLine()) != null)

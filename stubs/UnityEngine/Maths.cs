@@ -354,8 +354,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		// One seeded sequence, so a run on the same typed input repeats itself.
-		static System.Random generator = new System.Random(20140401);
+		// One sequence, seeded from the clock as the engine does on each start, or from the
+		// start's --seed so that a run on the same typed input repeats itself.
+		internal static System.Random generator = new System.Random(Environment.TickCount);
 
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 

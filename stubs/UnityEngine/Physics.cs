@@ -1,7 +1,8 @@
 // Stand-in for the engine's physics, kept plain: colliders are world boxes; a rigidbody moves by
 // its velocity each fixed step (with gravity), is pushed out of other boxes along the shallowest
-// axis (slowing by friction on what it rests on), and both sides get collision messages. Rays and
-// sphere casts test the boxes. Joints keep the values set on them and are not simulated.
+// axis on which the two were apart before the move (sharing the push with another moving body by
+// their masses; slowing by friction on what it rests on), and both sides get collision messages.
+// Rays and sphere casts test the boxes. Joints keep the values set on them and are not simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -366,6 +367,20 @@ namespace UnityEngine
 			}).ToArray();
 		}
 
+		// The sides (a bit for each axis and sign) on which a body rests against what does not
+		// move, or against a body held so: of the last step and of this one so far.
+		static Dictionary<Rigidbody, int> heldBefore = new Dictionary<Rigidbody, int>(), heldNow = new Dictionary<Rigidbody, int>();
+
+		static int bit(int axis, float sign) { return 1 << (axis * 2 + (sign > 0 ? 1 : 0)); }
+
+		static int holds(Dictionary<Rigidbody, int> sides, Rigidbody r)
+		{
+			int h;
+			return sides.TryGetValue(r, out h) ? h : 0;
+		}
+
+		static bool held(Rigidbody r, int axis, float sign) { return ((holds(heldBefore, r) | holds(heldNow, r)) & bit(axis, sign)) != 0; }
+
 		static bool ignored(Collider a, Collider b)
 		{
 			return ignoredLayers[a.gameObject.layer, b.gameObject.layer] || ignoredPairs.Contains(key(a, b));
@@ -376,8 +391,10 @@ namespace UnityEngine
 		internal static void step(float dt)
 		{
 			Rigidbody[] moving = bodies.Where(r => !r.destroyed && !r.gameObject.destroyed && !r.isKinematic).ToArray();
+			Dictionary<Rigidbody, Vector3> start = new Dictionary<Rigidbody, Vector3>();
 			foreach (Rigidbody r in moving)
 			{
+				start[r] = r.transform.position;
 				Vector3 v = r.velocity;
 				if (r.useGravity) v += gravity * dt;
 				if (r.drag > 0) v *= Math.Max(0, 1 - r.drag * dt);
@@ -408,21 +425,40 @@ namespace UnityEngine
 							|| bmax.y < amin.y - touching || amax.z < bmin.z - touching || bmax.z < amin.z - touching) continue;
 						Collider o = all[oi];
 						if (ignored(c, o)) continue;
+						Rigidbody other = bodyOf[oi] != null && movingSet.Contains(bodyOf[oi]) ? bodyOf[oi] : null;
+						// Where each box was before the step's move: the push goes along an axis
+						// on which the two were apart then, the shallowest of those.
+						Vector3 back = start[r] - r.transform.position - (other != null ? start[other] - other.transform.position : Vector3.zero);
 						Vector3 depth = Vector3.zero;
-						for (int i = 0; i < 3; i++) depth[i] = Math.Min(amax[i] - bmin[i], bmax[i] - amin[i]);
+						bool[] apart = new bool[3];
+						for (int i = 0; i < 3; i++)
+						{
+							depth[i] = Math.Min(amax[i] - bmin[i], bmax[i] - amin[i]);
+							apart[i] = amax[i] + back[i] <= bmin[i] + touching || bmax[i] <= amin[i] + back[i] + touching;
+						}
 						int axis = -1;
 						for (int i = 0; i < 3; i++)
-							if (!r.frozen(i) && (axis < 0 || depth[i] < depth[axis])) axis = i;
+							if (!r.frozen(i) && (axis < 0 || (apart[i] && !apart[axis]) || (apart[i] == apart[axis] && depth[i] < depth[axis]))) axis = i;
 						if (axis < 0) continue;
 						Vector3 normal = Vector3.zero;
 						normal[axis] = (amin[axis] + amax[axis]) < (bmin[axis] + bmax[axis]) ? -1 : 1;
+						// Two moving bodies share the push by their masses, the lighter giving way
+						// more, and meet at the velocity that keeps their momentum; a body held by a
+						// joint, or on that side by what does not move, gives no way.
+						bool otherGives = other != null && !other.frozen(axis) && other.GetComponent<Joint>() == null && !held(other, axis, -normal[axis]);
+						float share = !otherGives ? 1 : r.GetComponent<Joint>() != null || held(r, axis, normal[axis]) ? 0 : other.mass / (r.mass + other.mass);
+						if (share == 1) heldNow[r] = holds(heldNow, r) | bit(axis, -normal[axis]);
 						if (depth[axis] > 0)
 						{
-							float share = bodyOf[oi] != null && movingSet.Contains(bodyOf[oi]) ? 0.5f : 1;
 							r.transform.position += normal * depth[axis] * share;
+							if (other != null) other.transform.position -= normal * depth[axis] * (1 - share);
 						}
-						Vector3 v = r.velocity;
-						if (Vector3.Dot(v, normal) < 0) v[axis] = 0;
+						Vector3 v = r.velocity, ov = other != null ? other.velocity : Vector3.zero;
+						if ((v[axis] - ov[axis]) * normal[axis] < 0)
+						{
+							v[axis] = v[axis] * (1 - share) + ov[axis] * share;
+							if (other != null) { ov[axis] = v[axis]; other.velocity = ov; }
+						}
 						// Resting on something, the body slows sideways by friction (0.6, the
 						// engine's default material).
 						if (axis == 1 && normal.y > 0)
@@ -447,6 +483,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<long, Contact> p in contacts)
 				if (!now.ContainsKey(p.Key)) send(p.Value, "OnCollisionExit");
 			contacts = now;
+			heldBefore = heldNow;
+			heldNow = new Dictionary<Rigidbody, int>();
 		}
 
 		static void send(Contact c, string message)

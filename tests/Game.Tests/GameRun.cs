@@ -4,7 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
-// Runs the built start as a child process on typed commands, with HOME in a fresh folder.
+// Runs the built start as a child process on typed commands, with HOME in a fresh folder and the
+// random sequence of a fixed seed.
 public class GameRun
 {
 	public string Home;
@@ -31,7 +32,7 @@ public class GameRun
 	public static GameRun Run(string commands, string home = null, string args = "", Dictionary<string, string> env = null)
 	{
 		GameRun run = new GameRun { Home = home ?? NewHome() };
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\" " + args)
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\" --seed 20140401 " + args)
 		{
 			WorkingDirectory = Root,
 			RedirectStandardInput = true,

@@ -8,7 +8,7 @@ public class LevelTests
 	// From the intro: swim right, jump onto the island and walk off its right edge into
 	// islanda-050-005.
 	static Lazy<GameRun> intoTheNextLevel = new Lazy<GameRun>(() =>
-		GameRun.Run(GameRun.Play("normal") + "; frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 60; screen; key F9; frames 1; release F9; " + GameRun.QuickSave));
+		GameRun.Run(GameRun.Play("normal") + "; frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 60; screen; key F9; frames 1; release F9; " + GameRun.QuickSave));
 
 	static string[] names(JsonElement level)
 	{

@@ -9,7 +9,7 @@ public class SurvivalTests
 {
 	// From the intro into islanda-050-005, whose shelf holds dried leaves against a wall, a flint,
 	// a fireplace and a plank. Run as the editor runs.
-	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 260; ";
+	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 260; ";
 
 	const string die = "key LeftControl; frames 1; release LeftControl; ";
 
@@ -76,7 +76,7 @@ public class SurvivalTests
 	[Fact]
 	public void APlankLightsTheFireplace()
 	{
-		List<string[]> s = screens(play(intoTheNextLevel + "mouse 840 204; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+		List<string[]> s = screens(play(intoTheNextLevel + "mouse 846 204; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
 			+ "mouse 822 210; frames 2; down 1; frames 2; up 1; frames 20; mouse 160 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; "
 			+ "mouse 852 377; frames 5; up 0; frames 10; key LeftAlt; frames 2; screen"));
 		Assert.Contains("text \"Light\" at 852 377", s[0]);

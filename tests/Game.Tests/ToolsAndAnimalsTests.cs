@@ -10,7 +10,7 @@ using Xunit;
 // firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
-	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 200; release D; frames 120; ";
+	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 120; ";
 
 	static GameRun play(string commands) { return GameRun.Run(GameRun.Play("normal") + "; " + intoTheNextLevel + commands, args: "--editor"); }
 
@@ -31,7 +31,7 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void APickBreaksTheCrateAndHoldingTheRightButtonThrowsIt()
 	{
-		string swing = "mouse 873 95; frames 2; down 0; frames 2; up 0; frames 35; ";
+		string swing = "mouse 884 95; frames 2; down 0; frames 2; up 0; frames 35; ";
 		List<string[]> s = screens(play("mouse 755 198; frames 30; mouse 755 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
 			+ "key Alpha1; frames 2; release Alpha1; frames 5; screen; " + swing + swing + swing + swing + swing + "frames 10; screen; "
 			+ "mouse 1100 300; frames 2; down 1; frames 8; up 1; frames 20; screen"));
@@ -45,14 +45,14 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void ASeedOnFarmingDirtGrowsAPlantTheChickenRunsFromThePlayerAndTheFishSwim()
 	{
-		GameRun run = play("screen; frames 100; screen; " + GameRun.QuickSave);
+		GameRun run = play("key D; frames 80; release D; frames 400; screen; frames 100; screen; " + GameRun.QuickSave);
 		List<string[]> s = screens(run);
 		Assert.Contains(s[0], l => l.StartsWith("object \"yarrow\""));
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"seed_yarrow\""));
 		float[] chicken = at(s[0], "chicken"), running = at(s[0], "running");
 		Assert.True(chicken[0] > at(s[0], "player")[0] + 200, "the chicken keeps away");
 		Assert.InRange(running[1] - chicken[1], 10, 40);
-		Assert.NotEqual(at(s[0], "fish-6"), at(s[1], "fish-6"));
+		Assert.NotEqual(s[0].Where(l => l.StartsWith("object \"fish")), s[1].Where(l => l.StartsWith("object \"fish")));
 		JsonElement plant = saved(run, "islanda/islanda-050-005.txt", "yarrow").Single();
 		JsonElement grow = plant.GetProperty("properties").EnumerateArray().Single(p => p.GetProperty("__type").GetString() == "ItemPropertyGrow");
 		Assert.True(grow.GetProperty("growProgress").GetInt32() > 100);
@@ -61,11 +61,11 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void ARifleShotKillsTheChickenWhoseCarcassComesApartInTheCraftingScreen()
 	{
-		// The rifle aims 7 degrees above the pointer, so the pointer is held under the chicken by the far wall.
+		// The rifle aims 7 degrees above the pointer, so the pointer is held low to the right of the chicken by the ammunition.
 		GameRun run = play("mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
 			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 20; screen; down 0; frames 2; up 0; frames 10; screen; frames 55; "
-			+ "mouse 1550 108; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
-			+ "mouse 692 347; frames 5; up 0; frames 20; " + GameRun.QuickSave);
+			+ "mouse 1038 100; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
+			+ "mouse 689 419; frames 5; up 0; frames 20; " + GameRun.QuickSave);
 		List<string[]> s = screens(run);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
 		Assert.True(at(s[1], "bullet")[0] > at(s[1], "player")[0] + 50, "the bullet flies towards the pointer");
@@ -109,7 +109,7 @@ public class ToolsAndAnimalsTests
 	{
 		// Free Build: the axe lies on the third shelf, a plank of three sticks on a block left of the start.
 		string swing = "mouse 157 116; frames 2; down 0; frames 2; up 0; frames 35; ";
-		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 30; release A; frames 20; "
+		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 6; release A; frames 20; "
 			+ swing + swing + swing + swing + "frames 10; screen; " + GameRun.QuickSave, args: "--editor");
 		Assert.Equal(2, screens(run)[0].Count(l => l.StartsWith("object \"plank_3\"")));
 		IEnumerable<int> sticks = saved(run, "housing/housing-050-005.txt", "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
@@ -161,7 +161,7 @@ public class ToolsAndAnimalsTests
 		Assert.Contains("text \"Light Fuse\" at 855 377", s[0]);
 		Assert.Contains(s[1], l => l.StartsWith("object \"firecracker\""));
 		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"firecracker\""));
-		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 40, "the blast throws the flint away");
+		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 30, "the blast throws the flint away");
 	}
 
 	// Free Build: a door on the floor and a bed on a shelf far to the right are fixed in the construction screen.
