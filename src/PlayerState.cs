@@ -89,6 +89,14 @@ public class PlayerState {
 			player.item.addProperty(prop);
 
 		}
+
+		// The player's own references point at the restored properties, not the replaced ones.
+		ItemPropertyPlayer propertyPlayer = player.item.getProperty("Player") as ItemPropertyPlayer;
+		player.hunger = propertyPlayer.hunger = player.item.getProperty("Hunger") as ItemPropertyHunger;
+		player.thirst = propertyPlayer.thirst = player.item.getProperty("Thirst") as ItemPropertyThirst;
+		player.temperature = propertyPlayer.temperature = player.item.getProperty("Temperature") as ItemPropertyTemperature;
+		player.breathing = player.item.getProperty("Breathing") as ItemPropertyBreathing;
+		player.wetness = player.item.getProperty("Wetness") as ItemPropertyWetness;
 		
 		player.campfireInformation = PlayerState.playerState.campfireInformation;
 

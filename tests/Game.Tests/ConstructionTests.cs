@@ -41,16 +41,26 @@ public class ConstructionTests
 	{
 		string drag = "mouse 808 252; frames 2; down 0; frames 15; mouse 808 234; frames 20; up 0; frames 10; "
 			+ "mouse 833 252; frames 2; down 0; frames 15; mouse 500 150; frames 20; up 0; frames 30; ";
-		GameRun run = play(space + drag + "mouse 600 600; frames 2; down 1; frames 2; up 1; frames 20; screen");
+		GameRun run = play("click musilibar; click musilibar; frames 20; " + space + drag + "mouse 600 600; frames 2; down 1; frames 2; up 1; frames 20; screen");
 		Assert.Contains(screens(run)[0], l => l.StartsWith("object \"player\" at 2"));
 		JsonElement[] planks = saved(run).Where(i => i.GetProperty("name").GetString() == "plank_4").ToArray();
 		JsonElement built = planks.Single(p => System.Math.Abs(p.GetProperty("position").GetProperty("x").GetSingle() - 67.75f) < 0.3f);
 		Assert.True(built.GetProperty("kinematic").GetBoolean());
 		Assert.False(planks.Single(p => p.GetProperty("position").GetProperty("x").GetSingle() < 50).GetProperty("kinematic").GetBoolean());
 
-		// Started again, Play continues the Free Build: the fixed plank still stands over the shelf.
-		GameRun again = GameRun.Run(GameRun.Play("housing") + "; frames 30; screen", run.Home, "--editor");
+		// Started again, Play continues the Free Build: the fixed plank still stands over the shelf,
+		// and the stored musilibar, eaten, feeds the player of the saved game.
+		Assert.True(hunger(run) > 0);
+		GameRun again = GameRun.Run(GameRun.Play("housing") + "; frames 30; screen; click Crafting Screen Button; frames 30; mouse 80 828; frames 2; down 0; frames 15; "
+			+ "mouse 692 418; frames 10; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; " + GameRun.QuickSave, run.Home, "--editor");
 		Assert.Contains("object \"plank_4(Clone)\" at 805 231", screens(again)[0]);
+		Assert.True(hunger(again) < -15000);
+	}
+
+	static float hunger(GameRun run)
+	{
+		return run.Json("housing/player.txt").GetProperty("playerProperties").EnumerateArray()
+			.First(p => p.GetProperty("__type").GetString() == "ItemPropertyHunger").GetProperty("hunger").GetSingle();
 	}
 
 	[Fact]
