@@ -233,8 +233,8 @@ public class CraftingScreen : ModificationScreen
         {
             if (this.binItem != null)
             {
-                this.items.Remove(this.binItem);
                 this.removeItem(this.binItem);
+                this.items.Remove(this.binItem);
             }
             this.binOpenProgress--;
             this.binItem = null;

@@ -12,9 +12,14 @@ public class SnapHelper {
     locations.Add(sl);
   }
 
+  // How near an offered location the drag must put the object to snap there: the reach within
+  // which ItemPropertyAttachable offers its points.
+  public const float reach = 0.5f;
+
   /// <summary>
-  /// With snapping on, puts the dragged object on the nearest location offered this frame. The
-  /// locations are then forgotten; they are offered again while they stay within reach.
+  /// With snapping on, puts the dragged object on the nearest location offered this frame, while
+  /// the drag puts it within reach of it. The locations are then forgotten; they are offered again
+  /// while they stay within reach.
   /// </summary>
   public void updateSnap() {
     SnapLocation nearest = null;
@@ -23,7 +28,7 @@ public class SnapHelper {
         nearest = location;
       }
     }
-    if (nearest != null && ConstructionScreen.snapEnabled) {
+    if (nearest != null && ConstructionScreen.snapEnabled && Vector3.Distance(nearest.position, obj.transform.position) < reach) {
       obj.transform.position = nearest.position;
       obj.transform.rotation = nearest.rotation;
     }

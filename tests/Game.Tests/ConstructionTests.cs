@@ -68,10 +68,11 @@ public class ConstructionTests
 	{
 		GameRun run = play("mouse 1188 197; frames 30; mouse 1186 228; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
 			+ "mouse 1096 251; frames 2; down 1; frames 2; up 1; frames 20; mouse 80 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; "
-			+ "mouse 880 420; frames 5; screen; mouse 873 382; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 10; " + GameRun.QuickSave);
+			+ "mouse 880 420; frames 5; screen; mouse 400 700; frames 10; screen; mouse 880 420; frames 5; mouse 873 382; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 10; " + GameRun.QuickSave);
 		string[] s = screens(run)[0];
 		Assert.Equal(2, s.Count(l => l.StartsWith("text \"attach\"")));
 		Assert.Contains("object \"spearhead\" at 873 432", s);
+		Assert.Contains("object \"spearhead\" at 400 700", screens(run)[1]);
 		JsonElement driftwood = saved(run).Single(i => i.GetProperty("name").GetString().StartsWith("driftwood"));
 		Assert.Contains(driftwood.GetProperty("heirachy").GetProperty("children").EnumerateArray(), c => c.GetProperty("name").GetString() == "spearhead");
 	}

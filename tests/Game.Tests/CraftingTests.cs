@@ -53,9 +53,11 @@ public class CraftingTests
 	[Fact]
 	public void TheBinTakesAnItemOffTheScreen()
 	{
-		List<string[]> s = screens(play("click musilibar; click musilibar; frames 20; " + open + drag(80, 828, 740, 385, 740, 385) + "screen"));
-		Assert.Contains("object \"musilibar\" at 740 385", s[0]);
-		Assert.DoesNotContain(s[1], l => l.StartsWith("object \"musilibar\" at 7"));
+		// A plank, which no label near the bin takes, leaves the screen for the world above the player.
+		List<string[]> s = screens(play(store(783, 252) + open + drag(80, 828, 740, 385, 740, 385) + "screen"));
+		Assert.Contains("object \"plank_4\" at 740 385", s[0]);
+		Assert.DoesNotContain(s[1], l => l.StartsWith("object \"plank_4\" at 7"));
+		Assert.Contains(s[1], l => l.StartsWith("object \"plank_4\" at 2"));
 		Assert.Contains("element \"frame(Clone)\" ui-frame at 80 828", s[1]);
 	}
 
