@@ -111,9 +111,21 @@ public class MainMenu:MonoBehaviour {
 		if(inMainMenu){
 		    // Developer key that skips the mode picker and starts straight away.
 		    if(KeyboardTools.GetDeveloperKeyDown(KeyCode.F1)){
-				// Starts the base game the way its Play button does, by the fade below.
+				inMainMenu = false;
 				gameContext = "islanda";
-				startingGame = Mathf.Max(startingGame, 0.01f);
+				PlayerState.loadPlayerState();
+
+				if(PlayerState.playerState != null){
+					Player.current.loadState();
+					Player.current.resetCamera();
+				} else {
+					PlayerState.playerState = new PlayerState();
+					PlayerState.playerState.currentMod = new Mod();
+					PlayerState.playerState.currentMod.id = gameContext;
+					PlayerState.playerState.currentMod.name = gameContext;
+					Player.current.showIntro();
+				}
+
 			}
 		}
 

@@ -12,11 +12,15 @@ public class DeveloperTests
 	[Fact]
 	public void F1InTheMenuStartsTheBaseGameAndF1InTheGameSaves()
 	{
-		GameRun run = GameRun.Run("frames 100; " + press("F9") + press("F1") + "frames 200; " + GameRun.QuickSave + "; frames 30; screen");
+		// F1 starts at once: within its five frames the intro's raft is up; started again, F1 continues the save.
+		GameRun run = GameRun.Run("frames 100; " + press("F9") + press("F1") + "screen; frames 100; " + GameRun.QuickSave + "; frames 30; screen");
 		Assert.DoesNotContain("Exception", run.Errors);
+		Assert.Contains(run.Output.Split("screen at frame")[1].Split('\n'), l => l.StartsWith("object \"plank_4\""));
 		JsonElement player = run.Json("islanda/player.txt");
 		Assert.Equal("islanda-049-005", player.GetProperty("currentLevel").GetString());
 		Assert.Equal("islanda", player.GetProperty("currentMod").GetProperty("id").GetString());
+		GameRun again = GameRun.Run("frames 100; " + press("F9") + press("F1") + "screen", run.Home);
+		Assert.Contains(again.LastScreen, l => l.StartsWith("object \"plank_4(Clone)\""));
 	}
 
 	[Fact]
