@@ -190,9 +190,9 @@ namespace UnityEngine
 			return go;
 		}
 
-		// A blank model; a .prefab file turns it ("rotation x y z"), adds named children
-		// ("child a/b x y z") and animation clips ("clip name" on the model, "clip a/b name" on a
-		// child).
+		// A blank model; a .prefab file turns it ("rotation x y z"), sizes its mesh ("size x y z"),
+		// adds named children ("child a/b x y z") and animation clips ("clip name" on the model,
+		// "clip a/b name" on a child).
 		static GameObject model(string name, string[] lines)
 		{
 			GameObject go = blank(name, null);
@@ -201,6 +201,12 @@ namespace UnityEngine
 				string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				if (w.Length == 0 || w[0].StartsWith("#")) continue;
 				if (w[0] == "rotation") go.transform.localEulerAngles = new Vector3(number(w[1]), number(w[2]), number(w[3]));
+				else if (w[0] == "size")
+				{
+					Mesh m = go.GetComponent<MeshFilter>().mesh;
+					m.vertices = m.vertices.Select(v => new Vector3(v.x * number(w[1]), v.y * number(w[2]), v.z * number(w[3]))).ToArray();
+					m.RecalculateBounds();
+				}
 				else if (w[0] == "child")
 				{
 					Transform t = go.transform;

@@ -66,7 +66,7 @@ public class ConstructionTests
 	[Fact]
 	public void ASpearHeadSnapsToDriftwoodAndAttaches()
 	{
-		GameRun run = play("mouse 1188 197; frames 30; mouse 1186 228; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+		GameRun run = play("click spearhead; click spearhead; frames 20; "
 			+ "mouse 1096 251; frames 2; down 1; frames 2; up 1; frames 20; mouse 80 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; "
 			+ "mouse 880 420; frames 5; screen; mouse 400 700; frames 10; screen; mouse 880 420; frames 5; mouse 873 382; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 10; " + GameRun.QuickSave);
 		string[] s = screens(run)[0];

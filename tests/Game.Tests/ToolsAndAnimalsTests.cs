@@ -1,11 +1,14 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, and
-// ammunition on the floor further right. The
+// ammunition on the floor further right; a spear head and driftwood, then a pool at the right end
+// with a shark, a jellyfish, the fish and a worm on a rock. The
 // random island has a bird, a crab, a beehive, a tree, an axe, a pick and a secret; Free Build an axe, a plank, a
 // firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
@@ -61,14 +64,16 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void ARifleShotKillsTheChickenWhoseCarcassComesApartInTheCraftingScreen()
 	{
-		// The rifle aims 7 degrees above the pointer, so the pointer is held low to the right of the chicken by the ammunition.
-		GameRun run = play("mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 20; screen; down 0; frames 2; up 0; frames 10; screen; frames 55; "
-			+ "mouse 1038 100; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
-			+ "mouse 689 419; frames 5; up 0; frames 20; " + GameRun.QuickSave);
+		// The walk in stops short of the chicken, so that it wanders on rather than flees into the pool; the rifle aims 7
+		// degrees above the pointer, so the pointer is held low to the right.
+		GameRun run = GameRun.Run(GameRun.Play("normal") + "; frames 20; key D; key W; frames 300; release W; release D; frames 120; "
+			+ "mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 20; screen; down 0; frames 2; up 0; frames 5; screen; frames 60; "
+			+ "mouse 916 98; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
+			+ "mouse 689 419; frames 5; up 0; frames 20; " + GameRun.QuickSave, args: "--editor");
 		List<string[]> s = screens(run);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
-		Assert.True(at(s[1], "bullet")[0] > at(s[1], "player")[0] + 50, "the bullet flies towards the pointer");
+		Assert.True(at(s[1], "bullet")[0] > at(s[1], "player")[0] + 30, "the bullet flies towards the pointer");
 		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"chicken\""));
 		Assert.Contains("object \"chicken_carcass\" at 852 427", s[2]);
 		Assert.Contains("element \"animal_meat\" at 782 427", s[2]);
@@ -162,6 +167,40 @@ public class ToolsAndAnimalsTests
 		Assert.Contains(s[1], l => l.StartsWith("object \"firecracker\""));
 		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"firecracker\""));
 		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 30, "the blast throws the flint away");
+	}
+
+	[Fact]
+	public void ASpearThrownAtAFishLuredByAWormCarriesIt()
+	{
+		// islanda-050-005: the spear head and the driftwood are stored and made into a spear in the crafting
+		// screen; at the edge of the pool at the right end, the fish that the worm on a rock has drawn up to
+		// the surface are in reach, and the spear thrown at one spears it.
+		string make = "click spearhead; click spearhead; frames 20; click driftwood2; click driftwood2; frames 20; click Crafting Screen Button; frames 30; "
+			+ "mouse 240 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; up 0; frames 10; mouse 80 828; frames 2; down 0; frames 15; "
+			+ "mouse 650 450; frames 10; mouse 681 405; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; click driftwood2; click driftwood2; frames 20; ";
+		string toThePool = "key D; key W; frames 100; release W; frames 162; release D; frames 30; ";
+		string spear = "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1489 21; frames 5; down 1; frames 8; up 1; frames 30; ";
+		GameRun run = play(make + toThePool + spear + GameRun.QuickSave);
+		JsonElement fish = saved(run, "islanda/islanda-050-005.txt", "driftwood2").Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
+			.Single(c => c.GetProperty("name").GetString().StartsWith("fish"));
+		Assert.True(fish.GetProperty("definition").GetProperty("properties").EnumerateArray()
+			.Single(p => p.GetProperty("__type").GetString() == "ItemPropertyAnimalFish").GetProperty("dead").GetBoolean());
+	}
+
+	[Fact]
+	public void TheSharkInThePoolBitesThePlayerUnderWater()
+	{
+		// A saved game is continued with the player in islanda-050-005's pool, above the shark on its bottom.
+		GameRun first = GameRun.Run(GameRun.Play("normal") + "; " + GameRun.QuickSave, args: "--editor");
+		string path = Path.Combine(first.SaveFolder, "islanda", "player.txt");
+		JsonNode player = JsonNode.Parse(File.ReadAllText(path));
+		player["currentLevel"] = "islanda-050-005";
+		player["currentPosition"] = JsonNode.Parse("{\"x\": 68, \"y\": 57, \"z\": 10}");
+		File.WriteAllText(path, player.ToJsonString());
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("normal") + "; screen; frames 50; screen", first.Home, "--editor"));
+		Assert.NotEqual(at(s[0], "shark"), at(s[1], "shark"));
+		Assert.DoesNotContain(s[0], l => l.Contains("Wound"));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Festering\\nWound\""));
 	}
 
 	// Free Build: a door on the floor and a bed on a shelf far to the right are fixed in the construction screen.
