@@ -68,6 +68,15 @@ public class GameRun
 		return System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(SaveFolder, path))).RootElement;
 	}
 
+	// Changes a file of the save folder, parsed, and writes it back.
+	public void Edit(string path, Action<System.Text.Json.Nodes.JsonNode> change)
+	{
+		string file = Path.Combine(SaveFolder, path);
+		System.Text.Json.Nodes.JsonNode node = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		change(node);
+		File.WriteAllText(file, node.ToJsonString());
+	}
+
 	// The folder the game saves in, under the home's documents.
 	public string SaveFolder { get { return Directory.GetDirectories(Path.Combine(Home, "Documents")).Single(); } }
 

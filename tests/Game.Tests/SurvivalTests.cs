@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -88,15 +87,15 @@ public class SurvivalTests
 	{
 		// The saved level is given one burning leaf whose charring is just short of 100.
 		GameRun first = play(intoTheNextLevel + GameRun.QuickSave);
-		string path = Path.Combine(first.SaveFolder, "islanda", "islanda-050-005.txt");
-		JsonNode level = JsonNode.Parse(File.ReadAllText(path));
-		JsonArray items = level["items"].AsArray();
-		int leaf = items.Select(i => JsonNode.Parse((string)i)).ToList().FindIndex(i => (string)i["name"] == "driedleaves");
-		JsonNode burning = JsonNode.Parse((string)items[leaf]);
-		burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyOnFire\", \"amount\": 1}"));
-		burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyDamageCharred\", \"severity\": 99.95}"));
-		items[leaf] = burning.ToJsonString();
-		File.WriteAllText(path, level.ToJsonString());
+		first.Edit("islanda/islanda-050-005.txt", level =>
+		{
+			JsonArray items = level["items"].AsArray();
+			int leaf = items.Select(i => JsonNode.Parse((string)i)).ToList().FindIndex(i => (string)i["name"] == "driedleaves");
+			JsonNode burning = JsonNode.Parse((string)items[leaf]);
+			burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyOnFire\", \"amount\": 1}"));
+			burning["properties"].AsArray().Add(JsonNode.Parse("{\"__type\": \"ItemPropertyDamageCharred\", \"severity\": 99.95}"));
+			items[leaf] = burning.ToJsonString();
+		});
 
 		GameRun again = GameRun.Run(GameRun.Play("normal") + "; frames 60; " + GameRun.QuickSave, first.Home, "--editor");
 		IEnumerable<string> leaves = again.Json("islanda/islanda-050-005.txt").GetProperty("items").EnumerateArray().Select(i => i.GetString()).Where(i => i.Contains("\"driedleaves\""));

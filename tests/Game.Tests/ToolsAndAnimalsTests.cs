@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -192,11 +191,11 @@ public class ToolsAndAnimalsTests
 	{
 		// A saved game is continued with the player in islanda-050-005's pool, above the shark on its bottom.
 		GameRun first = GameRun.Run(GameRun.Play("normal") + "; " + GameRun.QuickSave, args: "--editor");
-		string path = Path.Combine(first.SaveFolder, "islanda", "player.txt");
-		JsonNode player = JsonNode.Parse(File.ReadAllText(path));
-		player["currentLevel"] = "islanda-050-005";
-		player["currentPosition"] = JsonNode.Parse("{\"x\": 68, \"y\": 57, \"z\": 10}");
-		File.WriteAllText(path, player.ToJsonString());
+		first.Edit("islanda/player.txt", player =>
+		{
+			player["currentLevel"] = "islanda-050-005";
+			player["currentPosition"] = JsonNode.Parse("{\"x\": 68, \"y\": 57, \"z\": 10}");
+		});
 		List<string[]> s = screens(GameRun.Run(GameRun.Play("normal") + "; screen; frames 50; screen", first.Home, "--editor"));
 		Assert.NotEqual(at(s[0], "shark"), at(s[1], "shark"));
 		Assert.DoesNotContain(s[0], l => l.Contains("Wound"));

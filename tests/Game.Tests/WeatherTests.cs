@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -26,11 +25,11 @@ public class WeatherTests
 	public void TheWeatherChangesWhenItsTimeComesAndItsTimersAreSavedAndRestored()
 	{
 		GameRun first = GameRun.Run(GameRun.Play("housing") + "; frames 30; " + GameRun.QuickSave, args: "--editor");
-		string path = Path.Combine(first.SaveFolder, "housing", "player.txt");
-		JsonNode saved = JsonNode.Parse(File.ReadAllText(path));
-		Assert.Equal(10000, (int)saved["weatherMaxTicks"]);
-		saved["weatherTicks"] = 9990;
-		File.WriteAllText(path, saved.ToJsonString());
+		first.Edit("housing/player.txt", saved =>
+		{
+			Assert.Equal(10000, (int)saved["weatherMaxTicks"]);
+			saved["weatherTicks"] = 9990;
+		});
 
 		GameRun again = GameRun.Run(GameRun.Play("housing") + "; frames 30; " + GameRun.QuickSave, first.Home, "--editor");
 		JsonElement player = again.Json("housing/player.txt");
