@@ -435,6 +435,8 @@ public class ItemProperties
 			model.addProperty(textureReplace);
 		}
 		}
+		// The loose stick that a new level lays on a ground start (LevelHibernate.createItem).
+		create("woodstick");
 		
 		// THATCHING
 		model = create("thatching");

@@ -166,6 +166,7 @@ namespace UnityEngine
 		static Object read(string path, Type type)
 		{
 			string name = Path.GetFileName(path);
+			if (name == string.Empty) return null;
 			string dir = Path.Combine(root, Path.GetDirectoryName(path) ?? string.Empty);
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, name + ".*").FirstOrDefault() : null;
 			string ext = file == null ? string.Empty : Path.GetExtension(file).ToLowerInvariant();

@@ -174,6 +174,8 @@ namespace UnityEngine
 
 		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque * (Time.deltaTime / mass); }
 
+		internal float lifted;
+
 		internal bool frozen(int axis) { return ((int)constraints & (2 << axis)) != 0; }
 	}
 
@@ -396,6 +398,7 @@ namespace UnityEngine
 			{
 				start[r] = r.transform.position;
 				Vector3 v = r.velocity;
+				r.lifted = Math.Max(0, v.y);
 				if (r.useGravity) v += gravity * dt;
 				if (r.drag > 0) v *= Math.Max(0, 1 - r.drag * dt);
 				for (int i = 0; i < 3; i++) if (r.frozen(i)) v[i] = 0;
@@ -406,7 +409,7 @@ namespace UnityEngine
 			Collider[] all = live().ToArray();
 			Rigidbody[] bodyOf = all.Select(c => c.attachedRigidbody).ToArray();
 			Vector3[] lo = all.Select(c => c.bounds.min).ToArray(), hi = all.Select(c => c.bounds.max).ToArray();
-			HashSet<Rigidbody> movingSet = new HashSet<Rigidbody>(moving);
+			HashSet<Rigidbody> movingSet = new HashSet<Rigidbody>(moving), rubbed = new HashSet<Rigidbody>();
 			Dictionary<long, Contact> now = new Dictionary<long, Contact>();
 			foreach (Rigidbody r in moving)
 			{
@@ -460,11 +463,12 @@ namespace UnityEngine
 							if (other != null) { ov[axis] = v[axis]; other.velocity = ov; }
 						}
 						// Resting on something, the body slows sideways by friction (0.6, the
-						// engine's default material).
-						if (axis == 1 && normal.y > 0)
+						// engine's default material) on its weight less what lifted it this step,
+						// once a step however many things it rests on.
+						if (axis == 1 && normal.y > 0 && rubbed.Add(r))
 						{
 							Vector3 side = new Vector3(v.x, 0, v.z);
-							float slow = Math.Min(side.magnitude, friction * -gravity.y * dt);
+							float slow = Math.Min(side.magnitude, friction * Math.Max(0, -gravity.y * dt - r.lifted));
 							if (slow > 0) v -= side.normalized * slow;
 						}
 						r.velocity = v;

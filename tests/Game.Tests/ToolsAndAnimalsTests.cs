@@ -8,7 +8,7 @@ using Xunit;
 // shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, and
 // ammunition on the floor further right; a spear head and driftwood, then a pool at the right end
 // with a shark, a jellyfish, the fish and a worm on a rock. The
-// random island has a bird, a crab, a beehive, a tree, an axe, a pick and a secret; Free Build an axe, a plank, a
+// random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks; Free Build an axe, a plank, a
 // firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
@@ -33,9 +33,9 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void APickBreaksTheCrateAndHoldingTheRightButtonThrowsIt()
 	{
-		string swing = "mouse 884 95; frames 2; down 0; frames 2; up 0; frames 35; ";
+		string swing = "mouse 921 96; frames 2; down 0; frames 2; up 0; frames 35; ";
 		List<string[]> s = screens(play("mouse 755 198; frames 30; mouse 755 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 5; screen; " + swing + swing + swing + swing + swing + "frames 10; screen; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; key D; frames 18; release D; frames 30; screen; " + swing + swing + swing + swing + swing + "frames 10; screen; "
 			+ "mouse 1100 300; frames 2; down 1; frames 8; up 1; frames 20; screen"));
 		Assert.Contains(s[0], l => l.StartsWith("object \"crate\""));
 		Assert.DoesNotContain(s[1], l => l.StartsWith("object \"crate\""));
@@ -63,12 +63,12 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void ARifleShotKillsTheChickenWhoseCarcassComesApartInTheCraftingScreen()
 	{
-		// The walk in stops short of the chicken, so that it wanders on rather than flees into the pool; the rifle aims 7
-		// degrees above the pointer, so the pointer is held low to the right.
+		// The walk in stops short of the chicken, so that it wanders on rather than flees into the pool, and the shot waits
+		// until it comes back past the crate; the rifle aims 7 degrees above the pointer, so the pointer is held low to the right.
 		GameRun run = GameRun.Run(GameRun.Play("normal") + "; frames 20; key D; key W; frames 300; release W; release D; frames 120; "
 			+ "mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 20; screen; down 0; frames 2; up 0; frames 5; screen; frames 60; "
-			+ "mouse 916 98; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 460; screen; down 0; frames 2; up 0; frames 5; screen; frames 60; "
+			+ "mouse 876 104; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
 			+ "mouse 689 419; frames 5; up 0; frames 20; " + GameRun.QuickSave, args: "--editor");
 		List<string[]> s = screens(run);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
@@ -125,10 +125,21 @@ public class ToolsAndAnimalsTests
 	{
 		// The random island's beehive is dragged into the first slot (a dragged hive is no longer held still), selected and thrown.
 		List<string[]> s = screens(GameRun.Run(GameRun.Play("random") + "; frames 100; mouse 1144 532; frames 2; down 0; frames 15; mouse 80 828; frames 10; up 0; frames 10; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 10; mouse 1215 522; frames 2; down 1; frames 8; up 1; frames 15; screen; frames 300; screen", args: "--editor"));
-		Assert.Contains("object \"beehive\" at 1220 538", s[0]);
+			+ "key Alpha1; frames 2; release Alpha1; frames 10; screen; mouse 1215 522; frames 2; down 1; frames 8; up 1; frames 15; screen; frames 300; screen", args: "--editor"));
 		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Stung\""));
-		Assert.Contains(s[1], l => l.StartsWith("text \"Stung\""));
+		Assert.Contains("object \"beehive\" at 1218 538", s[1]);
+		Assert.Contains(s[2], l => l.StartsWith("text \"Stung\""));
+	}
+
+	[Fact]
+	public void ARockDraggedOnTheRandomIslandRevealsAWormWhereItLay()
+	{
+		// The rocks lie on the random island's ground starts; the one at x 20, right of the start, is dragged.
+		GameRun run = GameRun.Run(GameRun.Play("random") + "; frames 100; screen; mouse 1298 526; frames 2; down 0; frames 15; mouse 1330 560; frames 30; up 0; frames 60; "
+			+ GameRun.QuickSave, args: "--editor");
+		Assert.DoesNotContain(screens(run)[0], l => l.StartsWith("object \"worm\""));
+		JsonElement worm = saved(run, "random/random-050-005.txt", "worm").Single();
+		Assert.InRange(worm.GetProperty("position").GetProperty("x").GetSingle(), 19.5f, 20.5f);
 	}
 
 	[Fact]
@@ -159,13 +170,13 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void AFirecrackerLitWithFlintExplodesWhenItsFuseHasBurnt()
 	{
-		// Free Build: the firecracker lies on the low ceiling beside the start.
-		List<string[]> s = screens(GameRun.Run(GameRun.Play("housing") + "; frames 60; click flint; click flint; frames 20; mouse 337 127; frames 2; down 1; frames 2; up 1; frames 20; "
+		// Free Build: the wind blows the firecracker off the low ceiling beside the start onto the floor.
+		List<string[]> s = screens(GameRun.Run(GameRun.Play("housing") + "; frames 260; click flint; click flint; frames 20; mouse 315 95; frames 2; down 1; frames 2; up 1; frames 20; "
 			+ "mouse 80 828; frames 2; down 0; frames 15; mouse 800 450; frames 10; screen; mouse 855 377; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 400; screen; frames 150; screen", args: "--editor"));
 		Assert.Contains("text \"Light Fuse\" at 855 377", s[0]);
 		Assert.Contains(s[1], l => l.StartsWith("object \"firecracker\""));
 		Assert.DoesNotContain(s[2], l => l.StartsWith("object \"firecracker\""));
-		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 30, "the blast throws the flint away");
+		Assert.True(at(s[2], "flint")[0] < at(s[1], "flint")[0] - 20, "the blast throws the flint away");
 	}
 
 	[Fact]
@@ -177,7 +188,7 @@ public class ToolsAndAnimalsTests
 		string make = "click spearhead; click spearhead; frames 20; click driftwood2; click driftwood2; frames 20; click Crafting Screen Button; frames 30; "
 			+ "mouse 240 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; up 0; frames 10; mouse 80 828; frames 2; down 0; frames 15; "
 			+ "mouse 650 450; frames 10; mouse 681 405; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; click driftwood2; click driftwood2; frames 20; ";
-		string toThePool = "key D; key W; frames 100; release W; frames 162; release D; frames 30; ";
+		string toThePool = "key D; key W; frames 100; release W; frames 150; release D; frames 30; ";
 		string spear = "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1489 21; frames 5; down 1; frames 8; up 1; frames 30; ";
 		GameRun run = play(make + toThePool + spear + GameRun.QuickSave);
 		JsonElement fish = saved(run, "islanda/islanda-050-005.txt", "driftwood2").Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
