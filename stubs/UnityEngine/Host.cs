@@ -181,9 +181,10 @@ namespace UnityEngine
 			return type == null || type.IsInstanceOfType(asset) ? asset : null;
 		}
 
-		static GameObject blank(string name, Transform parent)
+		static GameObject blank(string name, Transform parent, bool mesh = true)
 		{
 			GameObject go = new GameObject(name, true);
+			if (!mesh) { go.transform.attachTo(parent); return go; }
 			go.AddComponent<MeshFilter>().mesh = Mesh.cube();
 			go.AddComponent<Renderer>();
 			go.AddComponent<Animation>();
@@ -192,8 +193,8 @@ namespace UnityEngine
 		}
 
 		// A blank model; a .prefab file turns it ("rotation x y z"), sizes its mesh ("size x y z"),
-		// adds named children ("child a/b x y z") and animation clips ("clip name" on the model,
-		// "clip a/b name" on a child).
+		// adds named children ("child a/b x y z", or "point a/b x y z" for one with no mesh) and
+		// animation clips ("clip name" on the model, "clip a/b name" on a child).
 		static GameObject model(string name, string[] lines)
 		{
 			GameObject go = blank(name, null);
@@ -208,10 +209,10 @@ namespace UnityEngine
 					m.vertices = m.vertices.Select(v => new Vector3(v.x * number(w[1]), v.y * number(w[2]), v.z * number(w[3]))).ToArray();
 					m.RecalculateBounds();
 				}
-				else if (w[0] == "child")
+				else if (w[0] == "child" || w[0] == "point")
 				{
 					Transform t = go.transform;
-					foreach (string part in w[1].Split('/')) t = t.Find(part) ?? blank(part, t).transform;
+					foreach (string part in w[1].Split('/')) t = t.Find(part) ?? blank(part, t, w[0] == "child").transform;
 					if (w.Length >= 5) t.localPosition = new Vector3(number(w[2]), number(w[3]), number(w[4]));
 				}
 				else if (w[0] == "clip")

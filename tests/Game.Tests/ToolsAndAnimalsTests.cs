@@ -5,8 +5,8 @@ using System.Text.Json.Nodes;
 using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
-// shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, and
-// ammunition on the floor further right; a spear head and driftwood, then a pool at the right end
+// shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, a tomato
+// bush, a mint bush, ammunition and a steam vent on the floor further right; a spear head and driftwood, then a pool at the right end
 // with a shark, a jellyfish, the fish and a worm on a rock. The
 // random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks; Free Build an axe, a plank, a
 // firecracker, a door and a bed.
@@ -61,14 +61,34 @@ public class ToolsAndAnimalsTests
 	}
 
 	[Fact]
+	public void CropsGrowTheirProduceUntilEverySlotHoldsOne()
+	{
+		// The map places the bushes bare; while the player walks in, the tomato bush fills its three slots and the mint bush its two.
+		GameRun run = play(GameRun.QuickSave);
+		foreach ((string crop, string produce, int slots) in new[] { ("tomatobush", "tomato", 3), ("mintbush", "mint", 2) })
+			Assert.Equal(slots, saved(run, "islanda/islanda-050-005.txt", crop).Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
+				.Count(c => c.GetProperty("name").GetString() == produce));
+	}
+
+	[Fact]
+	public void TheVentsSteamBurnsThePlayerBesideIt()
+	{
+		// The player hops the crate and lands beside the vent, in its rising steam.
+		List<string[]> s = screens(play("screen; key D; frames 40; key W; frames 2; release W; frames 40; release D; frames 100; screen"));
+		Assert.DoesNotContain(s[0], l => l.StartsWith("text \"Burned\""));
+		Assert.Contains(s[1], l => l.StartsWith("text \"Burned\""));
+		Assert.InRange(at(s[1], "player")[0] - at(s[1], "vent")[0], -20, 20);
+	}
+
+	[Fact]
 	public void ARifleShotKillsTheChickenWhoseCarcassComesApartInTheCraftingScreen()
 	{
 		// The walk in stops short of the chicken, so that it wanders on rather than flees into the pool, and the shot waits
-		// until it comes back past the crate; the rifle aims 7 degrees above the pointer, so the pointer is held low to the right.
+		// until it comes towards the crate; the rifle aims 7 degrees above the pointer, so the pointer is held low to the right.
 		GameRun run = GameRun.Run(GameRun.Play("normal") + "; frames 20; key D; key W; frames 300; release W; release D; frames 120; "
 			+ "mouse 801 199; frames 30; mouse 800 219; frames 2; down 0; frames 2; up 0; frames 3; down 0; frames 2; up 0; frames 20; "
-			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 460; screen; down 0; frames 2; up 0; frames 5; screen; frames 60; "
-			+ "mouse 876 104; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
+			+ "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1560 40; frames 130; screen; down 0; frames 2; up 0; frames 5; screen; frames 60; "
+			+ "mouse 905 104; frames 40; down 1; frames 2; up 1; frames 30; screen; mouse 782 427; frames 2; down 0; frames 15; mouse 650 400; frames 10; screen; "
 			+ "mouse 689 419; frames 5; up 0; frames 20; " + GameRun.QuickSave, args: "--editor");
 		List<string[]> s = screens(run);
 		Assert.DoesNotContain(s[0], l => l.StartsWith("object \"bullet\""));
@@ -185,13 +205,13 @@ public class ToolsAndAnimalsTests
 		// islanda-050-005: the spear head and the driftwood are stored and made into a spear in the crafting
 		// screen; at the edge of the pool at the right end, the fish that the worm on a rock has drawn up to
 		// the surface are in reach, and the spear thrown at one spears it.
-		string make = "click spearhead; click spearhead; frames 20; click driftwood2; click driftwood2; frames 20; click Crafting Screen Button; frames 30; "
+		string make = "click spearhead; click spearhead; frames 20; click driftwood3; click driftwood3; frames 20; click Crafting Screen Button; frames 30; "
 			+ "mouse 240 828; frames 2; down 0; frames 15; mouse 700 450; frames 10; up 0; frames 10; mouse 80 828; frames 2; down 0; frames 15; "
-			+ "mouse 650 450; frames 10; mouse 681 405; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; click driftwood2; click driftwood2; frames 20; ";
+			+ "mouse 650 450; frames 10; mouse 681 405; frames 5; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; click driftwood3; click driftwood3; frames 20; ";
 		string toThePool = "key D; key W; frames 100; release W; frames 150; release D; frames 30; ";
 		string spear = "key Alpha1; frames 2; release Alpha1; frames 5; mouse 1489 21; frames 5; down 1; frames 8; up 1; frames 30; ";
 		GameRun run = play(make + toThePool + spear + GameRun.QuickSave);
-		JsonElement fish = saved(run, "islanda/islanda-050-005.txt", "driftwood2").Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
+		JsonElement fish = saved(run, "islanda/islanda-050-005.txt", "driftwood3").Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
 			.Single(c => c.GetProperty("name").GetString().StartsWith("fish"));
 		Assert.True(fish.GetProperty("definition").GetProperty("properties").EnumerateArray()
 			.Single(p => p.GetProperty("__type").GetString() == "ItemPropertyAnimalFish").GetProperty("dead").GetBoolean());
