@@ -6,10 +6,10 @@ using Xunit;
 
 // In islanda-050-005, reached from the intro (run as the editor runs): a pick and a rifle on the
 // shelf, a crate beside the placed stick, a chicken, farming dirt with a seed over it, a tomato
-// bush, a mint bush, ammunition and a steam vent on the floor further right; a spear head and driftwood, then a pool at the right end
-// with a shark, a jellyfish, the fish and a worm on a rock. The
-// random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks; Free Build an axe, a plank, a
-// firecracker, a door and a bed.
+// bush, a mint bush, ammunition and a steam vent on the floor further right; a spear head and
+// driftwood, then a pool at the right end with a shark, a jellyfish, the fish and a worm on a rock.
+// The random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks;
+// Free Build an axe, a plank, a firecracker, a door and a bed.
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 120; ";
