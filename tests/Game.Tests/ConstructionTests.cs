@@ -50,17 +50,11 @@ public class ConstructionTests
 
 		// Started again, Play continues the Free Build: the fixed plank still stands over the shelf,
 		// and the stored musilibar, eaten, feeds the player of the saved game.
-		Assert.True(hunger(run) > 0);
+		Assert.True(run.PlayerProperty("housing", "ItemPropertyHunger").GetProperty("hunger").GetSingle() > 0);
 		GameRun again = GameRun.Run(GameRun.Play("housing") + "; frames 30; screen; click Crafting Screen Button; frames 30; mouse 80 828; frames 2; down 0; frames 15; "
 			+ "mouse 692 418; frames 10; up 0; frames 10; key Escape; frames 2; release Escape; frames 20; " + GameRun.QuickSave, run.Home, "--editor");
 		Assert.Contains("object \"plank_4(Clone)\" at 805 231", screens(again)[0]);
-		Assert.True(hunger(again) < -15000);
-	}
-
-	static float hunger(GameRun run)
-	{
-		return run.Json("housing/player.txt").GetProperty("playerProperties").EnumerateArray()
-			.First(p => p.GetProperty("__type").GetString() == "ItemPropertyHunger").GetProperty("hunger").GetSingle();
+		Assert.True(again.PlayerProperty("housing", "ItemPropertyHunger").GetProperty("hunger").GetSingle() < -15000);
 	}
 
 	[Fact]

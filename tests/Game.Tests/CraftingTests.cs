@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using Xunit;
 
 // Free Build's shelf (flint, three plank_4, premade_hammer, musilibar, bandages, cape, and a
@@ -20,11 +19,6 @@ public class CraftingTests
 	}
 
 	static List<string[]> screens(GameRun run) { return run.Output.Split("screen at frame").Skip(1).Select(s => s.Split('\n')).ToList(); }
-
-	static JsonElement player(GameRun run, string mode, string property)
-	{
-		return run.Json(mode + "/player.txt").GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == property);
-	}
 
 	[Fact]
 	public void ARightClickOpensTheScreenAndEscapeClosesIt()
@@ -71,9 +65,9 @@ public class CraftingTests
 		Assert.Contains("text \"Drink\" at 692 418", s[1]);
 		Assert.Contains("text \"Put clothes on\" at 692 375", s[2]);
 		Assert.DoesNotContain(s[3], l => l.StartsWith("object \"musilibar\"") || l.StartsWith("object \"cape\""));
-		Assert.True(player(run, "housing", "ItemPropertyHunger").GetProperty("hunger").GetSingle() < -19000);
-		Assert.True(player(run, "housing", "ItemPropertyThirst").GetProperty("thirst").GetSingle() < -19000);
-		Assert.Equal("Cape", player(run, "housing", "ItemPropertyPlayer").GetProperty("clothes").GetString());
+		Assert.True(run.PlayerProperty("housing", "ItemPropertyHunger").GetProperty("hunger").GetSingle() < -19000);
+		Assert.True(run.PlayerProperty("housing", "ItemPropertyThirst").GetProperty("thirst").GetSingle() < -19000);
+		Assert.Equal("Cape", run.PlayerProperty("housing", "ItemPropertyPlayer").GetProperty("clothes").GetString());
 	}
 
 	[Fact]

@@ -35,8 +35,7 @@ public class DeveloperTests
 		GameRun next = GameRun.Run(GameRun.Play("housing") + "; " + press("F9") + press("P") + press("F10") + "frames 100; " + GameRun.QuickSave, run.Home);
 		JsonElement player = next.Json("housing/player.txt");
 		Assert.Equal(string.Empty, player.GetProperty("weather").GetString());
-		float thirst = player.GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == "ItemPropertyThirst").GetProperty("thirst").GetSingle();
-		Assert.InRange(thirst, 0, 120);
+		Assert.InRange(next.PlayerProperty("housing", "ItemPropertyThirst").GetProperty("thirst").GetSingle(), 0, 120);
 	}
 
 	[Fact]

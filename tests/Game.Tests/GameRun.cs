@@ -68,6 +68,12 @@ public class GameRun
 		return System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(SaveFolder, path))).RootElement;
 	}
 
+	// One of the player's saved properties, by its type name, from the mode's player.txt.
+	public System.Text.Json.JsonElement PlayerProperty(string mode, string type)
+	{
+		return Json(mode + "/player.txt").GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == type);
+	}
+
 	// Changes a file of the save folder, parsed, and writes it back.
 	public void Edit(string path, Action<System.Text.Json.Nodes.JsonNode> change)
 	{

@@ -21,8 +21,7 @@ public class NewGameTests
 		Assert.InRange(at(position, "x"), 75.3f, 75.6f);
 		Assert.InRange(at(position, "y"), 62.5f, 63.5f);
 		Assert.Equal("LevelWeatherStormy", player.GetProperty("weather").GetString());
-		float thirst = player.GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == "ItemPropertyThirst").GetProperty("thirst").GetSingle();
-		Assert.InRange(thirst, 16000, 16010);
+		Assert.InRange(run.PlayerProperty("islanda", "ItemPropertyThirst").GetProperty("thirst").GetSingle(), 16000, 16010);
 
 		string[] raft = run.Json("islanda/islanda-049-005.txt").GetProperty("items").EnumerateArray()
 			.Select(i => JsonDocument.Parse(i.GetString()).RootElement)

@@ -98,8 +98,7 @@ public class ToolsAndAnimalsTests
 		Assert.Contains("element \"animal_meat\" at 782 427", s[2]);
 		Assert.Contains("object \"animal_meat\" at 650 400", s[3]);
 		Assert.Contains(s[3], l => l.StartsWith("text \"Eat\""));
-		JsonElement hunger = run.Json("islanda/player.txt").GetProperty("playerProperties").EnumerateArray().First(p => p.GetProperty("__type").GetString() == "ItemPropertyHunger");
-		Assert.True(hunger.GetProperty("hunger").GetSingle() < -15000);
+		Assert.True(run.PlayerProperty("islanda", "ItemPropertyHunger").GetProperty("hunger").GetSingle() < -15000);
 	}
 
 	[Fact]
