@@ -439,7 +439,7 @@ public class CraftingScreen : ModificationScreen
 				// from the definition where one exists.
 				if (!i.isPlayer() && GameConfig.fixShittyUnityBug)
 				{
-					UnityEngine.Object.Destroy(i.rigidbody);
+					UnityEngine.Object.DestroyImmediate(i.rigidbody);
 					i.gameObject.AddComponent("Rigidbody");
 					if (i.collider != null)
 					{

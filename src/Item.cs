@@ -726,7 +726,7 @@ public class Item : MonoBehaviour {
 
 	/// <summary>
 	/// Recursive search through touching items. Pass true only on the outer call, so the visited
-	/// map is reset once per search.
+	/// map is reset once per search; every item reached shares it.
 	/// </summary>
 	public bool indirectlyCollidesWithPlayer(bool initial){
 		
@@ -748,6 +748,8 @@ public class Item : MonoBehaviour {
 			
 			if (gobj.GetComponent("Item") != null){
 				Item item = gobj.GetComponent ("Item") as Item;
+				// The neighbour searches on with this search's visited map.
+				item.indirectPlayerMap = indirectPlayerMap;
 				if (item.indirectlyCollidesWithPlayer(false)){
 					return true;
 				}
@@ -1633,6 +1635,10 @@ public class Item : MonoBehaviour {
 			obj.rigidbody.mass = item.definition.mass;
 		}
 		foreach (ItemProperty pr in def.properties) {
+			// A saved wetness takes the place of the one added at creation.
+			if (pr is ItemPropertyWetness && item.hasProperty("Wetness")) {
+				item.removeProperty(item.getProperty("Wetness"));
+			}
 			item._addPropertySilently(pr);
 		}
 		
@@ -2060,8 +2066,10 @@ public class Item : MonoBehaviour {
 				
 				ItemPropertyJoint pr = (ItemPropertyJoint) i.getProperty("Joint");
 				foreach (JointInformation j in pr.joints){
-					if (j.joint.gameObject == gameObject || j.joint.connectedBody == gameObject.rigidbody) {
-						jointInfo.Add (j);
+					if (j.joint != null){
+						if (j.joint.gameObject == gameObject || j.joint.connectedBody == gameObject.rigidbody) {
+							jointInfo.Add (j);
+						}
 					}
 				}
 			}

@@ -228,10 +228,12 @@ public class ItemHelper {
 		List<GameObject> items = GameObjectTools.getAllGameObjects(item.gameObject);
 
 		foreach (GameObject g in items) {
-			if (g != item.gameObject) {
-				// Children shift the other way by the same amount, which keeps their world
-				// positions after the parent moves to the bounds centre.
-				g.transform.localPosition += diff;
+			if (g.transform.parent == item.transform) {
+				// Children shift the other way by the same amount, in the item's scale, which
+				// keeps their world positions (and so their own children's) after the parent
+				// moves to the bounds centre.
+				Vector3 scale = item.transform.localScale;
+				g.transform.localPosition += new Vector3(diff.x / scale.x, diff.y / scale.y, diff.z / scale.z);
 			}
 		}
 

@@ -744,6 +744,8 @@ public class ItemProperties
 		foreach(ItemProperties ip in cropChildrenProperties)
 		{
 		model = ip;
+		// addProperty adds to the current entry, so each child is made current in turn.
+		current = ip;
 		itemPoison = new ItemPropertyPoisoned();
 		model.addProperty(itemPoison);
 		itemThrowable = new ItemPropertyThrowable();
@@ -766,8 +768,8 @@ public class ItemProperties
 		model.displayDescription = "Edible, poisoned";
 		createCrop("tomatobush", new string[]{"tomato"});
 		model = cropProperty;
-		// A second edible is added to the tomato bush, alongside the one createCrop gave its
-		// child.
+		// addProperty adds to the entry created last, the tomato, so a second edible there leaves
+		// its seed when a tomato is eaten.
 		itemEdible = new ItemPropertyEdible(); // parent, when eaten, decides what it leaves behind
 		itemEdible.remains = "seed_tomato";
 		model.addProperty(itemEdible);

@@ -35,13 +35,14 @@ public class ItemPropertyAnchor : ItemProperty {
 			float distance = 0;
 			foreach(GameObject block in BlockMap.current.allBlocks) {
 				// A null closestBlock takes the first block, so the starting distance of 0 never
-				// blocks a match. If the map has no blocks, closestBlock stays null.
+				// blocks a match. If the map has no blocks, closestBlock stays null and nothing is
+				// near enough to hold the anchor.
 				if(Vector3.Distance(block.transform.position,item.transform.position)<distance||closestBlock==null) {
 					closestBlock = block.GetComponent("Block") as Block;
 					distance = Vector3.Distance(block.transform.position,item.transform.position);
 				}
 			}
-			Vector3 diff = closestBlock.transform.position-item.transform.position;
+			Vector3 diff = closestBlock != null ? closestBlock.transform.position-item.transform.position : Vector3.one * float.MaxValue;
 			float onAxisDistance = Mathf.Max(Mathf.Abs (diff.x),Mathf.Abs (diff.y));
 			// Held kinematic while within 1.5 units of the nearest block on either axis, and free
 			// to fall when further away.

@@ -41,7 +41,7 @@ public class ItemPropertyAnimalShark : ItemPropertyAnimal
 		}
 
 
-		// Swimming only happens here, so the shark moves only while the player is underwater.
+		// While the player is underwater the shark chases them instead of its roaming target.
 		if(Player.current.underwaterTime > 0.0f)
 		{
 			destination = Player.current.transform.position;
@@ -51,8 +51,8 @@ public class ItemPropertyAnimalShark : ItemPropertyAnimal
 				// Once the player is dead the shark heads 20 units below them.
 				destination = Player.current.transform.position + Vector3.down * 20.0f;
 			}
-			swimmove.swimTowards(destination,0.05f);
 		}
+		swimmove.swimTowards(destination,0.05f);
 
 	}
 	public override void lateUpdate ()

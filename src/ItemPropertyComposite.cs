@@ -246,8 +246,8 @@ public class ItemPropertyComposite : ItemProperty
 	}
 
 	/// <summary>
-	/// Splits the item after the last child under the pointer; children after that index move to a
-	/// new item of the same definition.
+	/// Splits the item after the last child under the pointer; children after that index (for
+	/// other items than trees, up to it) move to a new item of the same definition.
 	/// </summary>
 	public void destroyMouseOver()
 	{
@@ -276,8 +276,10 @@ public class ItemPropertyComposite : ItemProperty
 
 		if(this.item.name.IndexOf("tree") == -1)
 		{
-			// Non-tree items are reversed so the split side is counted from the other end.
+			// Non-tree items are reversed so the split side is counted from the other end; the
+			// index moves with them, so the split stays just after the hovered child.
 			children = Tools.reverse(children);
+			sever = children.Length - 2 - sever;
 		}
 
 		Item newItem = Item.CreateItem(this.item.definition.name, this.item.gameObject.transform.position.x, this.item.gameObject.transform.position.y);

@@ -46,9 +46,8 @@ public class ItemPropertyFlammable : ItemProperty {
 			item.gameObject.transform.parent = i.gameObject.transform;
 			// find a gamobject inside fireplace
 			GameObject[] fireNodes = GameObjectTools.getChildrenNameContains( i.gameObject, "firepoint" );
-			// Random.Range with ints excludes its upper bound, so the last firepoint is never
-			// chosen, and a fireplace with a single firepoint yields index 0.
-			Vector3 spot = fireNodes[UnityEngine.Random.Range( 0, fireNodes.Length - 1 )].transform.position;
+			// Random.Range with ints excludes its upper bound, so any firepoint may be chosen.
+			Vector3 spot = fireNodes[UnityEngine.Random.Range( 0, fireNodes.Length )].transform.position;
 			// This is cleared before the fire starts so the burning item sits in the fireplace
 			// without colliding.
 			item.definition.colliderEnabled = false;

@@ -17,7 +17,7 @@ public class ItemPropertyKicksUp : ItemProperty
 		{
 			float d = UnityEngine.Random.Range(50f, 500f);
 			Vector3 vector = Player.current.transform.position;
-			if (vector.x > base.item.transform.position.x)
+			if (vector.x < base.item.transform.position.x)
 			{
 				// Pushes away from the player with a slight upward lift, scaled by mass so light
 				// and heavy items move alike.

@@ -72,6 +72,7 @@ public class ItemPropertyThrowable : ItemProperty {
 						Debug.Log("Exploding: " +other.name);
 						throwing = false;
 						handleLanded();
+						break;
 					}
 				}
 			}

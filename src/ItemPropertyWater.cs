@@ -31,6 +31,7 @@ public class ItemPropertyWater : ItemProperty {
 	    if (Vector3.Distance(lastPosition, item.transform.position) < .01f) {
 			splash();
 		}
+		lastPosition = item.transform.position;
 		
 		if (KeyboardTools.GetDeveloperKey(KeyCode.T)) {
 			item._shouldRemove = true;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// A recipe turns a set of held items into outputs when used with the matching tool. Recipes are
@@ -133,11 +134,11 @@ public class Recipe {
 
 	/// <summary>
 	/// Substring match on the definition name, so "plank" also matches any name containing
-	/// "fatplank".
+	/// "fatplank"; a letter may not follow it, so "tree" does not match "treebranch".
 	/// </summary>
 	public Item findIngredientInItemList(List<Item> objs, string ingredient){
 		foreach(Item i in objs){
-			if(i.definition.name.Contains(ingredient)){
+			if(Regex.IsMatch(i.definition.name, Regex.Escape(ingredient) + "(?![a-z])")){
 				return i;
 			}
 		}

@@ -4,6 +4,7 @@ using Xunit;
 
 // Free Build's shelf (flint, three plank_4, premade_hammer, musilibar, bandages, cape, and a
 // bucket under a waterfall), run as the editor runs so that nothing else is strewn about.
+[Collection(GameRun.InProcess)]
 public class CraftingTests
 {
 	static GameRun play(string commands) { return GameRun.Run(GameRun.Play("housing") + "; frames 60; " + commands, args: "--editor"); }
@@ -45,6 +46,15 @@ public class CraftingTests
 	}
 
 	[Fact]
+	public void ASawCutsATreeIntoPlanksButNotABranch()
+	{
+		// An ingredient is matched within the held items' names, but not where a letter follows it.
+		static Item held(string name) { Item i = new UnityEngine.GameObject(name).AddComponent("Item") as Item; i.definition.name = name; return i; }
+		Assert.Equal("Planks", Recipe.detectRecipes(new List<Item> { held("tree") }, "saw").name);
+		Assert.Null(Recipe.detectRecipes(new List<Item> { held("treebranch") }, "saw"));
+	}
+
+	[Fact]
 	public void TheBinTakesAnItemOffTheScreen()
 	{
 		// A plank, which no label near the bin takes, leaves the screen for the world above the player.
@@ -58,7 +68,8 @@ public class CraftingTests
 	[Fact]
 	public void FoodFreshWaterAndACapeGoToThePlayer()
 	{
-		GameRun run = play("click musilibar; click musilibar; frames 20; " + store(1049, 258) + "click cape; click cape; frames 20; " + open
+		// The bucket is taken by its right side, clear of the drops that fall past its left.
+		GameRun run = play("click musilibar; click musilibar; frames 20; " + store(1065, 250) + "click cape; click cape; frames 20; " + open
 			+ drag(80, 828, 650, 400, 692, 418) + drag(240, 828, 650, 400, 692, 418) + drag(400, 828, 650, 400, 692, 375) + "screen; " + GameRun.QuickSave);
 		List<string[]> s = screens(run);
 		Assert.Contains("text \"Eat\" at 692 418", s[0]);

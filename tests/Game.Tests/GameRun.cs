@@ -8,6 +8,10 @@ using System.Linq;
 // random sequence of a fixed seed.
 public class GameRun
 {
+	// Test classes that also build the game's objects in the test process share the engine
+	// stand-in's and the game's static state, so they run one at a time: [Collection(GameRun.InProcess)].
+	public const string InProcess = "in process";
+
 	public string Home;
 	public string Output;
 	public string Errors;

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The save path of every level rests on an item definition surviving the JSON round trip.
+[Collection(GameRun.InProcess)]
 public class SaveDataTests
 {
 	[Fact]
@@ -27,6 +29,24 @@ public class SaveDataTests
 		Assert.IsType<ItemPropertyContainer>(copy.properties[0]);
 		Assert.Equal(0.6f, ((ItemPropertyContainer)copy.properties[0]).amount);
 		Assert.IsType<ItemPropertyWetness>(copy.properties[1]);
+	}
+
+	[Fact]
+	public void AnItemRebuiltFromItsDefinitionHasOnlyTheSavedWetness()
+	{
+		ItemDefinition definition = new ItemDefinition();
+		definition.name = "cup";
+		ItemPropertyWetness wetness = new ItemPropertyWetness();
+		wetness.wetness = 0.5f;
+		definition.properties.Add(wetness);
+
+		GameObject player = new GameObject("player");
+		player.AddComponent("CapsuleCollider");
+		Player.current = player.AddComponent("Player") as Player;
+		Item item = Item.ApplyDefinitionToGameObject(new GameObject("cup"), definition);
+
+		Assert.Same(wetness, Assert.Single(item.properties.OfType<ItemPropertyWetness>()));
+		Assert.Same(wetness, item.getProperty("Wetness"));
 	}
 
 	[Fact]

@@ -10,6 +10,7 @@ using Xunit;
 // driftwood, then a pool at the right end with a shark, a jellyfish, the fish and a worm on a rock.
 // The random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks;
 // Free Build an axe, a plank, a firecracker, a door and a bed.
+[Collection(GameRun.InProcess)]
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 120; ";
@@ -68,6 +69,14 @@ public class ToolsAndAnimalsTests
 		foreach ((string crop, string produce, int slots) in new[] { ("tomatobush", "tomato", 3), ("mintbush", "mint", 2) })
 			Assert.Equal(slots, saved(run, "islanda/islanda-050-005.txt", crop).Single().GetProperty("heirachy").GetProperty("children").EnumerateArray()
 				.Count(c => c.GetProperty("name").GetString() == produce));
+	}
+
+	[Fact]
+	public void BothMushroomsOfThePoisonedCropArePoisoned()
+	{
+		ItemProperties.init();
+		foreach (string mushroom in new[] { "mushroom1", "mushroom2" })
+			Assert.Single(ItemProperties.getProperties(mushroom).properties.OfType<ItemPropertyPoisoned>());
 	}
 
 	[Fact]
@@ -130,13 +139,39 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void AnAxeCutsAPlankApart()
 	{
-		// Free Build: the axe lies on the third shelf, a plank of three sticks on a block left of the start.
+		// Free Build: the axe lies on the third shelf, a plank of three sticks on a block left of the start; the pointer is on its left stick.
 		string swing = "mouse 157 116; frames 2; down 0; frames 2; up 0; frames 35; ";
 		GameRun run = GameRun.Run(GameRun.Play("housing") + "; frames 60; click premade_axe; click premade_axe; frames 20; key Alpha1; frames 2; release Alpha1; frames 10; key A; frames 6; release A; frames 20; "
 			+ swing + swing + swing + swing + "frames 10; screen; " + GameRun.QuickSave, args: "--editor");
 		Assert.Equal(2, screens(run)[0].Count(l => l.StartsWith("object \"plank_3\"")));
-		IEnumerable<int> sticks = saved(run, "housing/housing-050-005.txt", "plank_3").Select(i => i.GetProperty("heirachy").GetProperty("children").GetArrayLength());
-		Assert.Equal(new[] { 1, 2 }, sticks.OrderBy(n => n));
+		IEnumerable<string> sticks = saved(run, "housing/housing-050-005.txt", "plank_3")
+			.Select(i => string.Join(" ", i.GetProperty("heirachy").GetProperty("children").EnumerateArray().Select(c => c.GetProperty("name").GetString()).OrderBy(n => n)));
+		Assert.Equal(new[] { "woodstick1", "woodstick2 woodstick3" }, sticks.OrderBy(n => n));
+	}
+
+	[Fact]
+	public void ACutPieceCentredOnItsPartsLeavesThemWhereTheyWere()
+	{
+		// A piece at twice the size, with a part whose own part sits further out.
+		static UnityEngine.GameObject part(string name, UnityEngine.GameObject parent)
+		{
+			UnityEngine.GameObject go = new UnityEngine.GameObject(name);
+			go.AddComponent("Renderer");
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = UnityEngine.Vector3.right;
+			return go;
+		}
+		UnityEngine.GameObject piece = new UnityEngine.GameObject("piece");
+		piece.AddComponent("Renderer");
+		piece.transform.localScale = UnityEngine.Vector3.one * 2;
+		UnityEngine.GameObject outer = part("outer", part("inner", piece));
+		ItemHelper helper = new ItemHelper { item = piece.AddComponent("Item") as Item };
+
+		helper.resetCenter();
+
+		Assert.Equal(2f, piece.transform.position.x, 3);
+		Assert.Equal(2f, outer.transform.parent.position.x, 3);
+		Assert.Equal(4f, outer.transform.position.x, 3);
 	}
 
 	[Fact]
