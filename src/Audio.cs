@@ -93,17 +93,18 @@ public class Audio
 		{
 			Audio.introVolumeFade++;
 			// Game sound stays silent for 120 ticks and then ramps up over 500. Music waits 3000
-			// ticks, and the fade ends only once the music passes 1.
+			// ticks, and the fade ends once the music's 500-tick ramp is done, whatever its master
+			// volume.
 			Audio.gameVolume = (float)(Audio.introVolumeFade - 0x78) / 500f * Audio.gameMasterVolume;
 			Audio.musicVolume = (float)(Audio.introVolumeFade - 0xbb8) / 500f * Audio.musicMasterVolume;
 			if (Audio.gameVolume > 1f)
 			{
 				Audio.gameVolume = 1f;
 			}
-			if (Audio.musicVolume > 1f)
+			if (Audio.introVolumeFade - 0xbb8 > 500)
 			{
 				Audio.introVolumeFade = 0;
-				Audio.musicVolume = 1f;
+				Audio.musicVolume = Audio.musicMasterVolume;
 			}
 		}
 		else

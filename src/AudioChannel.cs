@@ -86,9 +86,10 @@ public class AudioChannel
 				}
 				text = name.Replace("*", text);
 				string str = "Assets/Resources/audio/" + text + ".ogg";
-				// Scanning stops at the first gap after index 0, whether the preload table lacks
-				// the file or the load fails. Index 0 may be missing, so numbering can start at 1.
-				if (!AudioPreload.preloads.ContainsKey(str) && i > 0)
+				// Scanning stops at the first gap after index 0, whether the preload table (when
+				// preloading is on) lacks the file or the load fails. Index 0 may be missing, so
+				// numbering can start at 1.
+				if (AudioPreload.usingAudioPreload && !AudioPreload.preloads.ContainsKey(str) && i > 0)
 				{
 					break;
 				}

@@ -35,7 +35,7 @@ public class AudioPreload
 		string[] files = Directory.GetFiles("Assets/Resources/audio/");
 		foreach (string path in files)
 		{
-			if (!path.Contains("meta"))
+			if (!path.EndsWith(".meta"))
 			{
 				AudioPreload.preload(path);
 			}

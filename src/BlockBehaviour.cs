@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Xml;
 using System.IO;
 using System.Collections.Generic;
@@ -87,10 +88,10 @@ public class BlockBehaviour {
 		string width = reader.GetAttribute("width");
 		string height = reader.GetAttribute("height");
 
-		float fx = Convert.ToSingle(x) / 32f;
-		float fy = Convert.ToSingle(y) / 32f;
-		float fw = Convert.ToSingle(width) / 32f;
-		float fh = Convert.ToSingle(height) / 32f;
+		float fx = Convert.ToSingle(x, CultureInfo.InvariantCulture) / 32f;
+		float fy = Convert.ToSingle(y, CultureInfo.InvariantCulture) / 32f;
+		float fw = Convert.ToSingle(width, CultureInfo.InvariantCulture) / 32f;
+		float fh = Convert.ToSingle(height, CultureInfo.InvariantCulture) / 32f;
 
 		fy = BlockBehaviour.height - fy;
 
@@ -529,13 +530,13 @@ public class BlockBehaviour {
 		{
 			if(tiles[i] == "121")
 			{
-				if(!genericTileForConnecting(left(i)))
+				if(hasLeft(i) && !genericTileForConnecting(left(i)))
 					mark(i - 1);
-				if(!genericTileForConnecting(right(i)))
+				if(hasRight(i) && !genericTileForConnecting(right(i)))
 					mark(i + 1);
-				if(!genericTileForConnecting(top(i)))
+				if(hasTop(i) && !genericTileForConnecting(top(i)))
 					mark(i - width);
-				if(!genericTileForConnecting(bottom(i)))
+				if(hasBottom(i) && !genericTileForConnecting(bottom(i)))
 					mark(i + height);
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -39,7 +40,7 @@ public class ColorCorrection
 		this.setColor(this.currentr, this.currentg, this.currentb);
 	}
 
-	public void setKey(Keyframe keyf, float pos, float val)
+	public void setKey(ref Keyframe keyf, float pos, float val)
 	{
 		keyf.time = pos;
 		keyf.value = val;
@@ -113,9 +114,9 @@ public class ColorCorrection
 		float[] array2 = new float[array.Length];
 		for (int i = 0; i < array.Length; i++)
 		{
-			// This parses with the current culture, so a comma decimal separator would break the
-			// values.
-			array2[i] = float.Parse(array[i]) * tint;
+			// Parsed with the invariant culture, so a comma decimal separator elsewhere does not
+			// break the values.
+			array2[i] = float.Parse(array[i], CultureInfo.InvariantCulture) * tint;
 		}
 		return array2;
 	}

@@ -36,7 +36,7 @@ public class Interpolation {
 	}
 	public static float linearRangeClamp(float start, float end, float tStart, float tEnd, float t){
 		float dist = (t - tStart) / (tEnd - tStart);
-		return clamp(linear(start, end, dist), start, end);
+		return clamp(linear(start, end, dist), Mathf.Min(start, end), Mathf.Max(start, end));
 	}
 	public static float squareSquareInterpolateLock(float start, float finish, float t){
 		t = clamp(t, 0f, 1f);
@@ -120,7 +120,7 @@ public class Interpolation {
 		} else if (t > 0.5f){
 			return 1.0f - ((t - 0.5f)*2.0f);
 		} else {
-			return 0f;
+			return 1f;
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 
 public class Level
@@ -80,13 +81,14 @@ public class Level
 
 			if(lobj.properties.ContainsKey("waveheight"))
 			{
-				// float.Parse uses the current culture and throws on malformed text.
-				waterLevelWaveHeight = float.Parse(lobj.properties["waveheight"]);
+				// Numbers are read with the invariant culture, as the map writes them; float.Parse
+				// throws on malformed text.
+				waterLevelWaveHeight = float.Parse(lobj.properties["waveheight"], CultureInfo.InvariantCulture);
 			}
 
 			if(lobj.properties.ContainsKey("drift"))
 			{
-				waterDrift = float.Parse(lobj.properties["drift"]);
+				waterDrift = float.Parse(lobj.properties["drift"], CultureInfo.InvariantCulture);
 			}
 
 			waterSwamp = lobj.properties.ContainsKey("swamp");
@@ -355,13 +357,13 @@ public class Level
 				tileset = lobj.properties["tileset"];
 				if(lobj.properties.ContainsKey("offsetx"))
 				{
-					offsetx = float.Parse(lobj.properties["offsetx"]);
+					offsetx = float.Parse(lobj.properties["offsetx"], CultureInfo.InvariantCulture);
 					// offsety is read whenever offsetx is present and throws if it is missing.
-					offsety = float.Parse(lobj.properties["offsety"]);
+					offsety = float.Parse(lobj.properties["offsety"], CultureInfo.InvariantCulture);
 				}
 				if(lobj.properties.ContainsKey("daylightbleed"))
 				{
-					daylightBleed = float.Parse(lobj.properties["daylightbleed"]);	
+					daylightBleed = float.Parse(lobj.properties["daylightbleed"], CultureInfo.InvariantCulture);	
 				}
 
 				string r = string.Empty;
@@ -371,7 +373,7 @@ public class Level
 				fogAmount = 0f;
 				if(lobj.properties.ContainsKey("fog"))
 				{
-					fogAmount = float.Parse(lobj.properties["fog"]);
+					fogAmount = float.Parse(lobj.properties["fog"], CultureInfo.InvariantCulture);
 				}
 
 				if(lobj.properties.ContainsKey("tintr"))

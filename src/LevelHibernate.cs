@@ -132,10 +132,10 @@ public static void hibernateLevel(string name, bool simpleSave = false){
 
 	if(simpleSave == false){
 		// The global item list is replaced with only the kept items, and then the player is added
-		// back. Destroyed items must not stay in allItems, or later loops would reach dead
-		// objects.
+		// back where it was not kept. Destroyed items must not stay in allItems, or later loops
+		// would reach dead objects.
 		Item.allItems = keepItems;
-		Item.allItems.Add(Player.current.GetComponent("Item") as Item);
+		if(!keepItems.Contains(Player.current.GetComponent("Item") as Item)) Item.allItems.Add(Player.current.GetComponent("Item") as Item);
 		// The entry is removed first because Dictionary.Add throws on a duplicate key.
 		if(levels.ContainsKey(name)) levels.Remove(name);
 	}

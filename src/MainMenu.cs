@@ -257,9 +257,9 @@ public class MainMenu:MonoBehaviour {
 			}
 
 			if(data != null){
-				var remoteVersion =  ((float) data["version"]);
+				var remoteVersion =  ((float)(double) data["version"]);
 				// For example, remote 1.3 against local "1.2" shows the new version.
-				if(remoteVersion > float.Parse(GameConfig.version)){
+				if(remoteVersion > float.Parse(GameConfig.version, System.Globalization.CultureInfo.InvariantCulture)){
                     updateDisplay.setText("New version available! " + data["human_version"]);
 				} else {
 					updateDisplay.setText("No new updates.");

@@ -46,10 +46,10 @@ public class Particles {
 		}
 
 
-		// Suffixed children name1..name9 are followed; a gap at 1 is allowed, but a gap at 2 or
-		// later ends the search.
+		// Suffixed children name1..name9 are followed once the effect exists (create makes them
+		// with it); a gap at 1 is allowed, but a gap at 2 or later ends the search.
 		for (var i = 1; i < 10; i++) {
-			if (GameObjectTools.staticCachedFind(name + i) != null) {
+			if (getParticles(name, go) != null && GameObjectTools.staticCachedFind(name + i) != null) {
 				setParticlesAttached(name + i, go, attached);
 			} else if (i >= 2) {
 				break;

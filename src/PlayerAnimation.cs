@@ -83,7 +83,10 @@ public class PlayerAnimation
 			// hang-out clips.
 			stateFlag = Random.Range(0, 2);
 		} else if (state == PlayerAnimation.stateHanging && player.state != Player.stateHanging) {
+			// The hang-out clip follows the hang's flag, which changeState clears.
+			int flag = stateFlag;
 			changeState(stateHangingOut);
+			stateFlag = flag;
 		} else if (state == stateHangingOut && stateTicks > 10) {
 			changeState(stateIdle);
 		}

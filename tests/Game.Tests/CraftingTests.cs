@@ -4,7 +4,6 @@ using Xunit;
 
 // Free Build's shelf (flint, three plank_4, premade_hammer, musilibar, bandages, cape, and a
 // bucket under a waterfall), run as the editor runs so that nothing else is strewn about.
-[Collection(GameRun.InProcess)]
 public class CraftingTests
 {
 	static GameRun play(string commands) { return GameRun.Run(GameRun.Play("housing") + "; frames 60; " + commands, args: "--editor"); }
@@ -48,10 +47,13 @@ public class CraftingTests
 	[Fact]
 	public void ASawCutsATreeIntoPlanksButNotABranch()
 	{
-		// An ingredient is matched within the held items' names, but not where a letter follows it.
-		static Item held(string name) { Item i = new UnityEngine.GameObject(name).AddComponent("Item") as Item; i.definition.name = name; return i; }
-		Assert.Equal("Planks", Recipe.detectRecipes(new List<Item> { held("tree") }, "saw").name);
-		Assert.Null(Recipe.detectRecipes(new List<Item> { held("treebranch") }, "saw"));
+		lock (GameRun.InProcess)
+		{
+			// An ingredient is matched within the held items' names, but not where a letter follows it.
+			static Item held(string name) { Item i = new UnityEngine.GameObject(name).AddComponent("Item") as Item; i.definition.name = name; return i; }
+			Assert.Equal("Planks", Recipe.detectRecipes(new List<Item> { held("tree") }, "saw").name);
+			Assert.Null(Recipe.detectRecipes(new List<Item> { held("treebranch") }, "saw"));
+		}
 	}
 
 	[Fact]

@@ -8,9 +8,9 @@ using System.Linq;
 // random sequence of a fixed seed.
 public class GameRun
 {
-	// Test classes that also build the game's objects in the test process share the engine
-	// stand-in's and the game's static state, so they run one at a time: [Collection(GameRun.InProcess)].
-	public const string InProcess = "in process";
+	// Tests that run the game's code in the test process share the engine stand-in's and the
+	// game's static state, so they take turns: lock (GameRun.InProcess) { ... }.
+	public static readonly object InProcess = new object();
 
 	public string Home;
 	public string Output;

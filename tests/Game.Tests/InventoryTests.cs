@@ -5,7 +5,6 @@ using Xunit;
 
 // On the Free Build shelf: flint, three plank_4, premade_hammer, musilibar, bandages, cape. Run as
 // the editor runs, with no rocks or storm debris strewn about.
-[Collection(GameRun.InProcess)]
 public class InventoryTests
 {
 	const string onTheShelf = "frames 60; ";
@@ -60,22 +59,25 @@ public class InventoryTests
 	[Fact]
 	public void AnItemRestingOnWhatThePlayerStandsOnStaysHeldAtEveryTry()
 	{
-		// The player stands on the bottom item, the middle one rests on it and the top one on the middle one.
-		Item[] stack = new[] { "bottom", "middle", "top" }.Select(name =>
+		lock (GameRun.InProcess)
 		{
-			UnityEngine.GameObject go = new UnityEngine.GameObject(name);
-			go.AddComponent("BoxCollider");
-			return go.AddComponent("Item") as Item;
-		}).ToArray();
-		for (int i = 1; i < stack.Length; i++)
-		{
-			stack[i].collisions["below"] = new UnityEngine.Collision { collider = stack[i - 1].collider };
-			stack[i - 1].collisions["above"] = new UnityEngine.Collision { collider = stack[i].collider };
+			// The player stands on the bottom item, the middle one rests on it and the top one on the middle one.
+			Item[] stack = new[] { "bottom", "middle", "top" }.Select(name =>
+			{
+				UnityEngine.GameObject go = new UnityEngine.GameObject(name);
+				go.AddComponent("BoxCollider");
+				return go.AddComponent("Item") as Item;
+			}).ToArray();
+			for (int i = 1; i < stack.Length; i++)
+			{
+				stack[i].collisions["below"] = new UnityEngine.Collision { collider = stack[i - 1].collider };
+				stack[i - 1].collisions["above"] = new UnityEngine.Collision { collider = stack[i].collider };
+			}
+			Player.current = new UnityEngine.GameObject("player").AddComponent("Player") as Player;
+			Player.current.standingOnGameObject = stack[0].gameObject;
+			foreach (int attempt in new[] { 1, 2 })
+				Assert.True(stack[2].indirectlyCollidesWithPlayer(true), "attempt " + attempt);
 		}
-		Player.current = new UnityEngine.GameObject("player").AddComponent("Player") as Player;
-		Player.current.standingOnGameObject = stack[0].gameObject;
-		foreach (int attempt in new[] { 1, 2 })
-			Assert.True(stack[2].indirectlyCollidesWithPlayer(true), "attempt " + attempt);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using Xunit;
@@ -13,6 +14,29 @@ public class LevelTests
 	static string[] names(JsonElement level)
 	{
 		return level.GetProperty("items").EnumerateArray().Select(i => JsonDocument.Parse(i.GetString()).RootElement.GetProperty("name").GetString()).ToArray();
+	}
+
+	[Fact]
+	public void AMapsDottedNumbersReadTheSameWhereACommaSeparatesDecimals()
+	{
+		lock (GameRun.InProcess)
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				LevelObject water = new LevelObject { name = "waterlevel", height = 2 };
+				water.properties["waveheight"] = "0.5";
+				Level level = new Level();
+				level.addObject(water);
+				Assert.Equal(0.5f, level.waterLevelWaveHeight);
+				Assert.Equal(new[] { 0f, 0.5f }, new ColorCorrection().parseFloatArray("0.5", 1));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
+		}
 	}
 
 	[Fact]

@@ -42,6 +42,22 @@ public class MovementTests
 	}
 
 	[Fact]
+	public void AnEffectWithAPartIsMadeOnceWhenFirstAttached()
+	{
+		lock (GameRun.InProcess)
+		{
+			// The bubbles' way: an effect kept attached to the player, here with one suffixed part.
+			new UnityEngine.GameObject("TestBubbles");
+			new UnityEngine.GameObject("TestBubbles1");
+			UnityEngine.GameObject swimmer = new UnityEngine.GameObject("swimmer");
+			Particles.setParticlesAttached("TestBubbles", swimmer, true);
+			Particles.setParticlesAttached("TestBubbles", swimmer, true);
+			Assert.Single(Particles.allParticles, p => p.name == "TestBubbles" && p.parent == swimmer);
+			Assert.Single(Particles.allParticles, p => p.name == "TestBubbles1" && p.parent == swimmer);
+		}
+	}
+
+	[Fact]
 	public void WAndSSwimUpAndDownInDeepWater()
 	{
 		GameRun run = GameRun.Run(GameRun.Play("normal") + "; frames 150; screen; key S; frames 60; release S; screen; key W; frames 40; release W; screen");

@@ -7,6 +7,19 @@ public class NewGameTests
 	static float at(JsonElement v, string axis) { return v.GetProperty(axis).GetSingle(); }
 
 	[Fact]
+	public void TheIntrosSoundFadeEndsWithTheMusicTurnedDown()
+	{
+		lock (GameRun.InProcess)
+		{
+			Audio.musicMasterVolume = 0;
+			Audio.introVolumeFade = 1;
+			for (int tick = 0; tick < 4000 && Audio.introVolumeFade > 0; tick++) Audio.update();
+			Assert.Equal(0, Audio.introVolumeFade);
+			Assert.Equal(0, Audio.musicVolume);
+		}
+	}
+
+	[Fact]
 	public void BaseGameFadesOutThenShowsTheIntroOnTheRaft()
 	{
 		GameRun run = GameRun.Run("frames 200; click start; frames 100; click normal; frames 85; screen; frames 20; screen; " + GameRun.QuickSave, args: "--editor");

@@ -5,7 +5,6 @@ using UnityEngine;
 using Xunit;
 
 // The save path of every level rests on an item definition surviving the JSON round trip.
-[Collection(GameRun.InProcess)]
 public class SaveDataTests
 {
 	[Fact]
@@ -34,19 +33,22 @@ public class SaveDataTests
 	[Fact]
 	public void AnItemRebuiltFromItsDefinitionHasOnlyTheSavedWetness()
 	{
-		ItemDefinition definition = new ItemDefinition();
-		definition.name = "cup";
-		ItemPropertyWetness wetness = new ItemPropertyWetness();
-		wetness.wetness = 0.5f;
-		definition.properties.Add(wetness);
+		lock (GameRun.InProcess)
+		{
+			ItemDefinition definition = new ItemDefinition();
+			definition.name = "cup";
+			ItemPropertyWetness wetness = new ItemPropertyWetness();
+			wetness.wetness = 0.5f;
+			definition.properties.Add(wetness);
 
-		GameObject player = new GameObject("player");
-		player.AddComponent("CapsuleCollider");
-		Player.current = player.AddComponent("Player") as Player;
-		Item item = Item.ApplyDefinitionToGameObject(new GameObject("cup"), definition);
+			GameObject player = new GameObject("player");
+			player.AddComponent("CapsuleCollider");
+			Player.current = player.AddComponent("Player") as Player;
+			Item item = Item.ApplyDefinitionToGameObject(new GameObject("cup"), definition);
 
-		Assert.Same(wetness, Assert.Single(item.properties.OfType<ItemPropertyWetness>()));
-		Assert.Same(wetness, item.getProperty("Wetness"));
+			Assert.Same(wetness, Assert.Single(item.properties.OfType<ItemPropertyWetness>()));
+			Assert.Same(wetness, item.getProperty("Wetness"));
+		}
 	}
 
 	[Fact]

@@ -44,6 +44,13 @@ public class SurvivalTests
 	static string press(string key) { return "key " + key + "; frames 1; release " + key + "; "; }
 
 	[Fact]
+	public void TheDeathFadePeaksAtItsMiddleAndARangeRunsDownAsWellAsUp()
+	{
+		Assert.Equal(1f, Interpolation.pingPong(100, 0, 200));
+		Assert.Equal(0.75f, Interpolation.linearRangeClamp(1, 0, 0, 1, 0.25f));
+	}
+
+	[Fact]
 	public void DyingWithoutACampfireStartsTheIntroAgain()
 	{
 		GameRun run = play("frames 30; key D; frames 60; release D; " + die + "frames 50; screen; frames 100; screen; " + GameRun.QuickSave);

@@ -10,7 +10,6 @@ using Xunit;
 // driftwood, then a pool at the right end with a shark, a jellyfish, the fish and a worm on a rock.
 // The random island has a bird, a crab, a beehive, a tree, an axe, a pick, a secret and rocks;
 // Free Build an axe, a plank, a firecracker, a door and a bed.
-[Collection(GameRun.InProcess)]
 public class ToolsAndAnimalsTests
 {
 	const string intoTheNextLevel = "frames 20; key D; key W; frames 300; release W; frames 60; release D; frames 120; ";
@@ -74,9 +73,12 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void BothMushroomsOfThePoisonedCropArePoisoned()
 	{
-		ItemProperties.init();
-		foreach (string mushroom in new[] { "mushroom1", "mushroom2" })
-			Assert.Single(ItemProperties.getProperties(mushroom).properties.OfType<ItemPropertyPoisoned>());
+		lock (GameRun.InProcess)
+		{
+			ItemProperties.init();
+			foreach (string mushroom in new[] { "mushroom1", "mushroom2" })
+				Assert.Single(ItemProperties.getProperties(mushroom).properties.OfType<ItemPropertyPoisoned>());
+		}
 	}
 
 	[Fact]
@@ -152,26 +154,29 @@ public class ToolsAndAnimalsTests
 	[Fact]
 	public void ACutPieceCentredOnItsPartsLeavesThemWhereTheyWere()
 	{
-		// A piece at twice the size, with a part whose own part sits further out.
-		static UnityEngine.GameObject part(string name, UnityEngine.GameObject parent)
+		lock (GameRun.InProcess)
 		{
-			UnityEngine.GameObject go = new UnityEngine.GameObject(name);
-			go.AddComponent("Renderer");
-			go.transform.parent = parent.transform;
-			go.transform.localPosition = UnityEngine.Vector3.right;
-			return go;
+			// A piece at twice the size, with a part whose own part sits further out.
+			static UnityEngine.GameObject part(string name, UnityEngine.GameObject parent)
+			{
+				UnityEngine.GameObject go = new UnityEngine.GameObject(name);
+				go.AddComponent("Renderer");
+				go.transform.parent = parent.transform;
+				go.transform.localPosition = UnityEngine.Vector3.right;
+				return go;
+			}
+			UnityEngine.GameObject piece = new UnityEngine.GameObject("piece");
+			piece.AddComponent("Renderer");
+			piece.transform.localScale = UnityEngine.Vector3.one * 2;
+			UnityEngine.GameObject outer = part("outer", part("inner", piece));
+			ItemHelper helper = new ItemHelper { item = piece.AddComponent("Item") as Item };
+
+			helper.resetCenter();
+
+			Assert.Equal(2f, piece.transform.position.x, 3);
+			Assert.Equal(2f, outer.transform.parent.position.x, 3);
+			Assert.Equal(4f, outer.transform.position.x, 3);
 		}
-		UnityEngine.GameObject piece = new UnityEngine.GameObject("piece");
-		piece.AddComponent("Renderer");
-		piece.transform.localScale = UnityEngine.Vector3.one * 2;
-		UnityEngine.GameObject outer = part("outer", part("inner", piece));
-		ItemHelper helper = new ItemHelper { item = piece.AddComponent("Item") as Item };
-
-		helper.resetCenter();
-
-		Assert.Equal(2f, piece.transform.position.x, 3);
-		Assert.Equal(2f, outer.transform.parent.position.x, 3);
-		Assert.Equal(4f, outer.transform.position.x, 3);
 	}
 
 	[Fact]
