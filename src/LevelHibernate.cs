@@ -135,7 +135,8 @@ public static void hibernateLevel(string name, bool simpleSave = false){
 		// back where it was not kept. Destroyed items must not stay in allItems, or later loops
 		// would reach dead objects.
 		Item.allItems = keepItems;
-		if(!keepItems.Contains(Player.current.GetComponent("Item") as Item)) Item.allItems.Add(Player.current.GetComponent("Item") as Item);
+		Item playerItem = Player.current.GetComponent("Item") as Item;
+		if(!keepItems.Contains(playerItem)) Item.allItems.Add(playerItem);
 		// The entry is removed first because Dictionary.Add throws on a duplicate key.
 		if(levels.ContainsKey(name)) levels.Remove(name);
 	}

@@ -48,8 +48,9 @@ public class Particles {
 
 		// Suffixed children name1..name9 are followed once the effect exists (create makes them
 		// with it); a gap at 1 is allowed, but a gap at 2 or later ends the search.
+		bool exists = getParticles(name, go) != null;
 		for (var i = 1; i < 10; i++) {
-			if (getParticles(name, go) != null && GameObjectTools.staticCachedFind(name + i) != null) {
+			if (exists && GameObjectTools.staticCachedFind(name + i) != null) {
 				setParticlesAttached(name + i, go, attached);
 			} else if (i >= 2) {
 				break;
