@@ -100,8 +100,7 @@ public class ItemProperties
 	{
 		if(initialised)
 			return;
-		// Collision method codes: 1 means static collisions, 2 means no collisions. Later entries
-		// also use the literal 2 for the same meaning.
+		// Collision method codes: 1 means static collisions, 2 means no collisions.
 		int staticCollisions = 1;
 		int noCollisions = 2;
 
@@ -682,10 +681,10 @@ public class ItemProperties
 		}
 		
 		// STONE BLOCKS
-		string[] typen = new string[]{"block", "blockmedium", "blockheavy"};
+		string[] blockTypes = new string[]{"block", "blockmedium", "blockheavy"};
 		for(int i = 0; i < 3; i++)
 		{
-		string t = typen[i];	
+		string t = blockTypes[i];	
 		model = create(t);
 		model.scaleMultiplier = 2.55f; // such as food, to make stuff bigger
 		model.ignoreCollisionWithPlayer = false;
@@ -1053,7 +1052,7 @@ public class ItemProperties
 		{
 			model = create(t);
 			model.createRigidbody = false;
-			model.collisionMethod = 2; // not a collider
+			model.collisionMethod = noCollisions; // not a collider
 			model.displayName = "Tree Branch";
 			model.displayDescription = "Craft into thatching";
 			model.craftingScreenScaleMultiplier = 0.5f;
@@ -1087,7 +1086,7 @@ public class ItemProperties
 		model.kinematic = true;
 		model.ignoreAllCollisions = true;
 		model.ignoreMouse = true;
-		model.collisionMethod = 2; // doesn't stop rays from passing through
+		model.collisionMethod = noCollisions; // doesn't stop rays from passing through
 		model.addProperty(new ItemPropertySecret());
 		model.metaObject = true;
 		model.displayName = "Secret Area";
@@ -1415,8 +1414,7 @@ public class ItemProperties
 	/// </summary>
 	static public void createCrop(string name, string[] children)
 	{
-		ItemProperties model = null;
-		model = create(name);
+		ItemProperties model = create(name);
 		model.kinematic = true;
 		ItemPropertyGrowChildren itemGrow = new ItemPropertyGrowChildren();
 		itemGrow.childrenTypes = children;
@@ -1592,17 +1590,17 @@ public class ItemProperties
 		return i;
 	}
 	
-	static public string overrideModel(string min)
+	static public string overrideModel(string name)
 	{
 		// getProperties never returns null, so this branch always runs and unknown names resolve
 		// through "empty".
-		if(getProperties(min) != null)
+		if(getProperties(name) != null)
 		{
-			ItemProperties p = getProperties(min);
+			ItemProperties p = getProperties(name);
 			if(p.modelOverride != string.Empty)
 				return p.modelOverride;
 		}
-		return min;
+		return name;
 	}
 	
 	static public bool shouldCreateCollider(string name)
