@@ -72,36 +72,36 @@ public class ItemConstructorTree {
 			string p = new string[]{"treebranch","treebranch1","treebranch2"}[UnityEngine.Random.Range(0,3)];
 			Item branch = Item.CreateItem(p,0,0);
 
-			GameObject lub = branch.gameObject;
+			GameObject branchObject = branch.gameObject;
 
 
 
-			branchList.Add(lub);
+			branchList.Add(branchObject);
 			float b = UnityEngine.Random.Range(-20,20);
 
-			lub.transform.position = i.transform.position + (Vector3.up*offy) + (Vector3.right*offx);
+			branchObject.transform.position = i.transform.position + (Vector3.up*offy) + (Vector3.right*offx);
 
 			// Branches are spread evenly around the trunk with up to 20 degrees of random jitter,
 			// for example 72 degrees apart when branchCt is 5.
-			lub.transform.eulerAngles = new Vector3(270,((nn*(360f/(float)branchCt)))+ b,0);
+			branchObject.transform.eulerAngles = new Vector3(270,((nn*(360f/branchCt)))+ b,0);
 			
-			lub.transform.Rotate(new Vector3(0,(-n*30)+45,0));
-			lub.transform.Rotate(new Vector3(90,0,0));
+			branchObject.transform.Rotate(new Vector3(0,(-n*30)+45,0));
+			branchObject.transform.Rotate(new Vector3(90,0,0));
 
 			float newScale = UnityEngine.Random.Range(0.6f,1f);
 
-			lub.transform.localScale = Vector3.one*newScale;
+			branchObject.transform.localScale = Vector3.one*newScale;
 
 			// The branch is pushed 2 scaled units along its own left axis, so it starts at the
 			// trunk rather than being centred on it.
-			Vector3 fp = lub.transform.TransformPoint(Vector3.left*2f);
-			lub.transform.position = fp;
+			Vector3 fp = branchObject.transform.TransformPoint(Vector3.left*2f);
+			branchObject.transform.position = fp;
 
 			// The stored scale is kept equal to the applied scale so a saved tree reloads at the
 			// same size.
 			branch.definition.scale *= newScale;
 
-			lub.transform.parent = i.gameObject.transform;
+			branchObject.transform.parent = i.gameObject.transform;
 
 			}
 		}
@@ -131,17 +131,17 @@ public class ItemConstructorTree {
 
 		// An empty string means there is no tile underneath, so no base is made.
 		if (tile != string.Empty) {
-			Item rotat = Item.CreateItem("treebase-"+tile,0,0);
-			rotat._collisionEnabled = false;
-			rotat.forceKinematic = true;
-			rotat.setColor = false;
-			rotat.definition.ignoreMouse = true;
-			GameObject lr = rotat.gameObject;
+			Item treeBase = Item.CreateItem("treebase-"+tile,0,0);
+			treeBase._collisionEnabled = false;
+			treeBase.forceKinematic = true;
+			treeBase.setColor = false;
+			treeBase.definition.ignoreMouse = true;
+			GameObject treeBaseObject = treeBase.gameObject;
 			// A tiny x offset is used instead of the exact trunk position.
-			lr.transform.position = i.transform.position + Vector3.right*0.00001f;
+			treeBaseObject.transform.position = i.transform.position + Vector3.right*0.00001f;
 
-			lr.gameObject.rigidbody.isKinematic = true;
-			lr.gameObject.collider.enabled = false;
+			treeBaseObject.gameObject.rigidbody.isKinematic = true;
+			treeBaseObject.gameObject.collider.enabled = false;
 		}
 		CachedAccess.reset(i.gameObject);
 		return;

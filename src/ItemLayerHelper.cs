@@ -52,7 +52,7 @@ public class ItemLayerHelper {
 		if (LayerGUI.visible && item.isReallyDragging()) {
 			item.definition.layer = currentLayer;
 			// Each layer is layerDifference deeper, so layer -2 goes to z 8 and layer 2 to z 12.
-			item.definition.zdepth = 10 + ((float)currentLayer*layerDifference);
+			item.definition.zdepth = 10 + (currentLayer*layerDifference);
 		}
 
 
@@ -161,12 +161,12 @@ public class ItemLayerHelper {
 
 		// Snaps only on ticks where the held count mod angle equals 1, so once every 5 ticks, or
 		// every 2 when held longer.
-		bool val = (Mathf.Abs(rotationDownTimeOverall) % angle) == 1;
+		bool snapThisTick = (Mathf.Abs(rotationDownTimeOverall) % angle) == 1;
 
 
 		if (leftRotateDown()) {
 
-			if (val) {
+			if (snapThisTick) {
 				// Rounds to the nearest multiple of 5 before stepping, so an angle of 12 becomes
 				// 10 and then 15.
 				eulerAngles.z = Mathf.Floor(((eulerAngles.z+2.5f)/5f))*5;
@@ -177,7 +177,7 @@ public class ItemLayerHelper {
 
 		if (rightRotateDown()) {
 
-			if (val) {
+			if (snapThisTick) {
 				eulerAngles.z = Mathf.Floor(((eulerAngles.z+2.5f)/5f))*5;
 				eulerAngles.z -= 5;
 			}
@@ -292,10 +292,10 @@ public class ItemLayerHelper {
 			currentLayer --;
 		}
 
-		float aa = Input.GetAxis("Mouse ScrollWheel");
+		float scroll = Input.GetAxis("Mouse ScrollWheel");
 
-		if (Mathf.Abs(aa) > 0.05f) {
-			if (aa > 0) {
+		if (Mathf.Abs(scroll) > 0.05f) {
+			if (scroll > 0) {
 				currentLayer ++;
 			} else {
 				currentLayer --;
