@@ -11,24 +11,24 @@ UnityEngine.Object.Destroy(gobj.collider);
 /// Type codes: 0 no collider, 1 box, 2 sphere; any other collider type yields 0 with no shape data.
 /// </summary>
 public static ColliderDefinition getDefinition(UnityEngine.GameObject gobj){
-var collider = new ColliderDefinition();
+var definition = new ColliderDefinition();
 if ( gobj.collider == null){
-collider.type = 0;
-return collider;
+definition.type = 0;
+return definition;
 }
 if (gobj.collider is UnityEngine.BoxCollider){
 var box = gobj.collider as UnityEngine.BoxCollider;
-collider.type = 1;
-collider.center = box.center;
-collider.boxSize = box.size;
+definition.type = 1;
+definition.center = box.center;
+definition.boxSize = box.size;
 }
 if (gobj.collider is UnityEngine.SphereCollider){
 var sphere = gobj.collider as UnityEngine.SphereCollider;
-collider.type = 2;
-collider.center = sphere.center;
-collider.sphereRadius = sphere.radius;
+definition.type = 2;
+definition.center = sphere.center;
+definition.sphereRadius = sphere.radius;
 }
-return collider;
+return definition;
 }
 /// <summary>
 /// Destroy is deferred to frame end, so the old collider still exists when the replacement is added

@@ -1536,22 +1536,22 @@ public class Item : MonoBehaviour {
 		if (UITools.lastHit == null) {
 				return;
 		}
-		Item wat = UITools.lastHit.GetComponent("Item") as Item;
+		Item hitItem = UITools.lastHit.GetComponent("Item") as Item;
 		
 		
-		bool hack = false;
-		if (CraftingScreen.current == null || wat == null) {
-			hack = true;
-		} else if (wat.definition.solidInCraftingScreen) {
-			hack = true;
+		bool assignToParent = false;
+		if (CraftingScreen.current == null || hitItem == null) {
+			assignToParent = true;
+		} else if (hitItem.definition.solidInCraftingScreen) {
+			assignToParent = true;
 		}
 		
-		if (hack) {
+		if (assignToParent) {
 			assignMouseOverToParent(UITools.lastHit);
 			return;
 		}
 		
-		staticMouseOver = wat;
+		staticMouseOver = hitItem;
 	}
 	
 	public static void assignMouseOverToParent(GameObject gobj){
@@ -1713,24 +1713,16 @@ public class Item : MonoBehaviour {
 				}
 
 
-				Vector3 size = bc.size;
-			
-				
-				
-				bc.size = size;
-			
-			
-			
 			if (ItemProperties.getProperties(obj.name) != null){
 				ItemProperties props = ItemProperties.getProperties(obj.name);
 				if (props.fitCollisionToChildren){
 					Bounds m = CachedBounds.getBounds (obj.gameObject);
 					bc.center = m.center;
-					Vector3 shoot = m.max - m.min;
+					Vector3 size = m.max - m.min;
 						// Height and depth of the fitted box are halved, and width is kept.
-						shoot.y = shoot.y / 2;
-						shoot.z = shoot.z/2;
-					bc.size = shoot;
+						size.y = size.y / 2;
+						size.z = size.z/2;
+					bc.size = size;
 				}
 			}
 			} else if (mode == 1){
@@ -1984,14 +1976,14 @@ public class Item : MonoBehaviour {
 		}
 		
 		if (CraftingScreen.current != null) {
-			bool create = slot != null;
+			bool inScreen = slot != null;
 			if (CraftingScreen.current != null && CraftingScreen.current.hasItem(this)){
-				create = true;
+				inScreen = true;
 			}
 			if (currentDragging == this){
-				create = true;
+				inScreen = true;
 			}
-			if (create){
+			if (inScreen){
 				return CachedAccess.mainCamera.transform.position.z + definition.craftingScreenDepth;
 			}
 		}

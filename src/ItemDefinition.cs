@@ -191,8 +191,7 @@ public class ItemHeirachyDefinition {
 		// The cache is cleared before and after, because children were destroyed or added and the
 		// object list would otherwise be out of date.
 		GameObjectTools.clearAllGameObjectsCache(go);
-		List<GameObject> gg = GameObjectTools.getAllGameObjects(go);
-		GameObjectTools.IgnoreCollisionBetweenGroup(gg);
+		GameObjectTools.IgnoreCollisionBetweenGroup(GameObjectTools.getAllGameObjects(go));
 		
 		GameObjectTools.clearAllGameObjectsCache(go);
 	}
@@ -220,7 +219,7 @@ public class ItemHelper {
 	/// </summary>
 	public void resetCenter () {
 		Debug.Log("resetting item center");
-		Quaternion rr = item.transform.rotation;
+		Quaternion rotation = item.transform.rotation;
 		item.transform.eulerAngles = Vector3.zero;
 		CachedAccess.reset(item.gameObject);
 		Bounds bnd =  CachedBounds.getBounds(item.gameObject);
@@ -238,7 +237,7 @@ public class ItemHelper {
 		}
 
 		item.transform.position = bnd.center;
-		item.transform.rotation = rr;
+		item.transform.rotation = rotation;
 		
 		
 	}
