@@ -38,7 +38,7 @@ public class ItemPropertyFuse : ItemProperty {
 	public void light() {
 		// Returning early means a second light() does not spawn a second spark effect.
 		if( lit ) { return; }
-		Particles es = Particles.create( "FuseLit", item.gameObject.transform.Find("sparknode").gameObject );
+		Particles.create( "FuseLit", item.gameObject.transform.Find("sparknode").gameObject );
 		lit = true;
 	}
 }

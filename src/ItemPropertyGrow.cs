@@ -12,8 +12,8 @@ public class ItemPropertyGrow : ItemProperty {
 	
 	public override void update() {
 		
-		Color young = (Color)new Color32( 38, 255, 92, 255 );
-		Color old = (Color)new Color32( 90, 36, 3, 255 );
+		Color young = new Color32( 38, 255, 92, 255 );
+		Color old = new Color32( 90, 36, 3, 255 );
 		Color interpolation = Color.Lerp( young, old, growProgress/ 1000.0f );
 		if( CraftingScreen.current != null || item.inInventory() ) { return; }
 		

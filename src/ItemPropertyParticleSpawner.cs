@@ -12,7 +12,7 @@ public class ItemPropertyParticleSpawner : ItemProperty
 	{
 		this.lastSpawned++;
 		// frequency is in seconds at 50 ticks each, so 1 means one spawn per 50 ticks.
-		if ((float)this.lastSpawned > this.frequency * 50f)
+		if (this.lastSpawned > this.frequency * 50f)
 		{
 			this.lastSpawned = 0;
 			Particles.spawnOnce(this.particleName, base.item.gameObject);

@@ -7,12 +7,10 @@ public class ItemPropertySail : ItemProperty
 		float z = base.item.transform.eulerAngles.z;
 		// sin of the z angle; only upright angles between 0° and 180° catch wind, up to six times
 		// windModifier at 90°.
-		float num = Mathf.Sin(z / 180f * 3.14159274f);
-		// Computed but not used.
-		float num2 = Mathf.Cos(z / 180f * 3.14159274f);
-		if (num > 0f)
+		float sine = Mathf.Sin(z / 180f * Mathf.PI);
+		if (sine > 0f)
 		{
-			Level.current.addWindForce(base.item._rigidbody, base.item.definition.windModifier * num * 6f);
+			Level.current.addWindForce(base.item._rigidbody, base.item.definition.windModifier * sine * 6f);
 		}
 	}
 }

@@ -20,7 +20,7 @@ public class ItemPropertySecret : ItemProperty
 			this.removing++;
 			// Alpha falls by 1/20 per tick, reaching zero after 20 ticks, and the renderer is then
 			// disabled.
-			GameObjectTools.setAlpha(base.item.gameObject, 1f - (float)this.removing / 20f);
+			GameObjectTools.setAlpha(base.item.gameObject, 1f - this.removing / 20f);
 			if (this.removing > 20)
 			{
 				base.item.renderer.enabled = false;
@@ -32,14 +32,14 @@ public class ItemPropertySecret : ItemProperty
 
 	public int countSecretBlocks()
 	{
-		int num = 0;
-		foreach (Item current in Item.allItems)
+		int count = 0;
+		foreach (Item other in Item.allItems)
 		{
-			if (!(current == null) && current.name.IndexOf("secret") != -1)
+			if (!(other == null) && other.name.IndexOf("secret") != -1)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 }

@@ -73,8 +73,6 @@ public class ItemPropertyTemperature : ItemProperty
 			updateTargetTemperature();
 		}
 
-		var wet = item.getProperty("Wetness") as ItemPropertyWetness;
-
 		extraTemperature = Mathf.Clamp(extraTemperature,-1.0f,1.0f);
 
 		// Exponential smoothing: each update closes 1% of the gap to the target.

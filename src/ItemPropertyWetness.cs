@@ -217,9 +217,9 @@ public class ItemPropertyWetness : ItemProperty {
 		if (wetness > 0f) {
 			// Wet tints toward blue and dry toward yellow, scaled by visibility; after reset
 			// visibility is 0, so the result is white.
-			return Color.Lerp((Color)new Color32(255, 255, 255, 255), (Color)new Color32(85, 94, 160, 255), wetness * visibility);
+			return Color.Lerp(new Color32(255, 255, 255, 255), new Color32(85, 94, 160, 255), wetness * visibility);
 		} else {
-			return Color.Lerp((Color)new Color32(255, 255, 255, 255), (Color)new Color32(204, 175, 75, 255), -wetness * visibility);
+			return Color.Lerp(new Color32(255, 255, 255, 255), new Color32(204, 175, 75, 255), -wetness * visibility);
 		}
 	}
 	
