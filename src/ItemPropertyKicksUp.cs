@@ -15,17 +15,17 @@ public class ItemPropertyKicksUp : ItemProperty
 		}
 		if (this.lastHitPlayer > 20 && base.collidingWithPlayerFeet())
 		{
-			float d = UnityEngine.Random.Range(50f, 500f);
-			Vector3 vector = Player.current.transform.position;
-			if (vector.x < base.item.transform.position.x)
+			float strength = UnityEngine.Random.Range(50f, 500f);
+			Vector3 playerPosition = Player.current.transform.position;
+			if (playerPosition.x < base.item.transform.position.x)
 			{
 				// Pushes away from the player with a slight upward lift, scaled by mass so light
 				// and heavy items move alike.
-				base.item.rigidbody.AddForce((Vector3.right + Vector3.up * 0.25f) * d * base.item.rigidbody.mass);
+				base.item.rigidbody.AddForce((Vector3.right + Vector3.up * 0.25f) * strength * base.item.rigidbody.mass);
 			}
 			else
 			{
-				base.item.rigidbody.AddForce((Vector3.left + Vector3.up * 0.25f) * d * base.item.rigidbody.mass);
+				base.item.rigidbody.AddForce((Vector3.left + Vector3.up * 0.25f) * strength * base.item.rigidbody.mass);
 			}
 			this.lastHitPlayer = 0;
 		}

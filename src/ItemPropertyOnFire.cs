@@ -19,9 +19,7 @@ public class ItemPropertyOnFire : ItemProperty
 		this.particles.positionOffset = Vector3.back;
 		this.smokeParticles = Particles.create("SmokeParticles", base.item.gameObject);
 		this.smoulderingParticles = Particles.create("SmoulderingParticles", base.item.gameObject);
-		GameObject gameObject = GameObject.Find("FireLight");
-		GameObject original = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		this.light = original;
+		this.light = UnityEngine.Object.Instantiate(GameObject.Find("FireLight")) as GameObject;
 	}
 
 	public override void removed()
@@ -67,10 +65,10 @@ public class ItemPropertyOnFire : ItemProperty
 			this._shouldRemove = true;
 		}
 		Bounds bounds = CachedBounds.getBounds(base.item.gameObject);
-		Vector3 vector = bounds.max - bounds.min;
+		Vector3 size = bounds.max - bounds.min;
 		if (this.particles != null)
 		{
-			this.particles.positionOffset = Tools.randomBetweenVectors(-vector / 4f, vector / 4f) + Vector3.back;
+			this.particles.positionOffset = Tools.randomBetweenVectors(-size / 4f, size / 4f) + Vector3.back;
 		}
 		if (base.item.name.IndexOf("tree") != -1)
 		{
@@ -88,9 +86,8 @@ public class ItemPropertyOnFire : ItemProperty
 			this.particles.frequency = Interpolation.linearRangeClamp(0f, 1f, 0.2f, 0.5f, this.amount);
 			this.smokeParticles.frequency = this.particles.frequency;
 			this.smoulderingParticles.frequency = Interpolation.clamp(this.amount * 5f, 0f, 1f);
-			Vector3 vector3 = base.item.transform.position;
 			// Items nearer than z 7 use half-size particles.
-			if (vector3.z < 7f)
+			if (base.item.transform.position.z < 7f)
 			{
 				this.particles.size = 0.5f;
 				this.smoulderingParticles.size = 0.5f;
@@ -108,23 +105,23 @@ public class ItemPropertyOnFire : ItemProperty
 		{
 			this.light.transform.position = base.item.transform.position + Vector3.back * 4f;
 		}
-		foreach (Item current in Item.allItems)
+		foreach (Item other in Item.allItems)
 		{
-			if (!(current == null))
+			if (!(other == null))
 			{
 				if (!(this == null))
 				{
-					float num = Vector3.Distance(current.gameObject.transform.position, base.item.gameObject.transform.position);
+					float distance = Vector3.Distance(other.gameObject.transform.position, base.item.gameObject.transform.position);
 					// Items within 3 units dry by 0.01 per tick, and heat passed to their
 					// properties is distance divided by 3, from 0 when touching up to 1 at the
 					// edge.
-					if (num < 3f && current.hasProperty("Wetness"))
+					if (distance < 3f && other.hasProperty("Wetness"))
 					{
-						ItemPropertyWetness itemPropertyWetness = current.getProperty("Wetness") as ItemPropertyWetness;
-						itemPropertyWetness.wetness -= 0.01f;
-						foreach (ItemProperty current2 in current.properties)
+						ItemPropertyWetness wetness = other.getProperty("Wetness") as ItemPropertyWetness;
+						wetness.wetness -= 0.01f;
+						foreach (ItemProperty property in other.properties)
 						{
-							current2.applyHeat(num / 3f);
+							property.applyHeat(distance / 3f);
 						}
 					}
 				}
@@ -137,13 +134,13 @@ public class ItemPropertyOnFire : ItemProperty
 		}
 		// Spreads only while burning above 0.5 and after the first 10 ticks, so a fire spawned by
 		// contact does not spread back straight away.
-		if ((double)this.amount > 0.5 && base.ticks > 10)
+		if (this.amount > 0.5 && base.ticks > 10)
 		{
-			foreach (Collision current3 in base.item.collisions.Values)
+			foreach (Collision collision in base.item.collisions.Values)
 			{
-				if (current3 != null && current3.collider != null && current3.gameObject != null && current3.gameObject.GetComponent("Item") != null)
+				if (collision != null && collision.collider != null && collision.gameObject != null && collision.gameObject.GetComponent("Item") != null)
 				{
-					Item item = current3.gameObject.GetComponent("Item") as Item;
+					Item item = collision.gameObject.GetComponent("Item") as Item;
 					// Items held in a slot do not catch fire.
 					if (item.slot == null && item.hasProperty("Flammable"))
 					{
@@ -151,29 +148,29 @@ public class ItemPropertyOnFire : ItemProperty
 						// "OnFire"; both strings are passed to the item as they stand.
 						if (!item.hasProperty("ItemPropertyOnFire"))
 						{
-							ItemPropertyOnFire itemPropertyOnFire = new ItemPropertyOnFire();
-							itemPropertyOnFire.amount = 0.002f;
-							item.addProperty(itemPropertyOnFire);
+							ItemPropertyOnFire fire = new ItemPropertyOnFire();
+							fire.amount = 0.002f;
+							item.addProperty(fire);
 						}
 						else
 						{
-							ItemPropertyOnFire itemPropertyOnFire2 = item.getProperty("OnFire") as ItemPropertyOnFire;
-							itemPropertyOnFire2.amount += 0.002f;
+							ItemPropertyOnFire fire = item.getProperty("OnFire") as ItemPropertyOnFire;
+							fire.amount += 0.002f;
 						}
 					}
 				}
 			}
 		}
-		ItemPropertyFlammable itemPropertyFlammable = this.item.getProperty("Flammable") as ItemPropertyFlammable;
-		if (itemPropertyFlammable != null)
+		ItemPropertyFlammable flammable = this.item.getProperty("Flammable") as ItemPropertyFlammable;
+		if (flammable != null)
 		{
 			// Each tick adds 1/(fireLife*50) charring, so fireLife 2 gives 0.01 per tick.
-			this.item.damage(new ItemPropertyDamageCharred(), 1f / (itemPropertyFlammable.fireLife * 50f));
-			ItemPropertyDamageCharred itemPropertyDamageCharred = this.item.getProperty("DamageCharred") as ItemPropertyDamageCharred;
+			this.item.damage(new ItemPropertyDamageCharred(), 1f / (flammable.fireLife * 50f));
+			ItemPropertyDamageCharred charred = this.item.getProperty("DamageCharred") as ItemPropertyDamageCharred;
 			// Past severity 100 the fire ends, and the item goes too if destroyedByFire.
-			if (itemPropertyDamageCharred != null && itemPropertyDamageCharred.severity > 100f)
+			if (charred != null && charred.severity > 100f)
 			{
-				if (itemPropertyFlammable.destroyedByFire)
+				if (flammable.destroyedByFire)
 				{
 					this.item._shouldRemove = true;
 				}
@@ -188,17 +185,17 @@ public class ItemPropertyOnFire : ItemProperty
 		// Chimney routing is checked only when the item has a parent transform.
 		if (base.item.transform.parent != null)
 		{
-			foreach (Item current in Item.allItems)
+			foreach (Item other in Item.allItems)
 			{
-				if (current.name.Contains("fireplacetop") && this.validChimney(current))
+				if (other.name.Contains("fireplacetop") && this.validChimney(other))
 				{
 					// Smoke is moved to the smokenode of every valid fireplace top, so the last
 					// one found in allItems wins.
-					Vector3 vector = GameObjectTools.findChild(current.gameObject, "smokenode").transform.position;
+					Vector3 smokeNode = GameObjectTools.findChild(other.gameObject, "smokenode").transform.position;
 					if (this.smokeParticles != null)
 					{
-						this.smokeParticles.positionOffset = vector - base.item.transform.position;
-						this.smoulderingParticles.positionOffset = vector - base.item.transform.position;
+						this.smokeParticles.positionOffset = smokeNode - base.item.transform.position;
+						this.smoulderingParticles.positionOffset = smokeNode - base.item.transform.position;
 					}
 				}
 			}
@@ -211,7 +208,6 @@ public class ItemPropertyOnFire : ItemProperty
 		{
 			return false;
 		}
-		ItemPropertyConstruction itemPropertyConstruction = i.getProperty("Construction") as ItemPropertyConstruction;
 		// A chimney is valid only when it is a kinematic construction item.
 		if (!i.kinematic())
 		{

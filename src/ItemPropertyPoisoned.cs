@@ -22,11 +22,11 @@ public class ItemPropertyPoisoned : ItemProperty
 		// nothing.
 		if (base.ticks > 10)
 		{
-			foreach (Collision current in base.item.collisions.Values)
+			foreach (Collision collision in base.item.collisions.Values)
 			{
-				if (current != null && current.collider != null && current.gameObject != null && current.gameObject.GetComponent("Item") != null)
+				if (collision != null && collision.collider != null && collision.gameObject != null && collision.gameObject.GetComponent("Item") != null)
 				{
-					Item item = current.gameObject.GetComponent("Item") as Item;
+					Item item = collision.gameObject.GetComponent("Item") as Item;
 					if (!item.hasProperty("ItemPropertyPoisoned"))
 					{
 					}

@@ -13,32 +13,32 @@ public class ItemPropertyPowerConsumer : ItemProperty
 		}
 		// Sums smoothed output from every generator in the level, so all consumers share all power
 		// and none is used up.
-		float num = 0f;
+		float power = 0f;
 		foreach (Item item in Item.allItems)
 		{
 			if (item.hasProperty("PowerGenerator"))
 			{
 				ItemPropertyPowerGenerator generator = item.getProperty("PowerGenerator") as ItemPropertyPowerGenerator;
-				num += generator.currentPower();
+				power += generator.currentPower();
 			}
 		}
 		if (base.item.hasProperty("Glow"))
 		{
-			ItemPropertyGlow itemPropertyGlow = base.item.getProperty("Glow") as ItemPropertyGlow;
+			ItemPropertyGlow glow = base.item.getProperty("Glow") as ItemPropertyGlow;
 			if (this.switchedOn)
 			{
 				// Four units of power give intensity 1; one generator at its cap of 4 gives 1.
-				itemPropertyGlow.intensity = num / 4f;
+				glow.intensity = power / 4f;
 			}
 			else
 			{
-				itemPropertyGlow.intensity = 0f;
+				glow.intensity = 0f;
 			}
 			// With the UI hidden the light is forced on and five times brighter.
 			if (GameConfig.hideUI)
 			{
 				this.switchedOn = true;
-				itemPropertyGlow.intensity *= 5f;
+				glow.intensity *= 5f;
 			}
 		}
 	}

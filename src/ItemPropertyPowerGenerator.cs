@@ -13,21 +13,20 @@ public class ItemPropertyPowerGenerator : ItemProperty
 			this.averagePower = 0f;
 			return;
 		}
-		float z = base.item.rigidbody.angularVelocity.z;
-		float num = Mathf.Abs(z);
+		float power = Mathf.Abs(base.item.rigidbody.angularVelocity.z);
 		// Spinning only counts when the item is a joined construction part.
 		if (!base.item.hasProperty("ConstructionJoint"))
 		{
-			num = 0f;
+			power = 0f;
 		}
-		if (num > 4f)
+		if (power > 4f)
 		{
-			num = 4f;
+			power = 4f;
 		}
-		this._currentPower = num;
+		this._currentPower = power;
 		// Moving average with a 1% weight per tick, so output builds and fades over a few hundred
 		// ticks.
-		this.averagePower = this.averagePower * 0.99f + num * 0.01f;
+		this.averagePower = this.averagePower * 0.99f + power * 0.01f;
 	}
 
 	public float currentPower()

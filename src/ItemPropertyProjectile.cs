@@ -11,25 +11,25 @@ public class ItemPropertyProjectile : ItemProperty
 		for (int i = 0; i < 10; i++)
 		{
 			base.item.transform.position += this.velocity * 0.1f;
-			foreach (Item current in Item.allItems)
+			foreach (Item other in Item.allItems)
 			{
-				if (!(current == this.item))
+				if (!(other == this.item))
 				{
 					// Hits animals and explosives but never rifles or the player.
-					if ((current.hasProperty("Animal") || current.hasProperty("Explosive")) && !current.hasProperty("Rifle"))
+					if ((other.hasProperty("Animal") || other.hasProperty("Explosive")) && !other.hasProperty("Rifle"))
 					{
-						if (!current.hasProperty("Player") && current.distanceTo(this.item) < 2f)
+						if (!other.hasProperty("Player") && other.distanceTo(this.item) < 2f)
 						{
 							// Removes the bullet and returns after the first hit, so a bullet
 							// damages one target.
 							this.item._shouldRemove = true;
-							ItemPropertyDamageShot itemPropertyDamageShot = new ItemPropertyDamageShot();
-							itemPropertyDamageShot.severity = 1000f;
-							current.damage(itemPropertyDamageShot);
-							ItemPropertyDamageBleeding itemPropertyDamageBleeding = new ItemPropertyDamageBleeding();
-							itemPropertyDamageBleeding.severity = 1f;
-							current.damage(itemPropertyDamageBleeding);
-							this.doImpact(current);
+							ItemPropertyDamageShot shot = new ItemPropertyDamageShot();
+							shot.severity = 1000f;
+							other.damage(shot);
+							ItemPropertyDamageBleeding bleeding = new ItemPropertyDamageBleeding();
+							bleeding.severity = 1f;
+							other.damage(bleeding);
+							this.doImpact(other);
 							return;
 						}
 					}
@@ -47,9 +47,9 @@ public class ItemPropertyProjectile : ItemProperty
 			return;
 		}
 		Vector3 position = this.item.gameObject.transform.position;
-		Vector3 position2 = i.gameObject.transform.position;
+		Vector3 targetPosition = i.gameObject.transform.position;
 		// The effect goes halfway between bullet and target.
-		position = (position + position2) / 2f;
+		position = (position + targetPosition) / 2f;
 		if (i != null)
 		{
 			if (!i.hasProperty("Animal"))

@@ -79,73 +79,73 @@ public class ItemPropertyRope : ItemProperty
 			if (this.bonesArray == null)
 			{
 				List<GameObject> allGameObjects = GameObjectTools.getAllGameObjects(this.display);
-				List<GameObject> list = new List<GameObject>();
-				List<GameObject> list2 = new List<GameObject>();
-				foreach (GameObject current in allGameObjects)
+				List<GameObject> bones = new List<GameObject>();
+				List<GameObject> notBones = new List<GameObject>();
+				foreach (GameObject part in allGameObjects)
 				{
-					if (current.name.Contains("Bone"))
+					if (part.name.Contains("Bone"))
 					{
-						list.Add(current);
+						bones.Add(part);
 					}
 					else
 					{
-						list2.Add(current);
+						notBones.Add(part);
 					}
 				}
-				// Non-bone objects are reversed so that the indexes from num upward, hidden when
-				// the chain ends, cover the objects left over.
-				list2.Reverse();
-				this.bonesArray = list.ToArray();
-				this.notBonesArray = list2.ToArray();
+				// Non-bone objects are reversed so that the indexes from the count of placed bones
+				// upward, hidden when the chain ends, cover the objects left over.
+				notBones.Reverse();
+				this.bonesArray = bones.ToArray();
+				this.notBonesArray = notBones.ToArray();
 			}
-			int num = 0;
-			ItemPropertyRope itemPropertyRope = this;
+			int bone = 0;
+			ItemPropertyRope link = this;
 			// Walks the chain from this link, placing one display bone per link until the bones
 			// run out or a neighbour's item is gone.
-			while (itemPropertyRope != null)
+			while (link != null)
 			{
-				if (num >= this.bonesArray.Length)
+				if (bone >= this.bonesArray.Length)
 				{
 					break;
 				}
-				this.bonesArray[num].transform.position = itemPropertyRope.item.transform.position;
-				if (itemPropertyRope.lastLink != null && itemPropertyRope.lastLink.item == null)
+				this.bonesArray[bone].transform.position = link.item.transform.position;
+				if (link.lastLink != null && link.lastLink.item == null)
 				{
 					break;
 				}
-				if (itemPropertyRope.nextLink != null && itemPropertyRope.nextLink.item == null)
+				if (link.nextLink != null && link.nextLink.item == null)
 				{
 					break;
 				}
-				if (itemPropertyRope.lastLink != null && itemPropertyRope.nextLink != null)
+				if (link.lastLink != null && link.nextLink != null)
 				{
-					Vector3 position = itemPropertyRope.item.transform.position;
-					Vector3 position2 = (itemPropertyRope.lastLink.item.transform.position + itemPropertyRope.nextLink.item.transform.position) / 2f;
-					Vector3 b = (position + position2) / 2f;
-					// This blended value is overwritten on 795, so the bone ends at the smoothed
-					// midpoint b, which is kept for the next tick.
-					this.bonesArray[num].transform.position = b / 2f + itemPropertyRope.lastInterpolatedPosition / 2f;
-					itemPropertyRope.lastInterpolatedPosition = b;
-					this.bonesArray[num].transform.position = b;
+					Vector3 position = link.item.transform.position;
+					Vector3 neighbourMidpoint = (link.lastLink.item.transform.position + link.nextLink.item.transform.position) / 2f;
+					Vector3 b = (position + neighbourMidpoint) / 2f;
+					// This blended value is overwritten two lines below, so the bone ends at the
+					// smoothed midpoint b, which is kept for the next tick.
+					this.bonesArray[bone].transform.position = b / 2f + link.lastInterpolatedPosition / 2f;
+					link.lastInterpolatedPosition = b;
+					this.bonesArray[bone].transform.position = b;
 				}
-				if (itemPropertyRope.nextLink != null)
+				if (link.nextLink != null)
 				{
-					this.bonesArray[num].transform.LookAt(itemPropertyRope.nextLink.item.transform.position, Vector3.forward);
+					this.bonesArray[bone].transform.LookAt(link.nextLink.item.transform.position, Vector3.forward);
 					// LookAt aims the bone's z axis at the next link; the 90° turn about y lines
 					// the mesh up along the rope.
-					this.bonesArray[num].transform.Rotate(new Vector3(0f, 90f, 0f));
+					this.bonesArray[bone].transform.Rotate(new Vector3(0f, 90f, 0f));
 				}
-				this.bonesArray[num].transform.position += Vector3.up * 0.25f;
+				this.bonesArray[bone].transform.position += Vector3.up * 0.25f;
 				// Bounds are recalculated only every 100 ticks to keep the cost down.
 				if (randTicks % 100 == 0)
 				{
-					(itemPropertyRope.item.gameObject.GetComponent("MeshFilter") as MeshFilter).mesh.RecalculateBounds();
+					(link.item.gameObject.GetComponent("MeshFilter") as MeshFilter).mesh.RecalculateBounds();
 				}
-				num++;
-				itemPropertyRope = itemPropertyRope.nextLink;
-				if (itemPropertyRope == null)
+				bone++;
+				link = link.nextLink;
+				if (link == null)
 				{
-					for (int i = num; i < this.notBonesArray.Length; i++)
+					for (int i = bone; i < this.notBonesArray.Length; i++)
 					{
 						if (this.notBonesArray[i].renderer != null)
 						{

@@ -11,16 +11,16 @@ public class ItemPropertyRustle : ItemProperty
 	public override void update()
 	{
 		this.lastRustle++;
-		bool flag = this.item.distanceToPlayer() < 2f;
+		bool close = this.item.distanceToPlayer() < 2f;
 		// Plays a sound only when the player crosses the 2-unit range, at most once per 50 ticks.
-		if (this.lastClose != flag)
+		if (this.lastClose != close)
 		{
 			if (this.lastRustle > 50)
 			{
 				Audio.playSound(this.rustleSound, this.item.gameObject);
 				this.lastRustle = 0;
 			}
-			this.lastClose = flag;
+			this.lastClose = close;
 		}
 	}
 }
