@@ -79,12 +79,11 @@ public class AnimalBehaviourEnvironment  {
 	}
 
 	/// <summary>
-	/// Returns the nearest animal that can eat this one and is seen or heard by it. highestPriority
-	/// holds the smallest distance so far despite its name.
+	/// Returns the nearest animal that can eat this one and is seen or heard by it.
 	/// </summary>
 	public Item getHunter() {
 		Item targetHunter = null;
-		float highestPriority = 0;
+		float nearestDistance = 0;
 
         foreach (ItemPropertyAnimal p in ItemPropertyAnimal.allAnimals())
         {
@@ -95,9 +94,9 @@ public class AnimalBehaviourEnvironment  {
 			if (canSee(p.item) || canHear(p.item)) {
                 if (p.environment.canEat(animal.item) == true)
                 {
-					if(targetHunter == null || Vector3.Distance(p.item.transform.position,animal.item.transform.position) < highestPriority) {
+					if(targetHunter == null || Vector3.Distance(p.item.transform.position,animal.item.transform.position) < nearestDistance) {
 						targetHunter = p.item;
-						highestPriority = Vector3.Distance(p.item.transform.position,animal.item.transform.position);
+						nearestDistance = Vector3.Distance(p.item.transform.position,animal.item.transform.position);
 					}
 				}
 			}
@@ -112,15 +111,15 @@ public class AnimalBehaviourEnvironment  {
 	/// </summary>
 	public Item getTarget() {
 		Item targetObject = null;
-		float highestPriority = 0;
+		float nearestDistance = 0;
 
 		foreach (Item item in Item.allItems) {	
 			if (canSee(item) || canHear(item)) {
 				if (canEat(item) == true) {
-					if(targetObject == null || Vector3.Distance(item.transform.position,animal.item.transform.position) < highestPriority) {
+					if(targetObject == null || Vector3.Distance(item.transform.position,animal.item.transform.position) < nearestDistance) {
 						if (markedForEating(item) == false) {
 							targetObject = item;
-							highestPriority = Vector3.Distance(item.transform.position,animal.item.transform.position);
+							nearestDistance = Vector3.Distance(item.transform.position,animal.item.transform.position);
 						}
 					}
 				}

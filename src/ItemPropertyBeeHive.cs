@@ -4,7 +4,7 @@ public class ItemPropertyBeeHive : ItemProperty {
 	private float lastYVelocity;
 	public override void update() {
 		Audio.setSoundPlaying("bees_ambience_**",item.gameObject,true);
-		float beeYVelocity = item.gameObject.rigidbody.velocity.y;
+		float yVelocity = item.gameObject.rigidbody.velocity.y;
 		if(item.dragging) {
 			item.definition.kinematic = false;
 		}
@@ -24,7 +24,7 @@ public class ItemPropertyBeeHive : ItemProperty {
 				}
 			}
 		}
-		lastYVelocity = beeYVelocity;
+		lastYVelocity = yVelocity;
 		// Keeps up to 20 bees level-wide, adding one every 10 ticks.
 		if(countBees()<20&&ticks%10==0) {
 			emitBees(1,false);

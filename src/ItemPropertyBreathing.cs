@@ -32,15 +32,15 @@ public class ItemPropertyBreathing : ItemProperty
 		// Once empty, asphyxia of severity 10 is dealt every 100 ticks.
 		if(breath < 0.0f && ticks % 100 == 0)
 		{
-			var dec = new ItemPropertyDamageAsphyxia();
-			dec.severity = 10.0f;
-			item.damage(dec);
+			var asphyxia = new ItemPropertyDamageAsphyxia();
+			asphyxia.severity = 10.0f;
+			item.damage(asphyxia);
 		}
 		if(KeyboardTools.GetDeveloperKeyDown(KeyCode.LeftControl))
 		{
-			var dec = new ItemPropertyDamageAsphyxia();
-			dec.severity = 1000.0f;
-			item.damage(dec);
+			var asphyxia = new ItemPropertyDamageAsphyxia();
+			asphyxia.severity = 1000.0f;
+			item.damage(asphyxia);
 		}
 		// Clamped last so the negative check above can still see a drained value.
 		breath = Tools.lockFloat(breath,0.0f,1.0f);

@@ -80,11 +80,11 @@ public class ItemPropertyConstruction : ItemProperty
 		{
 			if(collisionItem != null)
 			{
-				var icon = collisionItem.getProperty("Construction") as ItemPropertyConstruction;
+				var otherConstruction = collisionItem.getProperty("Construction") as ItemPropertyConstruction;
 
-				if(icon != null)
+				if(otherConstruction != null)
 				{
-					icon.flashFromOther = 0;
+					otherConstruction.flashFromOther = 0;
 				}
 			}
 
@@ -370,9 +370,9 @@ public class ItemPropertyConstruction : ItemProperty
 
 					var distance = Vector3.Distance(line[0], line[1]);
 
-					var hitz = Physics.RaycastAll(ray, distance);
+					var hits = Physics.RaycastAll(ray, distance);
 
-					foreach(var hit in hitz)
+					foreach(var hit in hits)
 					{
 						var go = hit.collider.gameObject;
 
@@ -420,17 +420,13 @@ public class ItemPropertyConstruction : ItemProperty
 		{
 			BoxCollider box = gobj.GetComponent("BoxCollider") as BoxCollider;
 
-			var lines = this.boxColliderLines(box);
-
-			return lines;
+			return this.boxColliderLines(box);
 		}
 		else if(gobj.GetComponent("MeshFilter") != null)
 		{
 			MeshFilter mesh = gobj.GetComponent("MeshFilter") as MeshFilter;
 
-			var lines = this.meshLines(mesh.mesh);
-
-			return lines;
+			return this.meshLines(mesh.mesh);
 		}
 
 		return null;
@@ -468,24 +464,20 @@ public class ItemPropertyConstruction : ItemProperty
 
 	public Vector3 boxColliderPosition(BoxCollider bcol, float xpos, float ypos, float zpos)
 	{
-		Vector3 ret;
-
-		ret = new Vector3();
+		Vector3 ret = new Vector3();
 
 		var center = bcol.center;
 
 		ret.x = center.x - bcol.size.x / 2.0f + xpos * bcol.size.x;
-		var center2 = bcol.center;
 
-		ret.y = center2.y - bcol.size.y / 2.0f + ypos * bcol.size.y;
-		var center3 = bcol.center;
+		ret.y = center.y - bcol.size.y / 2.0f + ypos * bcol.size.y;
 
-		ret.z = center3.z - bcol.size.z / 2.0f + zpos * bcol.size.z;
+		ret.z = center.z - bcol.size.z / 2.0f + zpos * bcol.size.z;
 
 		return ret;
 	}
 
-	public List<Vector3[]> meshLines(Mesh bcol)
+	public List<Vector3[]> meshLines(Mesh mesh)
 	{
 		var lines = new List<Vector3[]>();
 
@@ -495,11 +487,11 @@ public class ItemPropertyConstruction : ItemProperty
 			{
 				for(float k = 0; k <= 1; k++)
 				{
-					var a = this.meshPosition(bcol, 0, 0, 0);
+					var a = this.meshPosition(mesh, 0, 0, 0);
 					
-					var b = this.meshPosition(bcol, 1, 1, 1);
+					var b = this.meshPosition(mesh, 1, 1, 1);
 
-					var c = this.meshPosition(bcol, this.expand(i), this.expand(j), this.expand(k));
+					var c = this.meshPosition(mesh, this.expand(i), this.expand(j), this.expand(k));
 
 					lines.Add(new Vector3[]{a, c});
 
@@ -513,29 +505,22 @@ public class ItemPropertyConstruction : ItemProperty
 
 	public Vector3 meshPosition(Mesh m, float xpos, float ypos, float zpos)
 	{
-		Vector3 ret;
+		Vector3 ret = new Vector3();
 
-		ret = new Vector3();
+		var bounds = m.bounds;
 
-		var center = m.bounds;
-		var gcenter = center.center;
+		ret.x = bounds.center.x - bounds.size.x / 2.0f + xpos * bounds.size.x;
 
-		ret.x = gcenter.x - center.size.x / 2.0f + xpos * center.size.x;
-		var gcenter2 = center.center;
+		ret.y = bounds.center.y - bounds.size.y / 2.0f + ypos * bounds.size.y;
 
-		ret.y = gcenter2.y - center.size.y / 2.0f + ypos * center.size.y;
-		var gcenter3 = center.center;
-
-		ret.z = gcenter3.z - center.size.z / 2.0f + zpos * center.size.z;
+		ret.z = bounds.center.z - bounds.size.z / 2.0f + zpos * bounds.size.z;
 
 		return ret;
 	}
 
 	public bool validCollision(Collision c)
 	{
-		var obj = c.collider.gameObject;
-
-		return this.validGameObject(obj);
+		return this.validGameObject(c.collider.gameObject);
 	}
 
 	/// <summary>
@@ -576,9 +561,9 @@ public class ItemPropertyConstruction : ItemProperty
 					return true;
 				}
 
-				var icon = item.getProperty("Construction") as ItemPropertyConstruction;
+				var otherConstruction = item.getProperty("Construction") as ItemPropertyConstruction;
 
-				if(icon.attached)
+				if(otherConstruction.attached)
 				{
 					return true;
 				}

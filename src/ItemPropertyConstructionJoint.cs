@@ -98,10 +98,10 @@ public class ItemPropertyConstructionJoint : ItemProperty
 
 			if(i != null)
 			{
-				var icon = this.item.getProperty("Construction") as ItemPropertyConstruction;
+				var construction = this.item.getProperty("Construction") as ItemPropertyConstruction;
 
 				// Items not attached as joints also lock rotation.
-				if(icon.attachAsJoint == false)
+				if(construction.attachAsJoint == false)
 				{
 					jc.lockAngularMotion();
 				}

@@ -13,15 +13,15 @@ public class ItemPropertyDamageBreak : ItemPropertyDamage
 	/// <summary>
 	/// Argument 2 is the worst level, 1 middle, anything else mildest; flesh gets body-style words.
 	/// </summary>
-	public string getSeverityDescription(int num)
+	public string getSeverityDescription(int level)
 	{
 		if(item.definition.material == "flesh")
 		{
-			if(num == 2)
+			if(level == 2)
 			{
 				return "Broken";
 			}
-			else if(num == 1)
+			else if(level == 1)
 			{
 				return "Sprained";
 			}
@@ -32,11 +32,11 @@ public class ItemPropertyDamageBreak : ItemPropertyDamage
 		}
 		else
 		{
-			if(num == 2)
+			if(level == 2)
 			{
 				return "Broken";
 			}
-			else if(num == 1)
+			else if(level == 1)
 			{
 				return "Heavily Damaged";
 			}

@@ -15,18 +15,17 @@ public class ItemPropertyFlint : ItemProperty {
 	}
 	
 	public override string simpleEditorCombines( Item i ) {
-		Item prop = i;
-		if( prop.hasProperty( "Fuse" ) ) {
-			ItemPropertyFuse ipf = prop.getProperty( "Fuse" ) as ItemPropertyFuse;
+		if( i.hasProperty( "Fuse" ) ) {
+			ItemPropertyFuse ipf = i.getProperty( "Fuse" ) as ItemPropertyFuse;
 			if( !ipf.lit ) {
 				return "Light Fuse";
 			}
 		}
 		
 		// Only items whose catchFireDifficulty is at most 0.2 can be set on fire with flint.
-		if( prop.hasProperty( "Flammable" ) ) {
+		if( i.hasProperty( "Flammable" ) ) {
 			Debug.Log( "starting flint: " + i.name );
-			ItemPropertyFlammable ipfs = prop.getProperty( "Flammable" ) as ItemPropertyFlammable;
+			ItemPropertyFlammable ipfs = i.getProperty( "Flammable" ) as ItemPropertyFlammable;
 			if( ipfs.canCatchFire( 0.2f ) ) {
 				return "Set Fire";
 			}
@@ -34,15 +33,14 @@ public class ItemPropertyFlint : ItemProperty {
 		return string.Empty;
 	}
 	public override void simpleEditorCombine( Item i ) {
-		Item prop = i;
 		Audio.playSound( "flint_**", item.gameObject );
 		for( int j = 0; j < 10; j++ ) {
 			Particles.spawnOnce( "FlintStrike", item.gameObject );
 		}
 		// Fuses are handled first and return early, so striking a fuse never sets the item itself
 		// on fire.
-		if( prop.hasProperty( "Fuse" ) ) {
-			ItemPropertyFuse ipf = prop.getProperty( "Fuse" ) as ItemPropertyFuse;
+		if( i.hasProperty( "Fuse" ) ) {
+			ItemPropertyFuse ipf = i.getProperty( "Fuse" ) as ItemPropertyFuse;
 			if( !ipf.lit ) {
 				ipf.light();
 			}

@@ -22,12 +22,10 @@ public class ItemPropertyGlow : ItemProperty {
 	/// Runs after deserialization too, because the cloned objects are not saved.
 	/// </summary>
 	public override void addedOrUnserialized() {
-		GameObject light1 = GameObject.Find( "FireLight" );
-		var light = UnityEngine.Object.Instantiate( light1 ) as GameObject;
+		light = UnityEngine.Object.Instantiate( GameObject.Find( "FireLight" ) ) as GameObject;
 		if( showHeatHaze ) {
 			heatHaze = UnityEngine.Object.Instantiate( GameObject.Find( "HeatHaze" ) ) as GameObject;
 		}
-		this.light = light;
 		if( showHalo ) {
 			glow = UnityEngine.Object.Instantiate( GameObject.Find( "LightGlow" ) ) as GameObject;
 		}
@@ -71,11 +69,11 @@ public class ItemPropertyGlow : ItemProperty {
 			var hcolor = Color.Lerp( color, Color.white, 0.01f );
 			hcolor.a = 0.5f;
 			glow.renderer.material.SetColor( "_TintColor", hcolor );
-			var th = Vector3.one * light.light.range;
-			th.z = 0.001f;
+			var scale = Vector3.one * light.light.range;
+			scale.z = 0.001f;
 			// The halo is sized from the light range, so it also shrinks to nothing when intensity
 			// is 0.
-			glow.transform.localScale = th * intensity;
+			glow.transform.localScale = scale * intensity;
 		}
 	}
 	

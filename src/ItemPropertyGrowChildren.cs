@@ -17,7 +17,7 @@ public class ItemPropertyGrowChildren : ItemProperty {
 		if( UnityEngine.Random.Range( 0, (int)(50 / Time.timeScale) ) == 2 ) {
 			
 			GameObject[] slots = GameObjectTools.getChildrenNameContains( item.gameObject, "slot" );
-			GameObject youHaveNoSpace = null;
+			GameObject freeSlot = null;
 			
 			// Returns as soon as all slots are filled, so the random search below always finds a
 			// free slot.
@@ -26,20 +26,20 @@ public class ItemPropertyGrowChildren : ItemProperty {
 				if( !hasChildAtPosition( slots[i] ) ) { break; }
 			}
 			while( true ) {
-				youHaveNoSpace = slots[UnityEngine.Random.Range( 0, slots.Length )];
-				if( !hasChildAtPosition( youHaveNoSpace ) ) { break; }
+				freeSlot = slots[UnityEngine.Random.Range( 0, slots.Length )];
+				if( !hasChildAtPosition( freeSlot ) ) { break; }
 			}
-			Item fewFruits = Item.CreateItem( childrenTypes[0], youHaveNoSpace.transform.position.x, youHaveNoSpace.transform.position.y );
+			Item fruit = Item.CreateItem( childrenTypes[0], freeSlot.transform.position.x, freeSlot.transform.position.y );
 			// The fruit's rigidbody is removed so it stays attached to the tree until something
 			// changes it.
-			UnityEngine.GameObject.Destroy( fewFruits.rigidbody );
-			fewFruits.transform.position = youHaveNoSpace.transform.position;
-			fewFruits.transform.localScale = Vector3.one * 0.05f;
-			fewFruits.definition.zdepth = fewFruits.transform.position.z;
+			UnityEngine.GameObject.Destroy( fruit.rigidbody );
+			fruit.transform.position = freeSlot.transform.position;
+			fruit.transform.localScale = Vector3.one * 0.05f;
+			fruit.definition.zdepth = fruit.transform.position.z;
 			
-			fewFruits.gameObject.transform.parent = item.transform;
+			fruit.gameObject.transform.parent = item.transform;
 			
-			CachedAccess.reset( fewFruits.gameObject );
+			CachedAccess.reset( fruit.gameObject );
 			CachedAccess.reset( item.gameObject );
 		}
 	}

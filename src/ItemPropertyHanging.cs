@@ -28,15 +28,15 @@ public class ItemPropertyHanging : ItemProperty {
 		
 		// The grip point eases toward the neighbouring link as climbProgress moves toward plus or
 		// minus 1.
-		Vector3 diff = hangingItem.transform.position;
+		Vector3 grip = hangingItem.transform.position;
 		if( climbProgress > 0 ) {
 			if( nextHangingItem( hangingItem ) != null ) {
-				diff = Vector3.Lerp( diff, nextHangingItem( hangingItem ).transform.position, climbProgress );
+				grip = Vector3.Lerp( grip, nextHangingItem( hangingItem ).transform.position, climbProgress );
 			}
 		}
 		else if( climbProgress < 0 ) {
 			if( lastHangingItem( hangingItem ) != null ) {
-				diff = Vector3.Lerp( diff, lastHangingItem( hangingItem ).transform.position, -climbProgress );
+				grip = Vector3.Lerp( grip, lastHangingItem( hangingItem ).transform.position, -climbProgress );
 			}
 		}
 		// hangingItem is already read above, so this check does not guard those earlier reads.
@@ -53,11 +53,11 @@ public class ItemPropertyHanging : ItemProperty {
 		}
 
 
-		item.transform.position = diff;
-		Vector3 unskewedPosition = diff + (diff - climbingNode.transform.position);
+		item.transform.position = grip;
+		Vector3 unskewedPosition = grip + (grip - climbingNode.transform.position);
 		// Over the first 10 ticks the item moves from the grip point to its offset by the climbing
 		// node, then extrapolates past it as ticks keep growing.
-		item.transform.position = Vector3.Lerp( diff, unskewedPosition, ticks / 10.0f );
+		item.transform.position = Vector3.Lerp( grip, unskewedPosition, ticks / 10.0f );
 		if( Player.current.gameObject == item.gameObject ) {
 			updatePlayerMovement();
 		}

@@ -14,9 +14,9 @@ public class ItemPropertyThrowable : ItemProperty {
 	/// </summary>
 	public override void handleHit(Item other) {
 		if (throwing) {
-			string o = "impact_" + Misc.getMaterial(this.item.gameObject) + "on" + Misc.getMaterial(other.gameObject) + "_**";
+			string sound = "impact_" + Misc.getMaterial(this.item.gameObject) + "on" + Misc.getMaterial(other.gameObject) + "_**";
 			
-			Audio.playSound(o, this.item.gameObject);
+			Audio.playSound(sound, this.item.gameObject);
 		}
 		
 		if (throwLikeSpear && other.hasProperty("AnimalFish")) {
