@@ -52,7 +52,7 @@ public class ItemDefinition  {
 	/// <summary>
 	/// One of the carryMode constants above, 0 to 4.
 	/// </summary>
-	public int carryMode = 0;
+	public int carryMode = carryModeRightHand;
 	public bool carryExclusive = false;
 	public bool kinematicUntilDragged = false;
 	public Color baseColor = new Color(150f/255,150f/255,150f/255,1);
