@@ -39,9 +39,9 @@ public class ItemPropertyAttachable : ItemProperty {
 				}
 				else {
 					float distance = Vector3.Distance(attachGameObject.transform.position,item.transform.position);
-					// Points closer than 0.5 units become snap locations, but every point is still
+					// Points within the snap reach become snap locations, but every point is still
 					// offered as an option.
-					if(distance<0.5f) {
+					if(distance<SnapHelper.reach) {
 						item.snapHelper.addLocation(attachGameObject.transform.position,attachGameObject.transform.rotation);
 					}
 					EditorCombineInformation eci = editorCombineInformation(i,attachGameObject,"attach");
