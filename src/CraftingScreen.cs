@@ -74,8 +74,8 @@ public class CraftingScreen : ModificationScreen
 		if (initial && i.definition.craftScreenSwapout != string.Empty)
 		{
 			i._shouldRemove = true;
-			Item i2 = Item.CreateItem(i.definition.craftScreenSwapout,i.transform.position.x, i.transform.position.y);
-			this.addItem(i2, initial);
+			Item swapped = Item.CreateItem(i.definition.craftScreenSwapout,i.transform.position.x, i.transform.position.y);
+			this.addItem(swapped, initial);
 			return;
 		}
 
@@ -101,9 +101,9 @@ public class CraftingScreen : ModificationScreen
 		// Items on the UI layer pass through each other, and the special UI layer ignores all 32
 		// physics layers.
 		Physics.IgnoreLayerCollision(GameConfig.layerUI, GameConfig.layerUI);
-		for (int i2 = 0; i2 < 32; i2++)
+		for (int layer = 0; layer < 32; layer++)
 		{
-			Physics.IgnoreLayerCollision(GameConfig.layerSpecialUI, i2);
+			Physics.IgnoreLayerCollision(GameConfig.layerSpecialUI, layer);
 		}
 		
 		// Original transform saved so destroy can put the item back where it was.
@@ -150,9 +150,9 @@ public class CraftingScreen : ModificationScreen
 		size.z = 0f;
 		
 		// Stops the screen item colliding with anything still held in the inventory.
-		foreach (Item i2 in Inventory.getItems())
+		foreach (Item held in Inventory.getItems())
 		{
-			GameObjectTools.IgnoreCollisionNotStupid(i.gameObject.collider, i2.gameObject.collider);
+			GameObjectTools.IgnoreCollisionNotStupid(i.gameObject.collider, held.gameObject.collider);
 		}
 		
 		current.items.Add(i);
@@ -242,7 +242,7 @@ public class CraftingScreen : ModificationScreen
 
 		this.binOpenProgress = Mathf.Clamp(this.binOpenProgress, 0, 15);
 		
-		bin.animation["open"].time = (float)this.binOpenProgress / 15f;
+		bin.animation["open"].time = this.binOpenProgress / 15f;
 	}
 
 	/// <summary>
@@ -340,7 +340,6 @@ public class CraftingScreen : ModificationScreen
 				p.editorUpdate();
 			}
 		}
-		Item si = Inventory.selectedItem();
 		Item dragging = null;
 		Item mouseOver = null;
 		foreach (Item i in Item.allItems)
@@ -474,7 +473,7 @@ public class CraftingScreen : ModificationScreen
 			if (!i.inInventory() && cso.resetPositionToPlayer)
 			{
 				resetToPlayerCount++;
-				i.transform.position = Player.current.transform.position + Vector3.right * 3f + Vector3.up * UnityEngine.Random.Range(0f,1f) + Vector3.up * (float)resetToPlayerCount;
+				i.transform.position = Player.current.transform.position + Vector3.right * 3f + Vector3.up * UnityEngine.Random.Range(0f,1f) + Vector3.up * resetToPlayerCount;
 			}
 		}
 		CollisionTools.resetColliderHistory();

@@ -52,14 +52,14 @@ public class CraftingScreenDragSet
 
 		// Copied to a list because update may mark targets destroyed and they are removed from the
 		// dictionary during the loop.
-		List<CraftingScreenDragTarget> dragTargets2 = new List<CraftingScreenDragTarget>();
+		List<CraftingScreenDragTarget> targets = new List<CraftingScreenDragTarget>();
 
 		foreach (CraftingScreenDragTarget dt in this.dragTargets.Values)
 		{
-			dragTargets2.Add(dt);
+			targets.Add(dt);
 		}
 		
-		foreach (CraftingScreenDragTarget dt in dragTargets2)
+		foreach (CraftingScreenDragTarget dt in targets)
 		{
 			dt.update();
 			if (dt._destroyed)

@@ -21,7 +21,7 @@ public class CraftingScreenDragTarget
 	/// </summary>
 	public void update()
 	{
-		if (!(bool)eci.targetGameObject)
+		if (!eci.targetGameObject)
 		{
 			this.destroy();
 			return;

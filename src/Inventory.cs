@@ -202,7 +202,6 @@ public class Inventory : MonoBehaviour
 		showItemFitting = false;
 		showItemNotFitting = false;
 		
-		Camera cam = Camera.allCameras[0];
 		transform.position = positionForNumber(num);
 		
 		transform.eulerAngles = new Vector3(0, 0, 0);
