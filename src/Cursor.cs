@@ -34,7 +34,7 @@ public class Cursor : UnityEngine.MonoBehaviour {
 		}
 		image = "cursor";
 		gameObject.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 180f);
-		gameObject.layer = 26;
+		gameObject.layer = GameConfig.layerSpecialUI;
 		// Assumes at least two cameras are active.
 		UnityEngine.Camera cam = UnityEngine.Camera.allCameras[1];
 		UnityEngine.Vector3 looking = UnityEngine.Input.mousePosition;

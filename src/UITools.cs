@@ -165,7 +165,7 @@ public class UITools : MonoBehaviour{
             }
 
             //layer 26 UIHIDE
-            if ((hits[i].collider.gameObject.layer == 26) != (cur == Camera.allCameras[1]) )
+            if ((hits[i].collider.gameObject.layer == GameConfig.layerSpecialUI) != (cur == Camera.allCameras[1]) )
             {
                 continue;
             }
@@ -209,9 +209,9 @@ public class UITools : MonoBehaviour{
 
         if(go.GetComponent("Item") != null) { //HACK!
 
-			Item test = go.GetComponent("Item") as Item;
+			Item item = go.GetComponent("Item") as Item;
 		
-			if( test.layerHelper.ignoreMouseHits())
+			if( item.layerHelper.ignoreMouseHits())
 			{
 				return false;
 			}
@@ -275,7 +275,7 @@ public class UITools : MonoBehaviour{
 
 		Vector3 pos = transform.position;
 
-		bool do1 = true;
+		bool place = true;
 
 		if( draggable )
 		{
@@ -290,7 +290,7 @@ public class UITools : MonoBehaviour{
 			{
 				// While dragging, the element follows the mouse at the given depth and the x, y
 				// placement is suppressed.
-				do1 = false;
+				place = false;
 				if( !Input.GetMouseButton( 0 ) )
 				{
 					hasBeenDragged = true;
@@ -300,7 +300,7 @@ public class UITools : MonoBehaviour{
 					Vector3 vp = Camera.allCameras[0].WorldToViewportPoint( pos );
 					x = vp.x;
 					y = vp.y;
-					do1 = true;
+					place = true;
 				}
 				else
 				{
@@ -313,7 +313,7 @@ public class UITools : MonoBehaviour{
 		}
 
         //x and y move the item - it's not just for rendering
-		if( do1 && setPosition )
+		if( place && setPosition )
 		{
 			// x and y are viewport fractions, 0 to 1 across the first camera, so the element keeps
 			// its screen spot when the camera moves.
@@ -350,10 +350,10 @@ public class UITools : MonoBehaviour{
 
         // Only the nearest hit along the ray counts. Any collider in front of obj makes this
         // return false.
-        bool x = Physics.Raycast(ray, out hit);
+        bool hitAnything = Physics.Raycast(ray, out hit);
 
 
-        if (!x)
+        if (!hitAnything)
         {
             return false;
         }
