@@ -13,84 +13,84 @@ public class GUIHelper
 
     public UI text(string txt, float mult = 1, int length = 5)
     {
-        UI lib = UI.create();
+        UI ui = UI.create();
 
-        lib.maxLength = length;
+        ui.maxLength = length;
         // Scales the default text size: a mult of 1 halves it, and a mult of 2 keeps it as is.
-        lib.textSize *= 0.5f * mult;
-        lib.setText(txt);
+        ui.textSize *= 0.5f * mult;
+        ui.setText(txt);
 
-        return lib;
+        return ui;
     }
 
     public UI image(string path)
     {
-        UI lib = UI.create();
+        UI ui = UI.create();
 
-        lib.setTexture(path);
+        ui.setTexture(path);
 
-        return lib;
+        return ui;
     }
 
     public UIModelDisplay modelDisplay(string model)
     {
-        UIModelDisplay mlib = UIModelDisplay.createModelDisplay();
-        mlib.setModel(model);
+        UIModelDisplay display = UIModelDisplay.createModelDisplay();
+        display.setModel(model);
 
-        return mlib;
+        return display;
     }
 
 
     public UI empty()
     {
-        UI lib = UI.create();
+        UI ui = UI.create();
 
-        lib.baseAlpha = 0;
+        ui.baseAlpha = 0;
 
-        return lib;
+        return ui;
     }
 
     public UI button(string path, string txt = "")
     {
-        Button blib = Button.createButton();
+        Button button = Button.createButton();
 
-        blib.text.setText(txt);
+        button.text.setText(txt);
 
 
         // Any texture path containing "button" gets 40% of the normal height. This check runs even
         // when path is empty, so path must not be null.
         if (path.Contains("button"))
         {
-            blib.height *= 0.4f; //HACK
+            button.height *= 0.4f; //HACK
         }
 
 
         if (path != string.Empty)
         {
-            blib.setTexture(path);
+            button.setTexture(path);
         }
 
         // The name is set to the caption so GUILayer.buttonHit can find the button by its text.
         // Two buttons with the same caption in one layer cannot be told apart.
-        blib.name = txt;
+        button.name = txt;
 
-        return blib;
+        return button;
     }
 
     public UI backing()
     {
-        UI lib = UI.create();
+        UI ui = UI.create();
 
-        lib.baseAlpha = 0.75f;
+        ui.baseAlpha = 0.75f;
         // Centred, full-screen, and 75% opaque black, used to dim whatever lies beneath.
-        lib.x = UI.screenWidth / 2;
-        lib.y = UI.screenHeight / 2; ;
-        lib.width = UI.screenWidth;
-        lib.height = UI.screenHeight;
+        ui.x = UI.screenWidth / 2;
+        ui.y = UI.screenHeight / 2; ;
+        ui.width = UI.screenWidth;
+        ui.height = UI.screenHeight;
 
-        lib.setTexture("gui/black");
+        ui.setTexture("gui/black");
 
-        return lib;
+        return ui;
     }
 
     public Layout overlay(object[] objs)

@@ -46,10 +46,10 @@ public class LayerGUI
 			}
 			// Each row steps 1/8 right and about 0.48 down-screen; row 0 sits at y = 5 - 2.5/2.1 ≈
 			// 3.81.
-			this.layerVisibility[i].x = 15f + (float)i / 8f - 0.1f;
-			this.layerVisibility[i].y = 5f + ((float)i - 2.5f) / 2.1f;
+			this.layerVisibility[i].x = 15f + i / 8f - 0.1f;
+			this.layerVisibility[i].y = 5f + (i - 2.5f) / 2.1f;
 			this.layerVisibility[i].visible = true;
-			this.layers[i].x = 14.52f + (float)i / 8f - 0.15f;
+			this.layers[i].x = 14.52f + i / 8f - 0.15f;
 			this.layers[i].y = this.layerVisibility[i].y - 0.2f;
 			this.layers[i].visible = true;
 			// Rows below the active layer's index use tile column 1 and the rest column 0, so the
@@ -89,14 +89,14 @@ public class LayerGUI
 		{
 			this.layerVisibility[i] = UI.create();
 			this.layerVisibility[i].x = 15f;
-			this.layerVisibility[i].y = 5f + ((float)i - 2.5f)/2f;
+			this.layerVisibility[i].y = 5f + (i - 2.5f)/2f;
 			this.layerVisibility[i].setTexture("gui/layervisible");
 			this.layerVisibility[i].width = 0.5f;
 			this.layerVisibility[i].height = 0.5f;
 			this.layerVisibility[i].displayObject.name="Visible";
 			this.layers[i] = UI.create();
 			this.layers[i].x = 14f;
-			this.layers[i].y = 5f + ((float)i-2.5f)/2f;
+			this.layers[i].y = 5f + (i-2.5f)/2f;
 			this.layers[i].setTexture("gui/layerbacking");
 			this.layers[i].displayObject.name="Selectable Widget";
 			// Four-argument form sets a 2 by 5 tile grid; the update calls then pick a cell from

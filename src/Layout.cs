@@ -89,13 +89,13 @@ public class Layout
 
         float x = 0;
 
-        foreach (Layout cast in objs)
+        foreach (Layout child in objs)
         {
-            float hold = cast.getWidth();
+            float width = child.getWidth();
 
-            if (hold > x)
+            if (width > x)
             {
-                x = hold;
+                x = width;
             }
         }
 
@@ -107,13 +107,13 @@ public class Layout
 
         float y = 0;
 
-        foreach (Layout cast in objs)
+        foreach (Layout child in objs)
         {
-            float hold = cast.getHeight();
+            float height = child.getHeight();
 
-            if (hold > y)
+            if (height > y)
             {
-                y = hold;
+                y = height;
             }
         }
 

@@ -178,19 +178,19 @@ public class MainMenu:MonoBehaviour {
 			}
 		}
 
-		var lat =  -2.3f;
-		var lng = 2.4f;
+		var offsetX =  -2.3f;
+		var offsetY = 2.4f;
 
-		play.x = 15 + lat;
-		play.y = 0.5f + lng;
+		play.x = 15 + offsetX;
+		play.y = 0.5f + offsetY;
 		// Each item fades in on its own schedule. Play starts at tick 85 and is fully opaque at
 		// tick 135.
 		play.setAlpha( (ticks - 85)/50f);
 		play.height = 0.5f;
 
-		reset.x = 13.5f + lat;
+		reset.x = 13.5f + offsetX;
 		// The extra 100000 keeps this reset button far off screen.
-		reset.y = 0.5f + lng + 100000;
+		reset.y = 0.5f + offsetY + 100000;
 		reset.setAlpha( (ticks - 50)/50f);
 		reset.height = 0.5f;
 
