@@ -1592,8 +1592,7 @@ public class Item : MonoBehaviour {
 		if (obj == null) {
 						return null;
 				}
-		GameObject instance = Instantiate (obj) as GameObject;
-		return instance;
+		return Instantiate (obj) as GameObject;
 	}
 	
 	/// <summary>

@@ -255,9 +255,7 @@ public class UITools : MonoBehaviour{
 		Vector3 fix = w - camera.transform.position; 
 		// Rescales the camera-to-point vector so its z component equals camz. For example, with
 		// fix.z = 5 and camz = 10, the point is pushed twice as far along the same ray.
-		Vector3 final = camera.transform.position + fix * (camz/fix.z);
-
-        return final;
+		return camera.transform.position + fix * (camz/fix.z);
 	}
 
 	void Update()
