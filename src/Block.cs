@@ -13,22 +13,22 @@ public class Block : MonoBehaviour
 		// Range(0, 4) yields 0..3, so about one block in four gets an overlay.
 		if (this.behaviour.overlayPossibilities.Length > 0 && UnityEngine.Random.Range(0, 4) == 2)
 		{
-			string text = this.behaviour.overlayPossibilities[UnityEngine.Random.Range(0, this.behaviour.overlayPossibilities.Length)];
-			UnityEngine.Object @object = Resources.Load("boxes/" + text);
+			string overlay = this.behaviour.overlayPossibilities[UnityEngine.Random.Range(0, this.behaviour.overlayPossibilities.Length)];
+			UnityEngine.Object prefab = Resources.Load("boxes/" + overlay);
 			// A missing resource just skips the overlay.
-			if (@object == null)
+			if (prefab == null)
 			{
 				return;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-			gameObject.transform.localScale = new Vector3(2.55f, 2.55f, 2.55f);
-			gameObject.transform.position = new Vector3(base.transform.position.x + this.behaviour.overlayLocationX * 0.5f, base.transform.position.y + this.behaviour.overlayLocationY * 0.7f, base.transform.position.z);
+			GameObject overlayObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			overlayObject.transform.localScale = new Vector3(2.55f, 2.55f, 2.55f);
+			overlayObject.transform.position = new Vector3(base.transform.position.x + this.behaviour.overlayLocationX * 0.5f, base.transform.position.y + this.behaviour.overlayLocationY * 0.7f, base.transform.position.z);
 			// Converts radians to degrees; an offset of (1, 0) gives 90 and (0, 1) gives 0,
 			// tilting the overlay toward its offset.
-			float num = Mathf.Atan2((float)this.behaviour.overlayLocationX, (float)this.behaviour.overlayLocationY) * 180f / 3.14159274f;
+			float angle = Mathf.Atan2(this.behaviour.overlayLocationX, this.behaviour.overlayLocationY) * 180f / Mathf.PI;
 			// Listed in the level's decorations alongside the other decoration objects.
-			Level.current.decorations.Add(gameObject);
-			gameObject.transform.eulerAngles += new Vector3(num, 0f, 0f);
+			Level.current.decorations.Add(overlayObject);
+			overlayObject.transform.eulerAngles += new Vector3(angle, 0f, 0f);
 		}
 	}
 	

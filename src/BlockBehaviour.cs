@@ -692,7 +692,7 @@ public class BlockBehaviour {
 	/// <summary>
 	/// Adds the terrain's even offset to a base shape id. For example, t("41","118") returns "45".
 	/// </summary>
-	public static string t(string ins, string tile)
+	public static string t(string shape, string tile)
 	{
 		int offset = 0;
 		if(tile == "116") offset = 0;
@@ -700,7 +700,7 @@ public class BlockBehaviour {
 		if(tile == "118") offset = 4;
 		if(tile == "119") offset = 6;
 			
-		return (int.Parse(ins) + offset).ToString();
+		return (int.Parse(shape) + offset).ToString();
 	}
 		
 	public static bool nothing(string tile)
@@ -1111,7 +1111,7 @@ public class BlockBehaviour {
 
 					if(blockInfo.model == "decorations-25")
 					{
-						Level.current.godRays.Add((GameObject)newblock);
+						Level.current.godRays.Add(newblock);
 					}
 					
 					if(!blockInfo.shouldScale)
@@ -1243,14 +1243,14 @@ public class BlockBehaviour {
 		int bottomright = ((y + 1) * width + x) + 1;
 		int top = ((y -1) * width + x);
 		
-		string ts = topleft >= tiles.Length ? "-1" : tiles[topleft];
-		string bs = bottomleft >= tiles.Length ? "-1" : tiles[bottomleft];
-		string rs = topright >= tiles.Length ? "-1" : tiles[topright];
-		string ds = bottomright >= tiles.Length ? "-1" : tiles[bottomright];
+		string topLeftTile = topleft >= tiles.Length ? "-1" : tiles[topleft];
+		string bottomLeftTile = bottomleft >= tiles.Length ? "-1" : tiles[bottomleft];
+		string topRightTile = topright >= tiles.Length ? "-1" : tiles[topright];
+		string bottomRightTile = bottomright >= tiles.Length ? "-1" : tiles[bottomright];
 		string touch = top >= tiles.Length || top < 0 ? "-1" : tiles[top];
 		
-		bool slope1 = emptyBlock(ts) && fullBlock(bs);
-		bool slope2 = emptyBlock(rs) && fullBlock(ds);
+		bool slope1 = emptyBlock(topLeftTile) && fullBlock(bottomLeftTile);
+		bool slope2 = emptyBlock(topRightTile) && fullBlock(bottomRightTile);
 		bool shouldCreate = emptyBlock(touch);
 		
 		if(shouldCreate)
@@ -1259,7 +1259,7 @@ public class BlockBehaviour {
 			{
 				// The neighbour pattern is kept in a static field so that createChildCollider can
 				// name the child after it. The two calls must stay paired.
-				createShapedColliderName = ts + "," + bs + "," + rs + "," + ds;
+				createShapedColliderName = topLeftTile + "," + bottomLeftTile + "," + topRightTile + "," + bottomRightTile;
 			}	
 		}
 		
