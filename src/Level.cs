@@ -461,8 +461,7 @@ public class Level
 
 		if(objectMap.ContainsKey("waterfall"))
 		{
-			List<LevelObject> ls = objectMap["waterfall"];
-			foreach(LevelObject lobj in ls)
+			foreach(LevelObject lobj in objectMap["waterfall"])
 			{
 				GameObject topFall = GameObject.Instantiate(GameObject.Find("WaterfallTop")) as GameObject;
 				GameObject btFall = GameObject.Instantiate(GameObject.Find("WaterfallBottom")) as GameObject;

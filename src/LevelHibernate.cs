@@ -30,8 +30,8 @@ public static void readyPath(){
 public static void clearCache(string path){
 	string filePath = getLevelPath() + path + ".txt";
 	readyPath();
-	if(File.Exists(getLevelPath() + path + ".txt")){
-		File.Delete(getLevelPath() + path + ".txt");
+	if(File.Exists(filePath)){
+		File.Delete(filePath);
 	}
 }
 
@@ -61,25 +61,22 @@ public static LevelHibernate loadFrom(string path){
 	readyPath();
 	string filePath = getLevelPath() + path + ".txt";
 	if(!File.Exists(filePath)) return null;
-	string json = File.ReadAllText(getLevelPath() + path + ".txt");
+	string json = File.ReadAllText(filePath);
 
 	return JsonMapper.ToObject<LevelHibernate>(json);
 }
 
 public static Item cloneItem(Item i){
-	Item newItem = unhibernateItem(hibernateItem(i));
-	return newItem;
+	return unhibernateItem(hibernateItem(i));
 }
 
 public static string hibernateItem(Item i){
-	string obj = i.serialize();
-	return obj;
+	return i.serialize();
 }
 
 public static Item unhibernateItemSilently(string obj){
 	ItemDefinition d = Serialization.unserialize(obj) as ItemDefinition;
-	Item i = Item.CreateItemByDefinition(d);
-	return i;
+	return Item.CreateItemByDefinition(d);
 }
 
 public static Item unhibernateItem(string obj){
@@ -177,8 +174,6 @@ public static bool unhibernateLevel(string name){
 
 		Dictionary<string, List<LevelObject>> objectMap = Level.current.objectMap;
 
-		string[] spawnObjects = new string[]{"bridge", "keys", "pier", "vines"};
-
 		// Every object-map key, rope and spawner keys included, is first offered to
 		// PrefabBase.init. A key that gets no prefab is skipped because init returned null.
 		foreach(string key in objectMap.Keys){
@@ -200,14 +195,13 @@ public static bool unhibernateLevel(string name){
 			List<LevelObject> secrets = objectMap["secret"];
 			foreach(LevelObject l in secrets){
 				Item item = Item.CreateItem("secret", l.x + l.width / 2, l.y + l.height / 2);
-				ItemPropertySecret p = item.getProperty("secret") as ItemPropertySecret;
 				item.definition.scale = new Vector3(l.width, l.height, 1);
 			}
 		}
 
 		if(objectMap.ContainsKey("fishspawner")){
-			List<LevelObject> secrets = objectMap["fishspawner"];
-			foreach(LevelObject l in secrets){
+			List<LevelObject> spawners = objectMap["fishspawner"];
+			foreach(LevelObject l in spawners){
 				for(int i = 0; i < 8; i ++){
 					Item item = Item.CreateItem("fish-" + UnityEngine.Random.Range(1, 10), l.x + l.width / 2, l.y - l.height / 2);
 					item.addProperty(new ItemPropertyAnimalFish());
@@ -243,9 +237,9 @@ public static bool unhibernateLevel(string name){
 		}
 
 		if(objectMap.ContainsKey("treespawner")){
-			List<LevelObject> chains = objectMap["treespawner"];
+			List<LevelObject> spawners = objectMap["treespawner"];
 			int i = 0;
-			foreach(LevelObject l in chains){
+			foreach(LevelObject l in spawners){
 				i ++;
 				Item r = Item.CreateItem("tree", l.x + l.width / 2, l.y - 0.25f);
 				BoxCollider collider = r.GetComponent("BoxCollider") as BoxCollider;
@@ -304,8 +298,8 @@ public static bool unhibernateLevel(string name){
 	}else{
 		List<Item> readiedItems = new List<Item>();
 
-		foreach(string keyObj in levelItems.items){
-			Item i = unhibernateItemSilently(keyObj);
+		foreach(string saved in levelItems.items){
+			Item i = unhibernateItemSilently(saved);
 			
 			if(i != null){
 				
@@ -315,10 +309,10 @@ public static bool unhibernateLevel(string name){
 				
 				int itemCount = 0;
 				
-				foreach(GameObject ge in allObjects){
-					if(ge.GetComponent("Item") != null){
+				foreach(GameObject part in allObjects){
+					if(part.GetComponent("Item") != null){
 						itemCount ++;
-						Item outputItem = ge.GetComponent("Item") as Item;
+						Item outputItem = part.GetComponent("Item") as Item;
 						Item.allItems.Add(outputItem);
 						readiedItems.Add(outputItem);
 					}

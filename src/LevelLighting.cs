@@ -154,9 +154,9 @@ public static void setTime(float time){
 	GameObject camera = GameObjectTools.Find("Main Camera");
 	BloomAndLensFlares bloomComponent = camera.GetComponent("BloomAndLensFlares") as BloomAndLensFlares;
 
-	GameObject ll = GameObject.Find("LightningLight");
-	(ll.light).enabled = lightning;
-	ll.light.intensity = lightningIntensity;
+	GameObject lightningLight = GameObject.Find("LightningLight");
+	(lightningLight.light).enabled = lightning;
+	lightningLight.light.intensity = lightningIntensity;
 
 	if(bloomComponent != null){
 		bloomComponent.bloomIntensity = bloomIntensity + CameraControl.current.extraBloomIntensity();

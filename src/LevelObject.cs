@@ -121,8 +121,7 @@ public class LevelProperties {
 	public static void init(){
 		if(_initialised) return;
 		_initialised = true;
-		LevelProperties d = null;
-		d = setup("default");
+		LevelProperties d = setup("default");
 		
 		d = setup("cave");
 		d.wormFrequency = 0f;

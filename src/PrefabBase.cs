@@ -249,8 +249,7 @@ public class PrefabBase {
 	public float yforx(float x, float startx, float starty, float endx, float endy)
 	{
 		float percentile = (x - startx) / (endx - startx);
-		float y = starty + (endy - starty) * percentile;
-		return y;
+		return starty + (endy - starty) * percentile;
 	}
 
 }

@@ -28,19 +28,19 @@ public class PrefabPier : PrefabBase
 			// createPlankStretch.
 			gapDistance += planks[i] * 4.1f / 4;
 			
-			int height = (int)(y + this.height);
+			int bottom = (int)(y + this.height);
 			
 			while (true)
 			{
 				// Searches at most 30 units down for a block under each post.
-				height--;
-				if (BlockMap.current.anythingAtWorldSpace((int)(x + gapDistance), height))
+				bottom--;
+				if (BlockMap.current.anythingAtWorldSpace((int)(x + gapDistance), bottom))
 					break;
-				if (height < y + this.height - 30)
+				if (bottom < y + this.height - 30)
 					break;
 			}
 			
-			createPlankStretch(x + gapDistance + 0.1f, this.y + this.height, x + gapDistance, height);
+			createPlankStretch(x + gapDistance + 0.1f, this.y + this.height, x + gapDistance, bottom);
 		}
 	}
 }

@@ -153,8 +153,6 @@ public class StormDebris : MonoBehaviour {
 
 		col.size = Vector3.one * 0.2f;
 
-		Rigidbody r = gameObject.GetComponent("Rigidbody") as Rigidbody;
-
 		rigidbody.mass = UnityEngine.Random.Range(0.05f,1f);
 	}
 
