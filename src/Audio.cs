@@ -22,7 +22,7 @@ public class Audio
 
 	public static void setMusic(string music)
 	{
-		AudioClip audioClip = Resources.Load("audio/" + music) as AudioClip;
+		AudioClip clip = Resources.Load("audio/" + music) as AudioClip;
 		// The music object is created once and then reused, so later calls only swap the clip on
 		// the looping source.
 		if (Audio.musicObject == null)
@@ -32,7 +32,7 @@ public class Audio
 			Audio.musicSource.loop = true;
 			Audio.musicSource.Play();
 		}
-		Audio.musicSource.clip = audioClip;
+		Audio.musicSource.clip = clip;
 	}
 
 	public static AudioChannel playSound(string sound, MonoBehaviour source)
@@ -68,23 +68,23 @@ public class Audio
 	/// </summary>
 	public static AudioChannel setSoundPlaying(string sound, GameObject source, bool playing)
 	{
-		AudioChannel audioChannel = null;
+		AudioChannel channel = null;
 		if (playing)
 		{
-			audioChannel = AudioChannel.getChannel(sound, source);
-			if (audioChannel != null)
+			channel = AudioChannel.getChannel(sound, source);
+			if (channel != null)
 			{
-				audioChannel.fadeOutTicks = 0;
+				channel.fadeOutTicks = 0;
 			}
 			else
 			{
-				audioChannel = AudioChannel.create(sound, source);
-				audioChannel.fadingOut = true;
-				audioChannel.fadeOutTime = 0x19;
-				audioChannel.fadeOutTicks = 0;
+				channel = AudioChannel.create(sound, source);
+				channel.fadingOut = true;
+				channel.fadeOutTime = 25;
+				channel.fadeOutTicks = 0;
 			}
 		}
-		return audioChannel;
+		return channel;
 	}
 
 	public static void update()
@@ -95,13 +95,13 @@ public class Audio
 			// Game sound stays silent for 120 ticks and then ramps up over 500. Music waits 3000
 			// ticks, and the fade ends once the music's 500-tick ramp is done, whatever its master
 			// volume.
-			Audio.gameVolume = (float)(Audio.introVolumeFade - 0x78) / 500f * Audio.gameMasterVolume;
-			Audio.musicVolume = (float)(Audio.introVolumeFade - 0xbb8) / 500f * Audio.musicMasterVolume;
+			Audio.gameVolume = (Audio.introVolumeFade - 120) / 500f * Audio.gameMasterVolume;
+			Audio.musicVolume = (Audio.introVolumeFade - 3000) / 500f * Audio.musicMasterVolume;
 			if (Audio.gameVolume > 1f)
 			{
 				Audio.gameVolume = 1f;
 			}
-			if (Audio.introVolumeFade - 0xbb8 > 500)
+			if (Audio.introVolumeFade - 3000 > 500)
 			{
 				Audio.introVolumeFade = 0;
 				Audio.musicVolume = Audio.musicMasterVolume;
@@ -135,16 +135,16 @@ public class Audio
 
 	public static void setAmbients(string[] ambients)
 	{
-		string text = string.Empty;
+		string combined = string.Empty;
 		for (int i = 0; i < ambients.Length; i++)
 		{
-			text += ambients[i];
+			combined += ambients[i];
 		}
 		// Only the combined string of the ambient names is remembered, so the same names in a
 		// different order count as a change.
-		if (text != Audio.oldAmbients)
+		if (combined != Audio.oldAmbients)
 		{
-			Audio.oldAmbients = text;
+			Audio.oldAmbients = combined;
 		}
 	}
 }

@@ -59,59 +59,58 @@ public class AudioChannel
 		}
 		if (!AudioChannel.cachedClips.ContainsKey(path))
 		{
-			int num = 0;
+			int digits = 0;
 			if (name.Contains("***"))
 			{
-				num = 3;
+				digits = 3;
 			}
 			else if (name.Contains("**"))
 			{
-				num = 2;
+				digits = 2;
 			}
 			else
 			{
-				num = 1;
+				digits = 1;
 			}
 			while (name.Contains("**"))
 			{
 				name = name.Replace("**", "*");
 			}
-			List<AudioClip> list = new List<AudioClip>();
+			List<AudioClip> clips = new List<AudioClip>();
 			for (int i = 0; i < 999; i++)
 			{
-				string text = i.ToString();
-				while (text.Length < num)
+				string variant = i.ToString();
+				while (variant.Length < digits)
 				{
-					text = "0" + text;
+					variant = "0" + variant;
 				}
-				text = name.Replace("*", text);
-				string str = "Assets/Resources/audio/" + text + ".ogg";
+				variant = name.Replace("*", variant);
+				string file = "Assets/Resources/audio/" + variant + ".ogg";
 				// Scanning stops at the first gap after index 0, whether the preload table (when
 				// preloading is on) lacks the file or the load fails. Index 0 may be missing, so
 				// numbering can start at 1.
-				if (AudioPreload.usingAudioPreload && !AudioPreload.preloads.ContainsKey(str) && i > 0)
+				if (AudioPreload.usingAudioPreload && !AudioPreload.preloads.ContainsKey(file) && i > 0)
 				{
 					break;
 				}
-				AudioClip audioClip = Resources.Load("audio/" + text) as AudioClip;
-				if (audioClip != null)
+				AudioClip clip = Resources.Load("audio/" + variant) as AudioClip;
+				if (clip != null)
 				{
-					list.Add(audioClip);
+					clips.Add(clip);
 				}
 				else if (i > 0)
 				{
 					break;
 				}
 			}
-			AudioClip[] value = list.ToArray();
-			AudioChannel.cachedClips[path] = value;
+			AudioChannel.cachedClips[path] = clips.ToArray();
 		}
-		AudioClip[] array = AudioChannel.cachedClips[path];
-		if (array.Length == 0)
+		AudioClip[] cached = AudioChannel.cachedClips[path];
+		if (cached.Length == 0)
 		{
 			return null;
 		}
-		return array[UnityEngine.Random.Range(0, array.Length)];
+		return cached[UnityEngine.Random.Range(0, cached.Length)];
 	}
 
 	public static AudioChannel create(string name, GameObject source)
@@ -140,32 +139,32 @@ public class AudioChannel
 		if (KeyboardTools.GetDeveloperKeyDown(KeyCode.M))
 		{
 			Debug.Log("***");
-            foreach (AudioChannel audioChannel in AudioChannel.channels)
+            foreach (AudioChannel channel in AudioChannel.channels)
             {
-                Debug.Log(audioChannel.name);
+                Debug.Log(channel.name);
             }
 		}
 		// Removals are collected first because the list cannot be changed while it is being
 		// enumerated.
-		List<AudioChannel> list = null;
-        foreach (AudioChannel audioChannel2 in AudioChannel.channels)
+		List<AudioChannel> removed = null;
+        foreach (AudioChannel channel in AudioChannel.channels)
         {
-            audioChannel2._update();
-            if (audioChannel2._shouldRemove)
+            channel._update();
+            if (channel._shouldRemove)
             {
-                if (list == null)
+                if (removed == null)
                 {
-                    list = new List<AudioChannel>();
+                    removed = new List<AudioChannel>();
                 }
-                list.Add(audioChannel2);
+                removed.Add(channel);
             }
         }
-		if (list != null)
+		if (removed != null)
 		{
-            foreach (AudioChannel audioChannel3 in list)
+            foreach (AudioChannel channel in removed)
             {
-                AudioChannel.channels.Remove(audioChannel3);
-                audioChannel3.destroy();
+                AudioChannel.channels.Remove(channel);
+                channel.destroy();
             }
 		}
 	}
@@ -197,12 +196,12 @@ public class AudioChannel
 		{
 			this.source.Play();
 		}
-		bool flag = false;
+		bool stopped = false;
 		if (!this.source.isPlaying && !this.source.loop && this.hasBeenPlaying)
 		{
-			flag = true;
+			stopped = true;
 		}
-		if (flag)
+		if (stopped)
 		{
 			this.notBeenPlayingTicks++;
 			// The channel must stay stopped for more than 10 ticks before it is removed, which
@@ -228,11 +227,11 @@ public class AudioChannel
 
 	public static AudioChannel getChannel(string sound, GameObject source)
 	{
-        foreach (AudioChannel audioChannel in AudioChannel.channels)
+        foreach (AudioChannel channel in AudioChannel.channels)
         {
-            if (audioChannel.gameObjectSource == source && audioChannel.name == sound)
+            if (channel.gameObjectSource == source && channel.name == sound)
             {
-                return audioChannel;
+                return channel;
             }
         }
 		return null;
@@ -245,21 +244,21 @@ public class AudioChannel
 
 	public float getVolume()
 	{
-		float num = 1f;
+		float volume = 1f;
 		if (this.fadingOut)
 		{
 			// The fade runs linearly from 1 to 0 over fadeOutTime ticks.
-			num = 1f - (float)this.fadeOutTicks / (float)this.fadeOutTime;
+			volume = 1f - (float)this.fadeOutTicks / this.fadeOutTime;
 		}
 		if (this.ignoreGameVolume)
 		{
-			num *= Audio.gameMasterVolume;
+			volume *= Audio.gameMasterVolume;
 		}
 		else
 		{
-			num *= Audio.gameVolume;
+			volume *= Audio.gameVolume;
 		}
-		return this.masterVolume * this.userVolume * num;
+		return this.masterVolume * this.userVolume * volume;
 	}
 
 	public void setVolume(float vol)

@@ -32,16 +32,16 @@ public class AudioChannelLimits
 		{
 			return false;
 		}
-		int num = 0;
-        foreach (AudioChannel audioChannel in AudioChannel.channels)
+		int playing = 0;
+        foreach (AudioChannel channel in AudioChannel.channels)
         {
-            if (audioChannel.name == sound)
+            if (channel.name == sound)
             {
-                num++;
+                playing++;
             }
         }
 		// For example, with a limit of 2 and 2 channels already playing, a third request is
 		// refused.
-		return num >= AudioChannelLimits.limits[sound];
+		return playing >= AudioChannelLimits.limits[sound];
 	}
 }

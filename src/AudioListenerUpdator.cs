@@ -20,21 +20,21 @@ public class AudioListenerUpdator : MonoBehaviour
 
 	public void shift(bool lerp = false)
 	{
-		Vector3 b = Player.current.transform.position + Vector3.back * 2f + Vector3.up * 1f;
+		Vector3 target = Player.current.transform.position + Vector3.back * 2f + Vector3.up * 1f;
 		// Outside Update the listener snaps only when it is already within 1 unit, so a big jump
 		// is eased at up to 1 unit per frame.
-		if (lerp || Vector3.Distance(b, base.transform.position) < 1f)
+		if (lerp || Vector3.Distance(target, base.transform.position) < 1f)
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, b, 1f);
+			base.transform.position = Vector3.MoveTowards(base.transform.position, target, 1f);
 		}
 		if (Audio.musicSource != null)
 		{
 			Audio.musicSource.transform.position = base.transform.position;
-            foreach (AudioChannel audioChannel in AudioChannel.channels)
+            foreach (AudioChannel channel in AudioChannel.channels)
             {
-                if (audioChannel.gameObjectSource == base.gameObject)
+                if (channel.gameObjectSource == base.gameObject)
                 {
-                    audioChannel.source.transform.position = base.transform.position;
+                    channel.source.transform.position = base.transform.position;
                 }
             }
 		}

@@ -48,28 +48,28 @@ public class AudioPreload
 		{
 			return null;
 		}
-		AudioPreload audioPreload = AudioPreload.preloads["Assets/Resources/audio/" + clip + ".ogg"];
+		AudioPreload entry = AudioPreload.preloads["Assets/Resources/audio/" + clip + ".ogg"];
 		// The clip is only returned once the download is complete; until then callers get null.
 		// The clip is built on first request and then reused.
-		if (audioPreload.www.progress >= 1f)
+		if (entry.www.progress >= 1f)
 		{
 			long ticks = DateTime.Now.Ticks;
-			if (audioPreload.ac == null)
+			if (entry.ac == null)
 			{
-				audioPreload.ac = audioPreload.www.GetAudioClip(true);
+				entry.ac = entry.www.GetAudioClip(true);
 			}
-			Debug.Log("Loading file: " + clip + " " + (double)(DateTime.Now.Ticks - ticks) / 10000.0);
-			return audioPreload.ac;
+			Debug.Log("Loading file: " + clip + " " + (DateTime.Now.Ticks - ticks) / 10000.0);
+			return entry.ac;
 		}
 		return null;
 	}
 
 	public static void preload(string f)
 	{
-		AudioPreload audioPreload = new AudioPreload();
-		string text = "file://" + Directory.GetCurrentDirectory() + "/" + f;
-		text = text.Replace("\\", "/");
-		audioPreload.www = new WWW(text);
-		AudioPreload.preloads[f] = audioPreload;
+		AudioPreload entry = new AudioPreload();
+		string url = "file://" + Directory.GetCurrentDirectory() + "/" + f;
+		url = url.Replace("\\", "/");
+		entry.www = new WWW(url);
+		AudioPreload.preloads[f] = entry;
 	}
 }
