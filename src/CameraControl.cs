@@ -23,17 +23,17 @@ public class CameraControl : MonoBehaviour
 	/// </summary>
 	public CameraControlFadeModifier getModifier(string name)
 	{
-        foreach (CameraControlFadeModifier cameraControlFadeModifier in this.modifiers)
+        foreach (CameraControlFadeModifier modifier in this.modifiers)
         {
-            if (cameraControlFadeModifier.name == name)
+            if (modifier.name == name)
             {
-                return cameraControlFadeModifier;
+                return modifier;
             }
         }
-		CameraControlFadeModifier cameraControlFadeModifier2 = new CameraControlFadeModifier();
-		cameraControlFadeModifier2.name = name;
-		this.modifiers.Add(cameraControlFadeModifier2);
-		return cameraControlFadeModifier2;
+		CameraControlFadeModifier created = new CameraControlFadeModifier();
+		created.name = name;
+		this.modifiers.Add(created);
+		return created;
 	}
 
 	private void Start()
@@ -44,9 +44,8 @@ public class CameraControl : MonoBehaviour
 		this.fadeObject.transform.localScale = new Vector3(8f, 8f, 0.1f);
 		this.fadeObject.transform.parent = base.transform;
 		this.fadeObject.transform.localPosition = Vector3.forward * 1f;
-		this.fadeObject.layer = 26;
-		// The quad sits 1 unit in front of the first camera, on layer 26, which is the special UI
-		// layer.
+		this.fadeObject.layer = GameConfig.layerSpecialUI;
+		// The quad sits 1 unit in front of the first camera, on the special UI layer.
 		base.transform.parent = Camera.allCameras[0].transform;
 		UnityEngine.Object.Destroy(this.fadeObject.collider);
 		CameraControl.current = this;
@@ -67,19 +66,19 @@ public class CameraControl : MonoBehaviour
 
 	public float extraBloomIntensity()
 	{
-		float num = 0f;
-        foreach (CameraControlFadeModifier cameraControlFadeModifier in this.modifiers)
+		float bloom = 0f;
+        foreach (CameraControlFadeModifier modifier in this.modifiers)
         {
-            num += cameraControlFadeModifier.flashBloom;
+            bloom += modifier.flashBloom;
         }
-		return num;
+		return bloom;
 	}
 
 	public bool isFading()
 	{
-        foreach (CameraControlFadeModifier cameraControlFadeModifier in this.modifiers)
+        foreach (CameraControlFadeModifier modifier in this.modifiers)
         {
-            if (cameraControlFadeModifier.fade > 0f)
+            if (modifier.fade > 0f)
             {
                 return true;
             }
@@ -112,44 +111,44 @@ public class CameraControl : MonoBehaviour
 		this.shake.update();
 		base.camera.transform.position += this.shake.getShake() / 2f;
 		Color color = Color.black;
-		float num = 0f;
-		bool flag = false;
-		bool flag2 = false;
-        foreach (CameraControlFadeModifier cameraControlFadeModifier in this.modifiers)
+		float fadeAlpha = 0f;
+		bool fading = false;
+		bool fadingVolume = false;
+        foreach (CameraControlFadeModifier modifier in this.modifiers)
         {
-            cameraControlFadeModifier.update();
-            if (cameraControlFadeModifier.fade > 0f)
+            modifier.update();
+            if (modifier.fade > 0f)
             {
-                flag = true;
+                fading = true;
                 // A "swaplevel" fade darkens the screen but does not lower the volume.
-                if (cameraControlFadeModifier.name != "swaplevel")
+                if (modifier.name != "swaplevel")
                 {
-                    flag2 = true;
+                    fadingVolume = true;
                 }
             }
-            float alpha = cameraControlFadeModifier.getAlpha();
-            color = color * (1f - alpha) + cameraControlFadeModifier.getColor() * alpha;
+            float alpha = modifier.getAlpha();
+            color = color * (1f - alpha) + modifier.getColor() * alpha;
             // Alphas combine as 1-(1-a)(1-b), so two 0.5 layers give 0.75.
-            num = 1f - (1f - num) * (1f - cameraControlFadeModifier.getAlpha());
+            fadeAlpha = 1f - (1f - fadeAlpha) * (1f - modifier.getAlpha());
         }
 		// While any fade is active the colour is forced to black and flash colours are ignored.
-		if (flag)
+		if (fading)
 		{
 			color = Color.black;
 		}
-		if (flag2)
+		if (fadingVolume)
 		{
-			this.cameraFadeVolume = 1f - num;
+			this.cameraFadeVolume = 1f - fadeAlpha;
 		}
 		else
 		{
 			this.cameraFadeVolume = 1f;
 		}
-		color.a = num;
+		color.a = fadeAlpha;
 		this.fadeObject.renderer.material.color = color;
 		this.fadeObject.renderer.material.shader = Shader.Find("Transparent/Diffuse");
 		// Below 1% opacity the quad is hidden altogether.
-		if (num <= 0.01f)
+		if (fadeAlpha <= 0.01f)
 		{
 			this.fadeObject.renderer.enabled = false;
 		}

@@ -48,8 +48,7 @@ public class ColorCorrection
 
 	public ColorCorrectionCurves getCurves()
 	{
-		ColorCorrectionCurves result = Camera.allCameras[0].GetComponent("ColorCorrectionCurves") as ColorCorrectionCurves;
-		return result;
+		return Camera.allCameras[0].GetComponent("ColorCorrectionCurves") as ColorCorrectionCurves;
 	}
 
 	public void setColor(string r, string g, string b)
@@ -75,32 +74,32 @@ public class ColorCorrection
 		{
 			b = "1-1";
 		}
-		AnimationCurve[] array = this.buildFromString(r, this.tintr);
-		AnimationCurve[] array2 = this.buildFromString(g, this.tintg);
-		AnimationCurve[] array3 = this.buildFromString(b, this.tintb);
+		AnimationCurve[] red = this.buildFromString(r, this.tintr);
+		AnimationCurve[] green = this.buildFromString(g, this.tintg);
+		AnimationCurve[] blue = this.buildFromString(b, this.tintb);
 		curves.mode = ColorCorrectionMode.Simple;
 		curves.useDepthCorrection = false;
-		curves.redChannel = array[0];
-		curves.greenChannel = array2[0];
-		curves.blueChannel = array3[0];
+		curves.redChannel = red[0];
+		curves.greenChannel = green[0];
+		curves.blueChannel = blue[0];
 		curves.Start();
 	}
 
 	public AnimationCurve[] buildFromString(string vals, float tint)
 	{
-		AnimationCurve[] array = new AnimationCurve[2];
+		AnimationCurve[] curves = new AnimationCurve[2];
 		if (vals.IndexOf("-") != -1)
 		{
-			string[] array2 = vals.Split("-".ToCharArray());
-			array[0] = this.build(this.parseFloatArray(array2[0], tint));
-			array[1] = this.build(this.parseFloatArray(array2[1], tint));
+			string[] parts = vals.Split("-".ToCharArray());
+			curves[0] = this.build(this.parseFloatArray(parts[0], tint));
+			curves[1] = this.build(this.parseFloatArray(parts[1], tint));
 		}
 		else
 		{
-			array[0] = this.build(this.parseFloatArray(vals, tint));
-			array[1] = this.build(this.parseFloatArray(vals, tint));
+			curves[0] = this.build(this.parseFloatArray(vals, tint));
+			curves[1] = this.build(this.parseFloatArray(vals, tint));
 		}
-		return array;
+		return curves;
 	}
 
 	public float[] parseFloatArray(string strs, float tint)
@@ -110,39 +109,39 @@ public class ColorCorrection
 		{
 			strs = "0," + strs;
 		}
-		string[] array = strs.Split(",".ToCharArray());
-		float[] array2 = new float[array.Length];
-		for (int i = 0; i < array.Length; i++)
+		string[] parts = strs.Split(",".ToCharArray());
+		float[] values = new float[parts.Length];
+		for (int i = 0; i < parts.Length; i++)
 		{
 			// Parsed with the invariant culture, so a comma decimal separator elsewhere does not
 			// break the values.
-			array2[i] = float.Parse(array[i], CultureInfo.InvariantCulture) * tint;
+			values[i] = float.Parse(parts[i], CultureInfo.InvariantCulture) * tint;
 		}
-		return array2;
+		return values;
 	}
 
 	public AnimationCurve build(float[] vals)
 	{
-		AnimationCurve animationCurve = new AnimationCurve();
+		AnimationCurve curve = new AnimationCurve();
 		for (int i = 0; i < vals.Length; i++)
 		{
 			// The keys are spread evenly from 0 to 1. Each tangent is the slope to the next or
 			// previous key, so the segments come out linear.
-			Keyframe keyframe = new Keyframe((float)i / (float)(vals.Length - 1), vals[i]);
+			Keyframe keyframe = new Keyframe((float)i / (vals.Length - 1), vals[i]);
 			if (i < vals.Length - 1)
 			{
-				float num = vals[i + 1] - vals[i];
-				float num2 = 1f / (float)(vals.Length - 1);
-				keyframe.outTangent = num / num2;
+				float rise = vals[i + 1] - vals[i];
+				float step = 1f / (vals.Length - 1);
+				keyframe.outTangent = rise / step;
 			}
 			if (i > 0)
 			{
-				float num3 = -(vals[i - 1] - vals[i]);
-				float num4 = 1f / (float)(vals.Length - 1);
-				keyframe.inTangent = num3 / num4;
+				float rise = -(vals[i - 1] - vals[i]);
+				float step = 1f / (vals.Length - 1);
+				keyframe.inTangent = rise / step;
 			}
-			animationCurve.AddKey(keyframe);
+			curve.AddKey(keyframe);
 		}
-		return animationCurve;
+		return curve;
 	}
 }

@@ -38,8 +38,8 @@ public class Config
 	{
 		if (File.Exists(Config.getPath()))
 		{
-			string text = File.ReadAllText(Config.getPath());
-			Config.config = JsonMapper.ToObject<Config>(text);
+			string json = File.ReadAllText(Config.getPath());
+			Config.config = JsonMapper.ToObject<Config>(json);
 		}
 	}
 

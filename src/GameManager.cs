@@ -55,10 +55,10 @@ public class GameManager {
 	public static void hideActiveParticles(){
 		GameObject forceHide = GameObject.Find("/Particles");
 		for(int i = 0; i < forceHide.transform.childCount; i++){
-			GameObject pm = forceHide.transform.GetChild(i).gameObject;
-			ParticleSystem particleSync = pm.GetComponent ("ParticleSystem") as ParticleSystem;
-			if(particleSync != null){
-				particleSync.enableEmission = false;
+			GameObject child = forceHide.transform.GetChild(i).gameObject;
+			ParticleSystem system = child.GetComponent ("ParticleSystem") as ParticleSystem;
+			if(system != null){
+				system.enableEmission = false;
 			}
 		}
 	}
