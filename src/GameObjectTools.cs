@@ -25,7 +25,7 @@ public class GameObjectTools
     /// </summary>
     public static Vector3 fitMeshSize(GameObject go, float size)
     {
-        float f1 = 0f;
+        float largest = 0f;
         Vector3 oldscale = go.transform.localScale;
         // Bounds are measured at unit scale so the result does not depend on the current scale.
         // The old scale is put back before returning, and the caller applies the result.
@@ -36,9 +36,9 @@ public class GameObjectTools
         clearAllGameObjectsCache(go);
         Bounds bounds = CachedBounds.getBounds(go);
         Vector3 extents = bounds.extents;
-        f1 = Mathf.Max(Mathf.Max(extents.x, extents.y), extents.z);
+        largest = Mathf.Max(Mathf.Max(extents.x, extents.y), extents.z);
         go.transform.localScale = oldscale;
-        return Vector3.one * (0.4f / f1) * size;
+        return Vector3.one * (0.4f / largest) * size;
     }
 
     /// <summary>
@@ -251,15 +251,15 @@ public class GameObjectTools
 		// Pos: x,y
 		MeshFilter mf = go.GetComponent("MeshFilter") as MeshFilter;
 		Mesh mesh = mf.mesh;
-		Vector3[] wtvertices = mesh.vertices;
+		Vector3[] vertices = mesh.vertices;
 		Vector2[] uvs = mesh.uv;
 		int[] triangles = mesh.triangles;
 		// New quads are appended after the existing vertices and triangles. Their indices start at
 		// the old lengths.
-		int newIndex = wtvertices.Length;
+		int newIndex = vertices.Length;
 		int newTriIndex = triangles.Length;
 		
-		System.Array.Resize(ref wtvertices, wtvertices.Length + 4 * verts.Count);
+		System.Array.Resize(ref vertices, vertices.Length + 4 * verts.Count);
 		System.Array.Resize(ref uvs, uvs.Length + 4 * verts.Count);
 		System.Array.Resize(ref triangles, triangles.Length + 6 * verts.Count);
 				
@@ -271,10 +271,10 @@ public class GameObjectTools
 			float y = pos[1];
 			float realsize = 0.55f;
 			
-			wtvertices[newIndex] = new Vector3(x - realsize, y - realsize, 9.5f);
-			wtvertices[newIndex+1] = new Vector3(x + realsize, y - realsize, 9.5f);
-			wtvertices[newIndex+2] = new Vector3(x + realsize, y + realsize, 9.5f);
-			wtvertices[newIndex+3] = new Vector3(x - realsize, y + realsize, 9.5f);
+			vertices[newIndex] = new Vector3(x - realsize, y - realsize, 9.5f);
+			vertices[newIndex+1] = new Vector3(x + realsize, y - realsize, 9.5f);
+			vertices[newIndex+2] = new Vector3(x + realsize, y + realsize, 9.5f);
+			vertices[newIndex+3] = new Vector3(x - realsize, y + realsize, 9.5f);
 			
 			// Winding order 2,1,0 and 3,2,0 sets which face of the quad is the front.
 			triangles[newTriIndex+0] = newIndex+2;
@@ -295,7 +295,7 @@ public class GameObjectTools
 		
 		// Vertices are assigned before triangles so every index points at an existing vertex when
 		// the triangles are set.
-		mesh.vertices = wtvertices;
+		mesh.vertices = vertices;
 		mesh.triangles = triangles;
 		mesh.uv = uvs;
 		mesh.RecalculateBounds();
@@ -327,19 +327,19 @@ public class GameObjectTools
 	
 	public static CharacterJoint createCharacterJoint(GameObject a, GameObject b)
 	{
-		CharacterJoint origJointA = a.AddComponent("CharacterJoint") as CharacterJoint;
-		origJointA.axis = new Vector3(0,1,0);
-		origJointA.connectedBody = b.gameObject.rigidbody;
-		return origJointA;
+		CharacterJoint joint = a.AddComponent("CharacterJoint") as CharacterJoint;
+		joint.axis = new Vector3(0,1,0);
+		joint.connectedBody = b.gameObject.rigidbody;
+		return joint;
 	}
 
 	public static HingeJoint createHingeJoint(GameObject a, GameObject b)
 	{
-		HingeJoint origJointA = a.AddComponent("HingeJoint") as HingeJoint;
-		origJointA.axis = new Vector3(0,0,1);
-		origJointA.anchor = new Vector3(0,-1,0);
-		origJointA.connectedBody = b.gameObject.rigidbody;
-		return origJointA;
+		HingeJoint joint = a.AddComponent("HingeJoint") as HingeJoint;
+		joint.axis = new Vector3(0,0,1);
+		joint.anchor = new Vector3(0,-1,0);
+		joint.connectedBody = b.gameObject.rigidbody;
+		return joint;
 	}
 	
 	/// <summary>
@@ -445,8 +445,8 @@ public class GameObjectTools
     /// </summary>
     public static Vector3 transformPointNoScale(Transform to, Vector3 off)
     {
-        Vector3 lowest = to.TransformPoint(off);
-        Vector3 newoff = lowest - to.transform.position;
+        Vector3 point = to.TransformPoint(off);
+        Vector3 newoff = point - to.transform.position;
         newoff = newoff.normalized * off.magnitude;
         return to.transform.position + newoff;
     }
@@ -577,14 +577,14 @@ public class GameObjectTools
 
 	public static List<Material> getAllMaterials(GameObject go)
 	{
-		List<Material> ms = new List<Material>();
+		List<Material> materials = new List<Material>();
         List<GameObject> gos = getAllGameObjects(go);
-        foreach (GameObject gor in gos)
+        foreach (GameObject part in gos)
         {
-            if (gor != null && gor.renderer != null && gor.renderer.material != null)
-            ms.Add(gor.renderer.material);
+            if (part != null && part.renderer != null && part.renderer.material != null)
+            materials.Add(part.renderer.material);
         }
-		return ms;
+		return materials;
 	}
 
 	public static void setMaterialAlpha(List<Material> list, float amount)
@@ -609,9 +609,9 @@ public class GameObjectTools
 		if (!gameObject) return; // Couldn't find object...
 		v0 = 1.0f - v0;
 		v1 = 1.0f - v1;
-		MeshFilter rig = gameObject.GetComponent("MeshFilter") as MeshFilter;
-		Vector2[] uvs = rig.mesh.uv;
-		Vector3[] verts = rig.mesh.vertices;
+		MeshFilter meshFilter = gameObject.GetComponent("MeshFilter") as MeshFilter;
+		Vector2[] uvs = meshFilter.mesh.uv;
+		Vector3[] verts = meshFilter.mesh.vertices;
 		for (int i = 0; i < uvs.Length; i++) {
 			Vector2 uv = uvs[i];
 			Vector3 vert = verts[i];
@@ -627,7 +627,7 @@ public class GameObjectTools
 			}
 			uvs[i] = uv;
 		}
-		rig.mesh.uv = uvs;
+		meshFilter.mesh.uv = uvs;
 	}
 
 	public static void dragTowardsRigidbody(GameObject gameObject, Vector3 point, float weight)
@@ -668,13 +668,13 @@ public class GameObjectTools
 
     public static void IgnoreCollisionBetweenGroup(List<GameObject> objs)
     {
-        foreach (GameObject gos in objs)
+        foreach (GameObject a in objs)
         {
-            foreach (GameObject gos2 in objs)
+            foreach (GameObject b in objs)
             {
-                if (gos == gos2)
+                if (a == b)
                     continue;
-                IgnoreCollisionNotStupid(gos.collider, gos2.collider);
+                IgnoreCollisionNotStupid(a.collider, b.collider);
             }
         }
     }

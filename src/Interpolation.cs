@@ -66,7 +66,7 @@ public class Interpolation {
 
 		float sqrted = Mathf.Sqrt(t);
 
-		float end = 1 - ((Mathf.Sin((15 * (Mathf.Pow(sqrted, 2.5f) - 5))/3.1415927f) * Mathf.Pow((1 - sqrted), 2))/0.95f);
+		float end = 1 - ((Mathf.Sin((15 * (Mathf.Pow(sqrted, 2.5f) - 5))/Mathf.PI) * Mathf.Pow((1 - sqrted), 2))/0.95f);
 
 		return start + (end * (finish - start));
 	}
@@ -77,10 +77,9 @@ public class Interpolation {
 	public static float buttonHit(float t){
 
 		float sqrted = Mathf.Sqrt(t);
-		float returnVal = sqrted - 0.5f;
-		float quad = -(returnVal * returnVal) + 0.25f;
-		float all4 = quad * 4;
-		return all4;
+		float offset = sqrted - 0.5f;
+		float quad = -(offset * offset) + 0.25f;
+		return quad * 4;
 	}
 
 	public static int clamp(int val, int low, int high){

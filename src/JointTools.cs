@@ -24,11 +24,11 @@ public class JointTools {
     joint.zMotion = ConfigurableJointMotion.Limited;
     // linearLimit is a struct copy, so it must be written back to the joint after editing or the
     // change is lost.
-    var ld = joint.linearLimit;
-    ld.limit = limit;
-    ld.spring = 9.999999e+06f; // big numbers...
-    ld.damper = 200f;
-    joint.linearLimit = ld;
+    var linearLimit = joint.linearLimit;
+    linearLimit.limit = limit;
+    linearLimit.spring = 9.999999e+06f; // big numbers...
+    linearLimit.damper = 200f;
+    joint.linearLimit = linearLimit;
   }
 
 

@@ -54,21 +54,21 @@ go.transform.rotation = q;
 // renderers so effects don't inflate the box.
 if ( go.transform.childCount > 0){
 var list = GameObjectTools.getAllGameObjects(go);
-foreach ( var tgo in list){
+foreach ( var part in list){
 // Null entries come from a stale child list; they are logged and skipped.
-if ( tgo == null){
+if ( part == null){
 UnityEngine.Debug.Log("Bad cached all game objects");
 UnityEngine.Debug.Log(go.name);
 continue;
 }
-if ( tgo.renderer != null){
-if ( tgo.particleEmitter != null){
+if ( part.renderer != null){
+if ( part.particleEmitter != null){
 continue;
 }
-if ( tgo.GetComponent("ParticleSystem") != null){
+if ( part.GetComponent("ParticleSystem") != null){
 continue;
 }
-var tBounds = tgo.renderer.bounds;
+var tBounds = part.renderer.bounds;
 bounds.min = Tools.Vector3Min(tBounds.min, bounds.min);
 bounds.max = Tools.Vector3Max(tBounds.max, bounds.max);
 }
