@@ -26,15 +26,15 @@ public class ItemPropertyOnFire : ItemProperty
 	{
 		if (this.particles != null)
 		{
-			this.particles.destory();
+			this.particles.destroy();
 		}
 		if (this.smokeParticles != null)
 		{
-			this.smokeParticles.destory();
+			this.smokeParticles.destroy();
 		}
 		if (this.smoulderingParticles != null)
 		{
-			this.smoulderingParticles.destory();
+			this.smoulderingParticles.destroy();
 		}
 		UnityEngine.Object.Destroy(this.light);
 	}

@@ -100,9 +100,9 @@ public class Particles {
 
 		// renew
 		if (go.GetComponent("ParticleSystem")) {
-			var ps2 = go.GetComponent("ParticleSystem") as ParticleSystem;
-			ps2.Emit(1);
-			ps2.enableEmission = false;
+			var system = go.GetComponent("ParticleSystem") as ParticleSystem;
+			system.Emit(1);
+			system.enableEmission = false;
 		}
 
 		for (var i=1; i < 10; i++) {
@@ -134,8 +134,8 @@ public class Particles {
 
 		for (var i=1; i < 10; i++) {
 			if (GameObject.Find(name + i) != null) {
-				var psn = create(name + i, go);
-				psn.parentParticles = inst;
+				var child = create(name + i, go);
+				child.parentParticles = inst;
 
 			} else if (i >= 2) {
 				break;
@@ -147,14 +147,14 @@ public class Particles {
 
 		// The named scene object is only a template; a clone is driven, and a missing template
 		// throws here.
-		var gobj = GameObject.Find(name);
+		var template = GameObject.Find(name);
 
 		// track contianer, so we can destroy this in one go
-		inst.particles = GameObject.Instantiate(gobj) as GameObject;
+		inst.particles = GameObject.Instantiate(template) as GameObject;
 
 		// The template's world position is kept as an offset added on top of the followed object's
 		// position each update.
-		inst.originalPosition=  gobj.transform.position;
+		inst.originalPosition=  template.transform.position;
 
 		if (inst.particles.particleEmitter != null)
 		{
@@ -168,11 +168,11 @@ public class Particles {
 
 		if (inst.particles.GetComponent("ParticleSystem") != null)
 		{
-			var ps2 = inst.particles.GetComponent("ParticleSystem") as ParticleSystem;
-			ps2.Emit(1);
-			inst._minEmission = ps2.emissionRate;
-			inst._maxEmission = ps2.emissionRate;
-			ps2.enableEmission = true;
+			var system = inst.particles.GetComponent("ParticleSystem") as ParticleSystem;
+			system.Emit(1);
+			inst._minEmission = system.emissionRate;
+			inst._maxEmission = system.emissionRate;
+			system.enableEmission = true;
 		}
 		
 		allParticles.Add(inst);
@@ -200,7 +200,7 @@ public class Particles {
 
 		if (toRemove != null) {
 			foreach(var p in toRemove) {
-				p.destory();
+				p.destroy();
 				allParticles.Remove(p);
 			}
 		}
@@ -219,7 +219,7 @@ public class Particles {
 	} 
 	
 	
-	public void destory() {
+	public void destroy() {
 		GameObject.Destroy(particles);
 	}
 
