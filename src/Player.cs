@@ -249,8 +249,7 @@ public class Player : MonoBehaviour {
         playerAnimation.player = this;
 
         GameObjectTools.currentCamera = Camera.allCameras[0];
-        var textObj = Instantiate(GameObject.Find("TextBase")) as GameObject;
-        textObject = textObj;
+        textObject = Instantiate(GameObject.Find("TextBase")) as GameObject;
         textObject.transform.parent = transform;
         textObject.GetComponent<Renderer>().enabled = false;
         var musicLevel = UnityEngine.Random.Range(1, 3);
@@ -780,11 +779,11 @@ public class Player : MonoBehaviour {
         playerLight.light.intensity = lightLevel * 4f;
         playerLight.light.range = 7f;
         if (getCurrentItem() != null) {
-            var range = 0f;
+            var extraLight = 0f;
             foreach (var property in getCurrentItem().properties) {
-                range += property.extraPlayerLight();
+                extraLight += property.extraPlayerLight();
             }
-            playerLight.light.intensity += range;
+            playerLight.light.intensity += extraLight;
         }
         if (CraftingScreen.current != null) {
             playerLight.light.intensity = 0f;
@@ -1015,15 +1014,14 @@ public class Player : MonoBehaviour {
         }
         ticks++;
         lastJump++;
-        var speed = Time.deltaTime * 7.5f;
         updateCrawling();
         updateItemUsage();
         if (canMove(0)) {
             if (canJump() && jumpButton()) {
                 // When treading water near the surface (less than half submerged and more than 20
                 // ticks underwater), the player may jump out even while swimming.
-                var craziness = isSwimming() && underWaterAmount() < 0.5f && underwaterTime > 20;
-                if ((!isSwimming() && standingOnGroundForJumping()) || craziness) {
+                var nearSurface = isSwimming() && underWaterAmount() < 0.5f && underwaterTime > 20;
+                if ((!isSwimming() && standingOnGroundForJumping()) || nearSurface) {
                     // The 5-tick gap stops a held jump key from firing again while the player is
                     // still inside the grounded window.
                     if (lastJump > 5) {
@@ -1153,12 +1151,11 @@ public class Player : MonoBehaviour {
     public void doJump(float force) {
         Audio.playSound("player_jump_0" + UnityEngine.Random.Range(0, 5), gameObject);
         forceJump = 1;
-        var haltXMovement = 0f;
+        var sidewaysVelocity = 0f;
         if (MappedInput.GetKey(KeyCode.A) || MappedInput.GetKey(KeyCode.D)) {
-            haltXMovement = direction * 8;
+            sidewaysVelocity = direction * 8;
         }
-        var jumpForce = force;
-        rigidbody.AddForce(new Vector3(haltXMovement, jumpForce, 0f), ForceMode.VelocityChange);
+        rigidbody.AddForce(new Vector3(sidewaysVelocity, force, 0f), ForceMode.VelocityChange);
         lastStandingOnGround = 10;
         lastJump = 0;
         jumping = true;
@@ -1169,8 +1166,7 @@ public class Player : MonoBehaviour {
 
     public void resetCamera() {
         var camera = Camera.allCameras[0];
-        Vector3 target;
-        target = new Vector3(transform.position.x - 1.2f, transform.position.y - 2f, camera.transform.position.z);
+        Vector3 target = new Vector3(transform.position.x - 1.2f, transform.position.y - 2f, camera.transform.position.z);
         camera.transform.position = target;
         updateCamera();
     }
@@ -1178,8 +1174,7 @@ public class Player : MonoBehaviour {
     // update camera
     public void updateCamera() {
         var camera = Camera.allCameras[0];
-        Vector3 target;
-        target = new Vector3(transform.position.x - 1.2f, camera.transform.position.y, camera.transform.position.z);
+        Vector3 target = new Vector3(transform.position.x - 1.2f, camera.transform.position.y, camera.transform.position.z);
         var angleX = -3.399994f;
         var angleY = 1.03f;
         if (!MainMenu.inMainMenu) {
@@ -1778,7 +1773,7 @@ public class Player : MonoBehaviour {
         }
         // The aim angle is measured from horizontal, mirrored for a left-facing player, and
         // clamped to ±45 degrees. It is then split equally across three spine joints.
-        var degrees = Mathf.Atan2(Mathf.Abs(relative.x), relative.y) * 180f / 3.1415927f - 90f;
+        var degrees = Mathf.Atan2(Mathf.Abs(relative.x), relative.y) * 180f / Mathf.PI - 90f;
         if (degrees < -45f) {
             degrees = -45f;
         }
@@ -1797,13 +1792,13 @@ public class Player : MonoBehaviour {
             aimingVector = -aimingVector;
             aimingVector.y = -aimingVector.y;
         }
-        var degreesA = GameObject.Find("C:Jnt_Spine1");
-        var degreesB = GameObject.Find("C:Jnt_Spine2");
-        var degreesC = GameObject.Find("C:Jnt_Spine3");
-        degreesA.transform.Rotate(new Vector3(degrees / 3, 0, 0));
-        degreesB.transform.Rotate(new Vector3(degrees / 3, 0, 0));
-        degreesC.transform.Rotate(new Vector3(degrees / 3, 0, 0));
-        oldRotation = degreesA.transform.rotation;
+        var spine1 = GameObject.Find("C:Jnt_Spine1");
+        var spine2 = GameObject.Find("C:Jnt_Spine2");
+        var spine3 = GameObject.Find("C:Jnt_Spine3");
+        spine1.transform.Rotate(new Vector3(degrees / 3, 0, 0));
+        spine2.transform.Rotate(new Vector3(degrees / 3, 0, 0));
+        spine3.transform.Rotate(new Vector3(degrees / 3, 0, 0));
+        oldRotation = spine1.transform.rotation;
     }
 
     public bool content() {

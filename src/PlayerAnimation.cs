@@ -33,7 +33,7 @@ public class PlayerAnimation
 	public static int stateTreadWater = 14;
 	public static int stateDiving = 15;
 
-	public int state = 0; // =  PlayerAnimation.stateIdle
+	public int state = stateIdle;
 	public int stateFlag = 0;
 	public Player player;
 
