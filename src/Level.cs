@@ -512,7 +512,7 @@ public class Level
 			LevelLighting.levelBrightness = 1.0f;
 		}
 
-		// This is a hack. Unity hates particlesapwner.Emit, but only at start of
+		// This is a hack. Unity hates ParticleEmitter.Emit, but only at start of
 		// game. So we give time for everything to load, then simulate particle
 		// emitters.
 		ParticleEmitter[] emitters = UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.ParticleEmitter)) as ParticleEmitter[];
