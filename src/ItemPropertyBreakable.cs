@@ -75,7 +75,6 @@ public class ItemPropertyBreakable : ItemProperty {
 	}
 	public void hit() {
 		if(breakIntoChildPieces) {
-			ItemPropertyComposite ipc = item.getProperty("Composite") as ItemPropertyComposite;
 			List<GameObject> children = GameObjectTools.getChildrenList(item.gameObject);
 			int c = 0;
 			foreach(GameObject g in children) {
