@@ -48,19 +48,17 @@ public class Particles {
 
 		// Suffixed children name1..name9 are followed once the effect exists (create makes them
 		// with it); a gap at 1 is allowed, but a gap at 2 or later ends the search.
-		bool exists = getParticles(name, go) != null;
+		Particles existing = getParticles(name, go);
 		for (var i = 1; i < 10; i++) {
-			if (exists && GameObjectTools.staticCachedFind(name + i) != null) {
+			if (existing != null && GameObjectTools.staticCachedFind(name + i) != null) {
 				setParticlesAttached(name + i, go, attached);
 			} else if (i >= 2) {
 				break;
 			}
 		}
 
-		if (getParticles(name, go) != null) {
-			Particles ps = getParticles(name, go);
-
-			ps.fadeOutTicks = 0;
+		if (existing != null) {
+			existing.fadeOutTicks = 0;
 		} else {
 			var p = create(name, go);
 
