@@ -224,16 +224,12 @@ public class ItemHelper {
 		CachedAccess.reset(item.gameObject);
 		Bounds bnd =  CachedBounds.getBounds(item.gameObject);
 		Vector3 diff = item.transform.position - bnd.center;
-		List<GameObject> items = GameObjectTools.getAllGameObjects(item.gameObject);
-
-		foreach (GameObject g in items) {
-			if (g.transform.parent == item.transform) {
-				// Children shift the other way by the same amount, in the item's scale, which
-				// keeps their world positions (and so their own children's) after the parent
-				// moves to the bounds centre.
-				Vector3 scale = item.transform.localScale;
-				g.transform.localPosition += new Vector3(diff.x / scale.x, diff.y / scale.y, diff.z / scale.z);
-			}
+		// Children shift the other way by the same amount, in the item's scale, which keeps their
+		// world positions (and so their own children's) after the parent moves to the bounds
+		// centre.
+		Vector3 scale = item.transform.localScale;
+		foreach (GameObject g in GameObjectTools.getChildrenList(item.gameObject)) {
+			g.transform.localPosition += new Vector3(diff.x / scale.x, diff.y / scale.y, diff.z / scale.z);
 		}
 
 		item.transform.position = bnd.center;
