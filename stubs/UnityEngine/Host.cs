@@ -184,10 +184,12 @@ namespace UnityEngine
 		static GameObject blank(string name, Transform parent, bool mesh = true)
 		{
 			GameObject go = new GameObject(name, true);
-			if (!mesh) { go.transform.attachTo(parent); return go; }
-			go.AddComponent<MeshFilter>().mesh = Mesh.cube();
-			go.AddComponent<Renderer>();
-			go.AddComponent<Animation>();
+			if (mesh)
+			{
+				go.AddComponent<MeshFilter>().mesh = Mesh.cube();
+				go.AddComponent<Renderer>();
+				go.AddComponent<Animation>();
+			}
 			if (parent != null) go.transform.attachTo(parent);
 			return go;
 		}
